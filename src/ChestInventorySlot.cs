@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class ChestInventorySlot : InventorySlot
+{
+public override System.Action<InventorySlot, bool> onSlotClick
+{
+                get
+                {
+                                return (InventorySlot slot, bool leftClicked) =>
+                                {
+                                                
+                                                if(Input.GetKey(KeyCode.LeftShift))
+                                                {
+                                                                if (slot.isEmpty == true)//empty
+                                                                {
+                                                                                return;
+                                                                }
+
+
+
+                                                                if (InventorySelector.instance.isFull == true)//is full
+                                                                {
+                                                                                return;
+                                                                }
+
+
+                                                                if (ChestInventoryManager.InventoryIsFull(slot.data) == true)//inventory is full
+                                                                {
+                                                                                return;
+                                                                }
+
+                                                                
+                                                                ChestInventoryManager.InventoryAdd(slot.data);
+                                                                slot.data = null;
+                                                                this.manager.Render();
+                                                }
+
+
+                                                this.manager.OnSlotClicked(this, leftClicked);
+                                    };
+                }
+}
+private void Start()
+{
+                ChestInventoryManager.chestSlots.Add(this);
+}
+
+private void OnDestroy()
+{
+                ChestInventoryManager.chestSlots.Remove(this);
+}
+
+}

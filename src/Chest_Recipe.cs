@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Chest_Recipe : Recipe
+{
+    public override int A => 15;
+
+    public override Pattern pattern3x3 => new Pattern
+    {
+        patterns = new List<int[]>
+        {
+            new int[]{ A, A, A, 
+                       A, _, A, 
+                       A, A, A },
+        }
+    };
+
+    public override ItemBase output => new BlockItem(Id: 7, Amount: 1);
+}

@@ -1,0 +1,79 @@
+/*
+ * Dig time and collectability both take the block's strength minus half the tool's sharpness for
+ * that block's type. Only items with typeId 2 add sharpness, so other items and null count as
+ * zero.
+ */
+using BlitzBit;
+public static class DigValues {
+	
+	public static float GetDigTime(ItemBase tool, ushort targetId){
+		float woodDamage = 0;
+		float stoneDamage = 0;
+		float soilDamage = 0;
+		
+		float otherDamage = 0;
+		
+		if(tool != null && tool.typeId == 2){
+			woodDamage = tool.WoodSharpness;
+			stoneDamage = tool.StoneSharpness;
+			soilDamage = tool.SoilSharpness;
+			otherDamage = tool.OtherSharpness;
+		}
+		
+		var targettype = GetBlockType(targetId);
+		var digtime = GetBlockDigTime(targetId);
+		
+		var shar = targettype switch {
+			Torlelix.Data.Blocks.BlockType.Soil => soilDamage,
+			Torlelix.Data.Blocks.BlockType.Stone => stoneDamage,
+			Torlelix.Data.Blocks.BlockType.Wood => woodDamage,
+			_ => otherDamage
+		};
+		
+		// Strength 5 with sharpness 4 gives 3. Sharpness 20 on strength 2 gives exactly -8, which
+		// becomes 0.40; sharpness 22 gives -9, which becomes 0.16.
+		float a = digtime-shar/2;
+		if(a < -8)a = 0.16f;
+		else if(a <= 0)a = 0.40f;
+		return a;
+	}
+	
+	public static bool ToolCanCollect(ItemBase tool, ushort targetId){
+		float woodDamage = 0;
+		float stoneDamage = 0;
+		float soilDamage = 0;
+		
+		float otherDamage = 0;
+		
+		if(tool != null && tool.typeId == 2){
+			woodDamage = tool.WoodSharpness;
+			stoneDamage = tool.StoneSharpness;
+			soilDamage = tool.SoilSharpness;
+			otherDamage = tool.OtherSharpness;
+		}
+
+		var targettype = GetBlockType(targetId);
+		var digtime = GetBlockDigTime(targetId);
+
+		var shar = targettype switch {
+			Torlelix.Data.Blocks.BlockType.Soil => soilDamage,
+			Torlelix.Data.Blocks.BlockType.Stone => stoneDamage,
+			Torlelix.Data.Blocks.BlockType.Wood => woodDamage,
+			_ => otherDamage
+		};
+		
+		float d = digtime-shar/2;
+		if(d <= 0)d = 0.1f;
+		// Strength 6 with sharpness 6 gives 3, which can collect. A bare hand on strength 4 gives
+		// 4, which cannot.
+		return d < 4;
+	}
+	
+	public static Torlelix.Data.Blocks.BlockType GetBlockType(ushort blockID){
+		return Torlelix.Data.Blocks.Argosy.Get(blockID).Type;
+	}
+	
+	public static float GetBlockDigTime(ushort blockID){
+		return Torlelix.Data.Blocks.Argosy.Get(blockID).Strength;
+	}
+}

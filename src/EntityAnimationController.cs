@@ -1,0 +1,51 @@
+/*
+ * Every 0.1 seconds compares the root transform's position with the last sample and then sets or
+ * resets the WALKING animator trigger. The isWalking flag makes Walk and Idle act only when the
+ * state changes.
+ */
+using UnityEngine;
+
+public class EntityAnimationController : MonoBehaviour {
+	public Animator animator;
+
+	bool isWalking = false;
+
+	public void Walk(){
+		if(isWalking)
+			return;
+
+		animator.SetTrigger("WALKING");
+		isWalking = true;
+	}
+
+	public void Idle(){
+		if(!isWalking)
+			return;
+
+		animator.ResetTrigger("WALKING");
+		isWalking = false;
+	}
+
+	Transform parent;
+
+	void Start(){
+		parent = transform.root;
+	}
+
+	Vector3 lastPosition;
+	float timer = 0f;
+
+	void Update(){
+		if(timer < 0f){
+			timer = 0.1f;
+
+			if(lastPosition != parent.position)
+				Walk();
+			else
+				Idle();
+
+			lastPosition = parent.position;
+		} else
+		timer -= Time.deltaTime;
+	}
+}

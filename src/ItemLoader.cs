@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ItemLoader : MonoBehaviour
+{
+    private void Start()
+    {
+        ItemIndex.InitializeItems();    
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Moves this object to the player's position every frame, copying PlayerRef's transform
+ * coordinates.
+ */
+using UnityEngine;
+
+public class WelkienPosFollow : MonoBehaviour
+{
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.position = new Vector3(PlayerRef.transform.position.x, PlayerRef.transform.position.y, PlayerRef.transform.position.z);
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Stick_Recipe : Recipe
+{
+    public override int A => 15;
+
+    public override Pattern pattern3x3 => new Pattern
+    {
+        patterns = new List<int[]>
+        {
+            new int[]{ A, _, _, 
+                       A, _, _, 
+                       _, _, _ },
+            new int[]{ _, A, _, 
+                       _, A, _, 
+                       _, _, _ },
+            new int[]{ _, _, A, 
+                       _, _, A, 
+                       _, _, _ },
+            new int[]{ _, _, _, 
+                       A, _, _, 
+                       A, _, _ },
+            new int[]{ _, _, _, 
+                       _, A, _, 
+                       _, A, _ },
+            new int[]{ _, _, _, 
+                       _, _, A, 
+                       _, _, A },
+        }
+    };
+
+    public override Pattern pattern2x2 => new Pattern
+    {
+        patterns = new List<int[]>
+        {
+            new int[]{ _, A, 
+                       _, A },
+            new int[]{ A, _, 
+                       A, _ },
+        }
+    };
+
+    public override ItemBase output => new Stick();
+}
