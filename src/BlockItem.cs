@@ -19,9 +19,9 @@ public class BlockItem : ItemBase
     {
         Setup(blockId, 1);
     }
-    public BlockItem(ushort blockId, ushort quantity)
+    public BlockItem(ushort Id, ushort Amount)
     {
-        Setup(blockId, quantity);
+        Setup(Id, Amount);
     }
     void Setup(ushort blockId, ushort quantity)
     {

@@ -24,9 +24,9 @@ public static class DigValues {
 		var digtime = GetBlockDigTime(targetId);
 		
 		var shar = targettype switch {
-			Torlelix.Data.Blocks.BlockType.Soil => soilDamage,
-			Torlelix.Data.Blocks.BlockType.Stone => stoneDamage,
-			Torlelix.Data.Blocks.BlockType.Wood => woodDamage,
+			BlockType.Soil => soilDamage,
+			BlockType.Stone => stoneDamage,
+			BlockType.Wood => woodDamage,
 			_ => otherDamage
 		};
 		
@@ -56,9 +56,9 @@ public static class DigValues {
 		var digtime = GetBlockDigTime(targetId);
 
 		var shar = targettype switch {
-			Torlelix.Data.Blocks.BlockType.Soil => soilDamage,
-			Torlelix.Data.Blocks.BlockType.Stone => stoneDamage,
-			Torlelix.Data.Blocks.BlockType.Wood => woodDamage,
+			BlockType.Soil => soilDamage,
+			BlockType.Stone => stoneDamage,
+			BlockType.Wood => woodDamage,
 			_ => otherDamage
 		};
 		
@@ -69,7 +69,7 @@ public static class DigValues {
 		return d < 4;
 	}
 	
-	public static Torlelix.Data.Blocks.BlockType GetBlockType(ushort blockID){
+	public static BlockType GetBlockType(ushort blockID){
 		return Torlelix.Data.Blocks.Argosy.Get(blockID).Type;
 	}
 	

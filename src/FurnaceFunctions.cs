@@ -4,7 +4,7 @@
  * the same result ItemData.SmeltResult returns by default.
  */
 using UnityEngine;
-using static Torlelix.Data.Blocks;
+using Torlelix.Data.Blocks;
 
 public static class FurnaceFunctions
 {

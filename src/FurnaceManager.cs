@@ -8,7 +8,7 @@
 using BlitzBit;
 using BufferSharp;
 using UnityEngine;
-using static Torlelix.Data.Blocks;
+using Torlelix.Data.Blocks;
 
 public class FurnaceManager : MonoBehaviour
 {

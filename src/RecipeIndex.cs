@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using static Torlelix.Data.Blocks;
+using Torlelix.Data.Blocks;
 
 public static class RecipeIndex
 {
