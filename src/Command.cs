@@ -36,6 +36,7 @@ public static class Command
 
 					var itemBase = new ItemBase();
 					itemBase.isTexture = true;
+					itemBase.typeId = Types.Thing;
 					itemBase.stackable = item.Stackable;
 					itemBase.maxStackSize = item.MaxStackSize;
 					// A non-numeric amount throws here, before anything is added, and ends at the

@@ -1,0 +1,22 @@
+/*
+ * The stack carried between clicks, drawn the way a slot draws its item.
+ */
+using System;
+
+public class InventorySelector : InventorySlot
+{
+    public static InventorySelector instance;
+
+    public bool isFull { get { return data != null; } }
+
+    public override Action<InventorySlot, bool> onSlotClick
+    {
+        get { return (slot, leftClicked) => { }; }
+    }
+
+    protected override void Awake()
+    {
+        instance = this;
+        base.Awake();
+    }
+}

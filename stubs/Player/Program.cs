@@ -1,0 +1,35 @@
+// The host's part: the engine's player loop, running the scenes at about 60 frames a second and executing console commands from standard input between frames.
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = System.Console.In.ReadLine()) != null)
+                lines.Add(line);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        Scenes.Register();
+        Host.Start("Title");
+        while (!Host.QuitRequested && !GameConsole.QuitRequested)
+        {
+            while (!GameConsole.QuitRequested && lines.TryTake(out string line))
+            {
+                string output = GameConsole.Run(line);
+                if (output != "")
+                    System.Console.WriteLine(output);
+            }
+            if (lines.IsCompleted)
+                break;
+            GameConsole.Frame();
+        }
+        Scenes.StopServer();
+    }
+}
