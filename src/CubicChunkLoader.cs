@@ -56,7 +56,8 @@ public class CubicChunkLoader : MonoBehaviour
         foreach (var offset in positions)
         {
             Chunk chunk;
-            if (World.chunks.TryGetValue((center.X + offset.X, center.Y + offset.Y, center.Z + offset.Z), out chunk) && !chunk.built)
+            var position = (center.X + offset.X, center.Y + offset.Y, center.Z + offset.Z);
+            if (World.chunks.TryGetValue(position, out chunk) && !chunk.built && Ready(position))
             {
                 chunk.Build();
                 if (++builds == buildsPerFrame)
@@ -71,9 +72,9 @@ public class CubicChunkLoader : MonoBehaviour
         planned = true;
 
         foreach (var position in new List<(int X, int Y, int Z)>(World.chunks.Keys))
-            if (Far(position))
+            if (Beyond(position, renderDistance + 1))
                 World.RemoveChunk(position);
-        ChunkFetcher.cache.RemoveWhere(Far);
+        ChunkFetcher.cache.RemoveWhere(position => Beyond(position, renderDistance + 1));
 
         var wanted = new List<(int X, int Y, int Z)>();
         foreach (var offset in positions)
@@ -81,9 +82,21 @@ public class CubicChunkLoader : MonoBehaviour
         ChunkFetcher.Fetch(wanted);
     }
 
-    bool Far((int X, int Y, int Z) position)
+    // A chunk is built once every neighbour within renderDistance has arrived, so its faces against them are right.
+    bool Ready((int X, int Y, int Z) p)
+    {
+        return Arrived((p.X + 1, p.Y, p.Z)) && Arrived((p.X - 1, p.Y, p.Z)) && Arrived((p.X, p.Y + 1, p.Z))
+            && Arrived((p.X, p.Y - 1, p.Z)) && Arrived((p.X, p.Y, p.Z + 1)) && Arrived((p.X, p.Y, p.Z - 1));
+    }
+
+    bool Arrived((int X, int Y, int Z) position)
+    {
+        return World.chunks.ContainsKey(position) || Beyond(position, renderDistance);
+    }
+
+    bool Beyond((int X, int Y, int Z) position, int distance)
     {
         int x = position.X - center.X, y = position.Y - center.Y, z = position.Z - center.Z;
-        return x * x + y * y + z * z > (renderDistance + 1) * (renderDistance + 1);
+        return x * x + y * y + z * z > distance * distance;
     }
 }

@@ -1,28 +1,60 @@
-// The test harness: starts the game through stubs/Player's scenes and drives it with console commands.
+// The test harness: starts the game through stubs/Player's scenes in a fresh working folder and drives it with console commands.
 using System;
 using System.Diagnostics;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Game
 {
+    static string folder;
+
+    static Game()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Scenes.StopServer();
+    }
+
     public static void Start()
     {
-        throw new NotImplementedException("issue 3");
+        Host.Reset();
+        Scenes.StopServer();
+        string previous = folder;
+        folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        Directory.SetCurrentDirectory(folder);
+        if (previous != null)
+            try { Directory.Delete(previous, true); } catch (IOException) { }
+        Scenes.Register();
+        Host.Start("Title");
+        GameConsole.Frame();
     }
 
     public static string Run(string command)
     {
-        throw new NotImplementedException("issue 3");
+        return GameConsole.Run(command);
     }
 
     public static bool WaitUntil(Func<bool> condition, double seconds = 30)
     {
-        throw new NotImplementedException("issue 3");
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds)
+                return false;
+            GameConsole.Frame();
+        }
+        return true;
     }
 
     public static void PlayNewWorld(string name)
     {
-        throw new NotImplementedException("issue 3");
+        Start();
+        Run("click Singleplayer");
+        Run("click Create World");
+        Run("type Name " + name);
+        Run("click Create");
+        Run("click " + name);
+        if (!WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && LoadingScreen.instance != null && !LoadingScreen.instance.loadingScreen.activeSelf, 60))
+            throw new Exception("The world '" + name + "' did not load:\n" + Run("show"));
     }
 }

@@ -11,7 +11,7 @@ using BlitzBit;
 using Bratevan.Compression;
 using BufferSharp;
 
-public static class Server
+public static partial class Server
 {
     static WorldStore world;
     static UdpClient udp;
@@ -129,6 +129,7 @@ public static class Server
             other.tcp.Send(1, Packet(session.name, session.skinHash).ToArray());
         }
         sessions.Add(session);
+        JoinEntities(session);
         Console.Error.WriteLine(session.name + " joined");
     }
 
@@ -138,6 +139,7 @@ public static class Server
         online.TryRemove(session.name, out _);
         session.tcp.Close();
         Broadcast(2, Packet(session.name).ToArray());
+        LeaveEntities(session);
         Console.Error.WriteLine(session.name + " left");
     }
 
@@ -176,6 +178,7 @@ public static class Server
             string victim = hit.GetString();
             sessions.Find(s => s.name == victim)?.tcp.Send(35, Packet(session.name, victim, hit.GetInt32()).ToArray());
         });
+        ListenEntities(session);
         tcp.AddPacket(36, data => Broadcast(37, data));
         tcp.AddPacket(38, data => Broadcast(39, data));
     }
@@ -241,6 +244,7 @@ public static class Server
             if (value is string text) packet.Append(text);
             else if (value is int number) packet.Append(number);
             else if (value is float real) packet.Append(real);
+            else if (value is ulong id) packet.Append(id);
             else packet.Append((byte[])value);
         }
         return packet;

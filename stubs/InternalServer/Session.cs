@@ -1,5 +1,6 @@
-// Part of the game server stand-in: one joined player, its TCP session and the UDP address it last sent from.
+// Part of the game server stand-in: one joined player: its TCP session, the UDP address it last sent from and its last position (for the entities).
 using System.Net;
+using System.Numerics;
 using BlitzBit;
 
 public class Session
@@ -9,4 +10,5 @@ public class Session
     public int id;
     public BlitClient tcp;
     public IPEndPoint udp;
+    public Vector3? position;
 }

@@ -92,7 +92,7 @@ public static class GameConsole
     {
         bool right = words.Remove("right"), shift = words.Remove("shift");
         string name = string.Join(" ", words);
-        Button button = Active().Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && (Same(b.name, name) || Same(Label(b.transform), name)));
+        Button button = Active().Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && (Same(b.name, name) || Parts(b.transform).Any(p => Same(p, name))));
         if (button == null)
             return "no button '" + name + "'";
         if (right)
@@ -133,21 +133,30 @@ public static class GameConsole
     /// <summary>
     /// The texts and sprite names shown inside an object, not counting those of buttons nested in it.
     /// </summary>
-    static string Label(Transform t)
+    static List<string> Parts(Transform t)
     {
         var parts = new List<string>();
         foreach (Transform child in t)
-        {
-            if (!child.gameObject.activeSelf || child.GetComponent<Button>() != null)
-                continue;
-            parts.AddRange(new[] { Describe(child.gameObject, false), Label(child) }.Where(s => s != ""));
-        }
-        return string.Join(" ", parts);
+            if (child.gameObject.activeSelf && child.GetComponent<Button>() == null)
+            {
+                parts.Add(Describe(child.gameObject, false));
+                parts.AddRange(Parts(child));
+            }
+        return parts.Where(s => s != "").ToList();
+    }
+
+    /// <summary>
+    /// The name of a block an inventory slot holds, which it draws as a mesh rather than an image.
+    /// </summary>
+    static string Block(GameObject g)
+    {
+        InventorySlot slot = g.GetComponent<InventorySlot>();
+        return slot != null && slot.data != null && !slot.data.isTexture ? slot.data.Name : "";
     }
 
     static string Describe(GameObject g, bool named)
     {
-        var parts = new List<string>();
+        var parts = new List<string> { Block(g) };
         Text text = g.GetComponent<Text>();
         if (text != null && text.text != "")
             parts.Add(text.text);
@@ -160,7 +169,7 @@ public static class GameConsole
         Image image = g.GetComponent<Image>();
         if (image != null && image.sprite != null)
             parts.Add((named ? g.name + ": " : "") + image.sprite.name);
-        return string.Join(" ", parts);
+        return string.Join(" ", parts.Where(s => s != ""));
     }
 
     static string Show()
@@ -179,7 +188,7 @@ public static class GameConsole
         bool button = t.GetComponent<Button>() != null;
         if (button)
         {
-            string label = Label(t);
+            string label = string.Join(" ", Parts(t).Prepend(Block(t.gameObject)).Where(s => s != ""));
             line = "[" + t.name + "]" + (label == "" || label == t.name ? "" : " " + label);
         }
         if (line != "")

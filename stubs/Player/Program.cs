@@ -18,6 +18,7 @@ public static class Program
 
         Scenes.Register();
         Host.Start("Title");
+        GameConsole.Frame();
         while (!Host.QuitRequested && !GameConsole.QuitRequested)
         {
             while (!GameConsole.QuitRequested && lines.TryTake(out string line))

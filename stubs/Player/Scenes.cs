@@ -140,11 +140,13 @@ public static class Scenes
         {
             GameObject body = Prefab("Body " + type);
             var renderers = new List<MeshRenderer>();
+            Material material = new Material(Shader.Find("Standard"));
             foreach (string part in new[] { "head", "body", "arms", "legs" })
             {
                 GameObject o = Obj(part, body.transform);
                 o.AddComponent<MeshFilter>();
                 renderers.Add(o.AddComponent<MeshRenderer>());
+                renderers[renderers.Count - 1].sharedMaterial = material;
             }
             body.AddComponent<EigenschaftkeitRenderer>().renderersToAccess = renderers.ToArray();
             body.AddComponent<PlayerAnimationController>().animator = body.AddComponent<Animator>();

@@ -1,0 +1,136 @@
+// The voxel engine through the game: chunks streamed from the server, edits between two clients, teleports.
+using System;
+using System.Net.Sockets;
+using BlitzBit;
+using Torlelix.Core;
+using Torlelix.Data.Blocks;
+using Torlelix.FloatingOrigin;
+using UnityEngine;
+using Xunit;
+
+public class VoxelTests
+{
+    static Vector3 Offset => Origin.UnityToOffset(PlayerRef.transform.position);
+    static int X => Mathf.RoundToInt(Offset.x);
+    static int Feet => Mathf.RoundToInt(Offset.y - 0.5f);
+    static int Z => Mathf.RoundToInt(Offset.z);
+    static bool Loading => LoadingScreen.instance.loadingScreen.activeSelf;
+
+    static bool Solid(int x, int y, int z) => Argosy.Get(World.data[x, y, z]).Solid;
+
+    static bool AroundRendered()
+    {
+        for (int i = 0; i < 27; i++)
+            if (!World.PositionIsRendered(X + (i % 3 - 1) * 16, Feet + (i / 3 % 3 - 1) * 16, Z + (i / 9 - 1) * 16))
+                return false;
+        return true;
+    }
+
+    static void Chat(string text)
+    {
+        Game.Run("key T");
+        Game.Run("type Message " + text);
+    }
+
+    // A second client that joins the same server as the game, as another player would.
+    static BlitClient Join(string name)
+    {
+        var socket = new TcpClient(Config.Runtime.Values.ServerAddress, Config.Runtime.Values.ServerTcpPort);
+        var stream = socket.GetStream();
+        NetworkFunctions.SendOne(stream, 1);
+        var hello = new BlitPacket();
+        hello.Append(name);
+        hello.Append(name);
+        hello.Append(Application.version);
+        NetworkFunctions.Send(stream, hello.ToArray());
+        var reply = new BlitPacket(NetworkFunctions.Recv(stream));
+        reply.GetInt32();
+        if (reply.GetInt32() == 1)
+        {
+            NetworkFunctions.Send(stream, new byte[0]);
+            NetworkFunctions.RecvOne(stream);
+        }
+        NetworkFunctions.SendOne(stream, 1);
+        var client = new BlitClient { useCallBacks = true };
+        client.Consign(socket, stream);
+        return client;
+    }
+
+    static void Edit(BlitClient client, int x, int y, int z, ushort id)
+    {
+        var p = new BlitPacket();
+        p.Append(x);
+        p.Append(y);
+        p.Append(z);
+        p.Append(id);
+        client.Send(3, p.ToArray());
+    }
+
+    [Fact]
+    public void PlayingAWorldLoadsTheChunksAroundThePlayerWhoLandsOnTheGround()
+    {
+        Game.PlayNewWorld("Voxel");
+
+        Assert.True(Game.WaitUntil(AroundRendered));
+        Assert.True(Game.WaitUntil(() => Solid(X, Feet - 1, Z) && !Solid(X, Feet, Z)));
+        float height = PlayerRef.transform.position.y;
+        Game.Run("wait 1");
+        Assert.Equal(height, PlayerRef.transform.position.y);
+    }
+
+    [Fact]
+    public void ABlockEditedByOneClientChangesOnTheOther()
+    {
+        Game.PlayNewWorld("Voxel");
+        Assert.True(Game.WaitUntil(AroundRendered));
+        BlitClient second = Join("Second");
+        int x = X + 2, y = Feet + 8, z = Z;
+        Func<bool> hit = () => Physics.Raycast(new Ray(Origin.OffsetToUnity(new Vector3(x, y + 3, z)), Vector3.down), 3f);
+
+        Edit(second, x, y, z, 4);
+        Assert.True(Game.WaitUntil(() => World.data[x, y, z] == 4 && hit()));
+
+        ushort relayed = 4;
+        second.AddPacket(7, e => { var p = new BlitPacket(e); if (p.GetInt32() == x && p.GetInt32() == y && p.GetInt32() == z) relayed = p.GetUInt16(); });
+        World.EditBlock(x, y, z, 0);
+        Assert.False(hit());
+        Assert.True(Game.WaitUntil(() => { second.RunCallBacks(); return relayed == 0; }));
+
+        // An entity block is shown by its registered prefab while it stands.
+        Edit(second, x, y, z, 20);
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<TorchEntity>().Length == 1));
+        Edit(second, x, y, z, 0);
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<TorchEntity>().Length == 0));
+
+        // Opening a block on a chunk's face gives the chunk across that face a new face.
+        int border = (X & ~15) + 16, deep = Feet - 8;
+        Chunk neighbour = World.GetChunk(border - 1, deep, z);
+        int faces = neighbour.collVertices.Count;
+        World.ToggleBlockRemote(border, deep, z, 0);
+        Assert.Equal(faces + 4, neighbour.collVertices.Count);
+        second.Close();
+    }
+
+    [Fact]
+    public void TeleportAndSpawnMoveThePlayerAndLoadTheTerrainThere()
+    {
+        Game.PlayNewWorld("Voxel");
+        BlitClient second = Join("Second");
+        Edit(second, 3001, 90, -1998, 4);
+
+        Chat("/tp 3000 30 -2000");
+        Assert.True(Game.WaitUntil(() => !Loading && Math.Abs(X - 3000) < 40 && Math.Abs(Z + 2000) < 40));
+        Assert.True(Game.WaitUntil(AroundRendered));
+        Assert.False(Solid(X, Feet, Z));
+        Assert.True(Math.Abs(PlayerRef.transform.position.x) <= 512 && Math.Abs(PlayerRef.transform.position.z) <= 512);
+        Assert.False(World.PositionIsLoaded(0, 56, 0));
+        Assert.True(Game.WaitUntil(() => World.data[3001, 90, -1998] == 4));
+
+        Chat("/spawn");
+        Assert.True(Game.WaitUntil(() => !Loading && Math.Abs(X) < 40 && Math.Abs(Z) < 40));
+        Assert.True(Game.WaitUntil(AroundRendered));
+        Assert.Equal(0, Origin.worldX);
+        Assert.False(Solid(X, Feet, Z));
+        second.Close();
+    }
+}
