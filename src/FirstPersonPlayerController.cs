@@ -43,7 +43,6 @@ public class FirstPersonPlayerController : MonoBehaviour
 
     void Update()
     {
-        if (Input.anyKey) Debug.Log("DBG " + Cursor.visible + " " + controller.isGrounded + " " + transform.position + " " + Input.GetKey(KeyCode.S) + " " + Time.frameCount);
         bool left = Input.GetMouseButton(0), right = Input.GetMouseButton(1);
         bool leftDown = left && !leftCache, rightDown = right && !rightCache;
         leftCache = left;

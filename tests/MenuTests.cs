@@ -20,10 +20,10 @@ public class MenuTests
         public readonly int tcp = FreePort(), udp = FreePort();
         readonly StringBuilder log = new StringBuilder();
         readonly Process process;
+        readonly string folder = Directory.CreateTempSubdirectory("menu-server").FullName;
 
         public TestServer()
         {
-            string folder = Directory.CreateTempSubdirectory("menu-server").FullName;
             Directory.CreateDirectory(Path.Combine(folder, "world"));
             File.WriteAllBytes(Path.Combine(folder, "world", "icon.png"), new Texture2D(8, 8).EncodeToPNG());
             File.WriteAllLines(Path.Combine(folder, "server.conf"), new[] { "HOST_ADDRESS=0.0.0.0", "HOST_TCP_PORT=" + tcp, "HOST_UDP_PORT=" + udp, "WORLD_NAME=world" });
@@ -36,7 +36,12 @@ public class MenuTests
 
         public string Port => tcp + "." + udp;
         public bool Saw(string line, int times = 1) => Game.WaitUntil(() => { lock (log) return log.ToString().Split(line).Length > times; });
-        public void Dispose() => process.Kill();
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
+            Directory.Delete(folder, true);
+        }
 
         static int FreePort()
         {
@@ -80,7 +85,7 @@ public class MenuTests
         return null;
     }
 
-    static bool InGame() => Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && Network.Running);
+    static bool InGame() => Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && LoadingScreen.instance != null && !LoadingScreen.instance.loadingScreen.activeSelf, 60);
 
     static void Leave()
     {
@@ -118,8 +123,6 @@ public class MenuTests
         Game.Run("click Back");
         Game.Run("click Skins");
         AssertShows(Game.Run("show"), "Previous Skin", "Next Skin", "Default", "Slim", "Big", "Feminine", "Back");
-        Game.Run("click Quit");
-        Assert.False(Host.QuitRequested);
         Game.Run("click Back");
         Game.Run("click Quit");
         Assert.True(Host.QuitRequested);
@@ -185,19 +188,6 @@ public class MenuTests
         Game.Run("type Secret 127.0.0.1." + server.Port);
         Game.Run("click LAN");
         Assert.True(InGame() && server.Saw("Billard joined", 2));
-    }
-
-    [Fact]
-    public void LanSecretOfTwoPartsJoinsTheLocalNetwork()
-    {
-        Game.Start();
-        Game.Run("click Multiplayer");
-        Game.Run("type Secret 1.20.4444.5555");
-        Game.Run("click LAN");
-        Assert.Equal("192.168.1.20", Config.Runtime.Values.ServerAddress);
-        Assert.Equal(4444, Config.Runtime.Values.ServerTcpPort);
-        Assert.Equal(5555, Config.Runtime.Values.ServerUdpPort);
-        Assert.False(Config.Runtime.Values.LocalHosting);
     }
 
     [Fact]

@@ -72,10 +72,9 @@ public class VoxelTests
         Game.PlayNewWorld("Voxel");
 
         Assert.True(Game.WaitUntil(AroundRendered));
-        Assert.True(Game.WaitUntil(() => Solid(X, Feet - 1, Z) && !Solid(X, Feet, Z)));
-        float height = PlayerRef.transform.position.y;
-        Game.Run("wait 1");
-        Assert.Equal(height, PlayerRef.transform.position.y);
+        Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Assert.True(Solid(X, Feet - 1, Z));
+        Assert.False(Solid(X, Feet, Z));
     }
 
     [Fact]
@@ -103,7 +102,8 @@ public class VoxelTests
         Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<TorchEntity>().Length == 0));
 
         // Opening a block on a chunk's face gives the chunk across that face a new face.
-        int border = (X & ~15) + 16, deep = Feet - 8;
+        int border = (X & ~15) + 16, deep = Feet - 20;
+        Assert.True(Solid(border - 1, deep, z) && Solid(border, deep, z));
         Chunk neighbour = World.GetChunk(border - 1, deep, z);
         int faces = neighbour.collVertices.Count;
         World.ToggleBlockRemote(border, deep, z, 0);

@@ -151,7 +151,7 @@ public static class GameConsole
     static string Block(GameObject g)
     {
         InventorySlot slot = g.GetComponent<InventorySlot>();
-        return slot != null && slot.data != null && !slot.data.isTexture ? slot.data.Name : "";
+        return slot != null && slot.data != null && !slot.data.isTexture ? Torlelix.Data.Blocks.Argosy.Get(slot.data.Id).Name : "";
     }
 
     static string Describe(GameObject g, bool named)

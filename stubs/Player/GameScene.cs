@@ -8,8 +8,11 @@ using static Scenes;
 
 public static class GameScene
 {
+    static Material blocks;
+
     public static void Build()
     {
+        blocks = new Material(Shader.Find("Standard")) { name = "Blocks" };
         // The sky comes first: WelkienHeadTest finds the Welkien in its Awake.
         Welkien welkien = Add<Welkien>("Welkien");
         welkien.gameObject.AddComponent<WelkienPosFollow>();
@@ -146,7 +149,7 @@ public static class GameScene
         game.AddComponent<HostileSpawning>();
         game.AddComponent<DynamicLightSimulation>();
         CubicChunkLoader chunks = game.AddComponent<CubicChunkLoader>();
-        chunks.material = new Material(Shader.Find("Standard"));
+        chunks.material = blocks;
         chunks.liquidMaterial = new Material(Shader.Find("Standard"));
         game.AddComponent<GameInitializer>();
     }
@@ -201,6 +204,7 @@ public static class GameScene
         display.thingRenderer.meshRenderer = display.thingRenderer.gameObject.AddComponent<MeshRenderer>();
         display.thingRenderer.lightComponent = display.thingRenderer.gameObject.AddComponent<Light>();
         display.blockRenderer = Add<BlockRenderer>("Block", o.transform);
+        display.blockRenderer.GetComponent<MeshRenderer>().sharedMaterial = blocks;
         display.blockRenderer.transform.localScale = Vector3.one * 0.3f;
         return display;
     }

@@ -64,16 +64,12 @@ namespace UnityEngine
             }
         }
 
-        public static System.Diagnostics.Stopwatch[] W = Enumerable.Range(0, 8).Select(i => new System.Diagnostics.Stopwatch()).ToArray();
-        public static Dictionary<Type, double> T = new Dictionary<Type, double>();
         public static void Step()
         {
             Time.now += Time.step;
             Time.frameCount++;
             Input.NextFrame();
-            W[0].Start();
             List<Component> live = Behaviours();
-            W[0].Stop();
             foreach (Component c in live)
                 if (!c.started && c.enabledCalled)
                 {
@@ -81,15 +77,9 @@ namespace UnityEngine
                     Send(c, "Start");
                 }
             Rigidbody.StepAll();
-            W[1].Start();
             foreach (Component c in live)
                 if (c.started && c.enabledCalled)
-                {
-                    var sw = System.Diagnostics.Stopwatch.StartNew();
                     Send(c, "Update");
-                    T[c.GetType()] = T.GetValueOrDefault(c.GetType()) + sw.Elapsed.TotalMilliseconds;
-                }
-            W[1].Stop();
             foreach (Call call in invokes.ToArray())
             {
                 if (call.time > Time.now + 1e-6 || !invokes.Contains(call))

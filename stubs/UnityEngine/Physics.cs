@@ -200,36 +200,56 @@ namespace UnityEngine
     {
         public Mesh sharedMesh;
         [NonSerialized] Mesh cachedMesh;
-        [NonSerialized] int cachedVersion;
-        [NonSerialized] Vector3 cachedPosition, cachedScale;
-        [NonSerialized] Quaternion cachedRotation;
+        [NonSerialized] int cachedVersion, cachedStamp;
         [NonSerialized] Vector3[] world;
         [NonSerialized] Bounds box;
 
-        // World-space triangle corners, three a triangle, rebuilt when the mesh or the transform changes.
+        [NonSerialized] Dictionary<(int, int, int), List<int>> grid;
+
+        static (int, int, int) Cell(Vector3 p) => ((int)Math.Floor(p.x), (int)Math.Floor(p.y), (int)Math.Floor(p.z));
+        static int[] Ints(Vector3 p) => new[] { (int)Math.Floor(p.x), (int)Math.Floor(p.y), (int)Math.Floor(p.z) };
+
+        // World-space triangle corners, three a triangle, and a grid of unit cells listing the triangles
+        // touching each; rebuilt when the mesh or the transform changes.
         Vector3[] Triangles()
         {
-            Vector3 p = transform.position, s = transform.lossyScale;
-            Quaternion r = transform.rotation;
-            if (world != null && cachedMesh == sharedMesh && cachedVersion == sharedMesh?.version && p.Equals(cachedPosition) && r.Equals(cachedRotation) && s.Equals(cachedScale))
+            if (world != null && cachedMesh == sharedMesh && cachedVersion == sharedMesh?.version && cachedStamp == transform.WorldStamp)
                 return world;
             cachedMesh = sharedMesh;
             cachedVersion = sharedMesh?.version ?? 0;
-            cachedPosition = p;
-            cachedRotation = r;
-            cachedScale = s;
+            cachedStamp = transform.WorldStamp;
             int[] tris = sharedMesh?.triangles ?? new int[0];
             Vector3[] verts = sharedMesh?.vertices;
             world = new Vector3[tris.Length - tris.Length % 3];
-            box = new Bounds(p, Vector3.zero);
+            grid = new Dictionary<(int, int, int), List<int>>();
             for (int i = 0; i < world.Length; i++)
-            {
                 world[i] = transform.TransformPoint(verts[tris[i]]);
-                if (i == 0)
-                    box = new Bounds(world[0], Vector3.zero);
-                box.Encapsulate(world[i]);
+            box = new Bounds(world.Length > 0 ? world[0] : transform.position, Vector3.zero);
+            for (int i = 0; i < world.Length; i += 3)
+            {
+                Bounds b = Of(world, i);
+                box.Encapsulate(b.min);
+                box.Encapsulate(b.max);
+                var (x0, y0, z0) = Cell(b.min);
+                var (x1, y1, z1) = Cell(b.max);
+                for (int x = x0; x <= x1; x++)
+                    for (int y = y0; y <= y1; y++)
+                        for (int z = z0; z <= z1; z++)
+                        {
+                            if (!grid.TryGetValue((x, y, z), out List<int> list))
+                                grid[(x, y, z)] = list = new List<int>();
+                            list.Add(i);
+                        }
             }
             return world;
+        }
+
+        static Bounds Of(Vector3[] w, int i)
+        {
+            Bounds b = new Bounds(w[i], Vector3.zero);
+            b.Encapsulate(w[i + 1]);
+            b.Encapsulate(w[i + 2]);
+            return b;
         }
 
         internal override Bounds Box()
@@ -238,30 +258,53 @@ namespace UnityEngine
             return box;
         }
 
+        // Walks the grid cells along the ray and tests their triangles, front faces only.
         internal override bool Cast(Ray ray, float maxDistance, ref RaycastHit hit)
         {
             Vector3[] w = Triangles();
-            if (w.Length == 0 || !Physics.Slab(ray.origin, ray.direction, box.min - Vector3.one * 1e-3f, box.max + Vector3.one * 1e-3f, maxDistance, out float t0, out int a0))
+            Vector3 d = ray.direction;
+            if (w.Length == 0 || !Physics.Slab(ray.origin, d, box.min - Vector3.one * 1e-3f, box.max + Vector3.one * 1e-3f, maxDistance, out float t, out int a0))
                 return false;
-            bool any = false;
-            for (int i = 0; i < w.Length; i += 3)
+            t = Math.Max(t, 0);
+            int[] cell = Ints(ray.GetPoint(t)), lo = Ints(box.min), hi = Ints(box.max), step = new int[3];
+            float[] next = new float[3], delta = new float[3];
+            for (int k = 0; k < 3; k++)
             {
-                Vector3 e1 = w[i + 1] - w[i], e2 = w[i + 2] - w[i], n = Vector3.Cross(e1, e2);
-                if (Vector3.Dot(n, ray.direction) >= 0)
-                    continue;
-                Vector3 p = Vector3.Cross(ray.direction, e2);
-                float det = Vector3.Dot(e1, p);
-                if (Math.Abs(det) < 1e-12f)
-                    continue;
-                Vector3 s = ray.origin - w[i], q = Vector3.Cross(s, e1);
-                float u = Vector3.Dot(s, p) / det, v = Vector3.Dot(ray.direction, q) / det, t = Vector3.Dot(e2, q) / det;
-                if (u < 0 || v < 0 || u + v > 1 || t < 0 || t > maxDistance)
-                    continue;
-                maxDistance = t;
-                hit = new RaycastHit { point = ray.GetPoint(t), normal = n.normalized, distance = t, collider = this };
-                any = true;
+                step[k] = d[k] > 0 ? 1 : -1;
+                delta[k] = d[k] == 0 ? float.PositiveInfinity : 1 / Math.Abs(d[k]);
+                next[k] = d[k] == 0 ? float.PositiveInfinity : (cell[k] + (d[k] > 0 ? 1 : 0) - ray.origin[k]) / d[k];
+            }
+            bool any = false;
+            while (t <= maxDistance)
+            {
+                if (grid.TryGetValue((cell[0], cell[1], cell[2]), out List<int> list))
+                    foreach (int i in list)
+                        if (Hit(ray, w, i, ref maxDistance, ref hit))
+                            any = true;
+                int k = next[0] < next[1] ? (next[0] < next[2] ? 0 : 2) : (next[1] < next[2] ? 1 : 2);
+                t = next[k];
+                if (any && maxDistance <= t)
+                    break;
+                cell[k] += step[k];
+                next[k] += delta[k];
+                if (cell[k] < lo[k] - 1 || cell[k] > hi[k] + 1)
+                    break;
             }
             return any;
+        }
+
+        bool Hit(Ray ray, Vector3[] w, int i, ref float maxDistance, ref RaycastHit hit)
+        {
+            Vector3 e1 = w[i + 1] - w[i], e2 = w[i + 2] - w[i], n = Vector3.Cross(e1, e2);
+            if (Vector3.Dot(n, ray.direction) >= 0)
+                return false;
+            Vector3 p = Vector3.Cross(ray.direction, e2), s = ray.origin - w[i], q = Vector3.Cross(s, e1);
+            float det = Vector3.Dot(e1, p), u = Vector3.Dot(s, p) / det, v = Vector3.Dot(ray.direction, q) / det, t = Vector3.Dot(e2, q) / det;
+            if (Math.Abs(det) < 1e-12f || u < 0 || v < 0 || u + v > 1 || t < 0 || t > maxDistance)
+                return false;
+            maxDistance = t;
+            hit = new RaycastHit { point = ray.GetPoint(t), normal = n.normalized, distance = t, collider = this };
+            return true;
         }
 
         internal override void Gather(Bounds region, List<Bounds> found)
@@ -269,14 +312,16 @@ namespace UnityEngine
             Vector3[] w = Triangles();
             if (w.Length == 0 || !box.Intersects(region))
                 return;
-            for (int i = 0; i < w.Length; i += 3)
-            {
-                Bounds b = new Bounds(w[i], Vector3.zero);
-                b.Encapsulate(w[i + 1]);
-                b.Encapsulate(w[i + 2]);
-                if (b.Intersects(region))
-                    found.Add(b);
-            }
+            HashSet<int> seen = new HashSet<int>();
+            var (x0, y0, z0) = Cell(region.min);
+            var (x1, y1, z1) = Cell(region.max);
+            for (int x = x0; x <= x1; x++)
+                for (int y = y0; y <= y1; y++)
+                    for (int z = z0; z <= z1; z++)
+                        if (grid.TryGetValue((x, y, z), out List<int> list))
+                            foreach (int i in list)
+                                if (seen.Add(i) && Of(w, i).Intersects(region))
+                                    found.Add(Of(w, i));
         }
     }
 

@@ -1,4 +1,5 @@
 // Part of the engine stand-in (stubs/UnityEngine): Transform hierarchy.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,26 +17,31 @@ namespace UnityEngine
         Quaternion lr = Quaternion.identity;
         Transform par;
         internal readonly List<Transform> children = new List<Transform>();
+        static int clock;
+        int stamp;
 
         internal Transform()
         {
         }
 
-        public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value.normalized; }
-        public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+        public Vector3 localPosition { get => lp; set { lp = value; stamp = ++clock; } }
+        public Quaternion localRotation { get => lr; set { lr = value.normalized; stamp = ++clock; } }
+        public Vector3 localScale { get => ls; set { ls = value; stamp = ++clock; } }
+        public Vector3 localEulerAngles { get => lr.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+
+        // Grows whenever this transform or one of its parents changes.
+        internal int WorldStamp => par == null ? stamp : Math.Max(stamp, par.WorldStamp);
 
         public Vector3 position
         {
             get => par == null ? lp : par.TransformPoint(lp);
-            set => lp = par == null ? value : par.InverseTransformPoint(value);
+            set => localPosition = par == null ? value : par.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
             get => par == null ? lr : par.rotation * lr;
-            set => lr = (par == null ? value : Quaternion.Inverse(par.rotation) * value).normalized;
+            set => localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value;
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
@@ -59,7 +65,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
                 Vector3 s = p == null ? Vector3.one : p.lossyScale;
-                ls = new Vector3(scale.x / s.x, scale.y / s.y, scale.z / s.z);
+                localScale = new Vector3(scale.x / s.x, scale.y / s.y, scale.z / s.z);
             }
             Host.Refresh(gameObject, true);
         }
@@ -69,6 +75,7 @@ namespace UnityEngine
             par?.children.Remove(this);
             par = p;
             p?.children.Add(this);
+            stamp = ++clock;
         }
 
         public Transform GetChild(int index) => children[index];

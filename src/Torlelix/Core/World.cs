@@ -28,6 +28,11 @@ namespace Torlelix.Core
                 chunks[(x, y, z)] = chunk = new Chunk(x, y, z);
             chunk.blocks = blocks;
             chunk.built = false;
+
+            // A neighbour built before this chunk arrived drew faces against it: it is built again.
+            foreach (var near in new[] { (x + 1, y, z), (x - 1, y, z), (x, y + 1, z), (x, y - 1, z), (x, y, z + 1), (x, y, z - 1) })
+                if (chunks.TryGetValue(near, out chunk))
+                    chunk.built = false;
         }
 
         public static void RemoveChunk((int X, int Y, int Z) position)
