@@ -45,7 +45,7 @@ public class CubicChunkLoader : MonoBehaviour
 
     void Update()
     {
-
+        Origin.Recenter();
 
         Vector3 player = Origin.UnityToOffset(PlayerRef.transform.position);
         var current = (Mathf.RoundToInt(player.x) >> 4, Mathf.RoundToInt(player.y) >> 4, Mathf.RoundToInt(player.z) >> 4);

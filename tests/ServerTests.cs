@@ -55,6 +55,7 @@ public class ServerTests
     {
         Game.Run("key T");
         Game.Run("type Message " + text);
+        Game.Run("key Return");
     }
 
     [Fact]
@@ -110,8 +111,8 @@ public class ServerTests
             Game.Run($"type Port {port}.{port + 1}");
             Game.Run("click Connect");
             Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Error"));
+            Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("Username taken!")));
             string screen = Game.Run("show");
-            Assert.Contains("Username taken!", screen);
             Assert.Contains("A player named Billard is already on this server.", screen);
             Game.Run("click Back to Title");
             Assert.StartsWith("Scene: Title", Game.Run("show"));

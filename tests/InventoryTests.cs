@@ -1,0 +1,175 @@
+// Inventories through the game: /give, the inventory screen, clicks, crafting, the chest, the furnace and dropping.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class InventoryTests
+{
+    static InventorySlot Slot(string manager, int index) =>
+        Array.Find(UnityEngine.Object.FindObjectsOfType<InventorySlot>(true), s => s.name == manager + "InventoryManager Slot " + index);
+
+    static ItemBase Item(string manager, int index) => Slot(manager, index).data;
+
+    static ItemBase Held => InventorySelector.instance.data;
+
+    static void Give(string what)
+    {
+        Game.Run("key T");
+        Game.Run("type Message /give " + what);
+        Game.Run("key Return");
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<ChatManager>().messageField.text == "", 5));
+    }
+
+    static void Click(string manager, params int[] slots)
+    {
+        foreach (int slot in slots)
+            Game.Run("click " + manager + "InventoryManager Slot " + Math.Abs(slot) + (slot < 0 ? " right" : ""));
+    }
+
+    // A world whose seed puts dry ground in front of the player, where the block selected with key 1 is placed and then used.
+    static void PlaceAndOpen(string kind)
+    {
+        Game.Start();
+        foreach (string command in new[] { "click Singleplayer", "click Create World", "type Name Blocks", "type Seed 99949660", "click Create", "click Blocks" })
+            Game.Run(command);
+        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && !LoadingScreen.instance.loadingScreen.activeSelf, 60));
+        Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Give(kind + "_Block 1");
+        Game.Run("key Alpha1");
+        Game.Run("look 0 -30");
+        Game.Run("mouse 1");
+        Assert.Null(Item("Standard", 71));
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+    }
+
+    [Fact]
+    public void GivePutsItemsInTheInventory()
+    {
+        Game.PlayNewWorld("Give");
+        Give("Oak_Plank_Block 60");
+        Give("Oak_Plank_Block 10");
+        Give("Stick 3");
+        Assert.Equal(new[] { 64, 6 }, new[] { Item("Standard", 71).amount, Item("Standard", 70).amount });
+        Assert.Equal(15, Item("Standard", 70).Id);
+        Assert.True(Item("Standard", 69).IsThing);
+        Assert.Contains("[HotbarInventoryManager Slot 5] stick 3", Game.Run("show"));
+    }
+
+    [Fact]
+    public void EOpensTheInventory()
+    {
+        Game.PlayNewWorld("Open");
+        Game.Run("key E");
+        Assert.True(InventoryMenuController.menuActive);
+        Assert.Contains("[StandardInventoryManager Slot 71]", Game.Run("show"));
+        Game.Run("key E");
+        Assert.DoesNotContain("[StandardInventoryManager Slot 71]", Game.Run("show"));
+    }
+
+    [Fact]
+    public void ClicksMoveMergeAndSplitStacks()
+    {
+        Game.PlayNewWorld("Clicks");
+        Give("Oak_Plank_Block 9");
+        Game.Run("key E");
+        Click("Standard", 71, 32);
+        Assert.Null(Item("Standard", 71));
+        Assert.Equal(9, Item("Standard", 32).amount);
+        Click("Standard", -32);
+        Assert.Equal(new[] { 4, 5 }, new[] { Item("Standard", 32).amount, Held.amount });
+        Click("Standard", -33, -33);
+        Assert.Equal(new[] { 2, 3 }, new[] { Item("Standard", 33).amount, Held.amount });
+        Click("Standard", 32);
+        Assert.Equal(7, Item("Standard", 32).amount);
+        Assert.Null(Held);
+    }
+
+    [Fact]
+    public void ClickRules()
+    {
+        Game.PlayNewWorld("Rules");
+        Give("Oak_Plank_Block 10");
+        Give("Cobble_Block 5");
+        Game.Run("key E");
+        // A left click swaps stacks of different blocks, a right click puts none of them on the other.
+        Click("Standard", 71, 70, -70);
+        Assert.Equal(new[] { 15, 10, 4, 5 }, new[] { Item("Standard", 70).Id, Item("Standard", 70).amount, Held.Id, Held.amount });
+        // A stack still held when the inventory closes goes back to it.
+        Game.Run("key E");
+        Assert.Null(Held);
+        Assert.Equal(new[] { 4, 5 }, new[] { Item("Standard", 71).Id, Item("Standard", 71).amount });
+    }
+
+    [Fact]
+    public void FourPlanksCraftACraftingTable()
+    {
+        Game.PlayNewWorld("Table");
+        Give("Oak_Plank_Block 4");
+        Game.Run("key E");
+        Click("Standard", 71, -11, -12, -19, -20);
+        Assert.Equal(8, Item("Standard", 22).Id);
+        Click("Standard", 22);
+        Assert.Equal(8, Held.Id);
+        Assert.Null(Item("Standard", 11));
+    }
+
+    [Fact]
+    public void TheCraftingTableCraftsAWoodenPickaxe()
+    {
+        PlaceAndOpen("CraftingTable");
+        Game.Run("key E");
+        Give("Oak_Plank_Block 3");
+        Give("Stick 2");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Click("Crafting", 71, -2, -3, -4, 70, -11, -19);
+        Assert.Equal("Wooden Pickaxe", Item("Crafting", 14).Name);
+        Click("Crafting", 14, 71);
+        Game.Run("key E");
+        Assert.Equal("Wooden Pickaxe", Item("Standard", 71).Name);
+    }
+
+    [Fact]
+    public void AChestKeepsItsItems()
+    {
+        PlaceAndOpen("Chest");
+        Game.Run("key E");
+        Give("Oak_Plank_Block 5");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Click("Chest", 79, 0);
+        Game.Run("key E");
+        Assert.Null(Item("Standard", 71));
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.Equal(5, Item("Chest", 0).amount);
+    }
+
+    [Fact]
+    public void AFurnaceWithFuelSmeltsItsInput()
+    {
+        PlaceAndOpen("Furnace");
+        Game.Run("key E");
+        Give("Cobble_Block 2");
+        Give("Coal 2");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Click("Furnace", 71, 3, 70, 19);
+        // The furnace counts Epoch.Day * Epoch.DayCount, so the clock is put on day 1 and run fast.
+        Assert.True(Game.WaitUntil(() => { Epoch.DayCount = 1; Epoch.Day += 10; return Item("Furnace", 14) != null; }));
+        Assert.Equal(new[] { 1, 1 }, new[] { Item("Furnace", 3).amount, Item("Furnace", 19).amount });
+    }
+
+    [Fact]
+    public void QDropsTheSelectedHotbarItem()
+    {
+        Game.PlayNewWorld("Drop");
+        Give("Oak_Plank_Block 3");
+        Game.Run("key Alpha1");
+        Game.Run("key Q");
+        Assert.Null(Item("Standard", 71));
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<FloatingItemEntity>() != null, 5));
+    }
+}

@@ -1,0 +1,176 @@
+using System.Linq;
+using SubsistionInternal;
+using Torlelix.Core;
+using Torlelix.FloatingOrigin;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PlayerTests
+{
+    static Transform Body => PlayerRef.transform;
+    static bool Grounded => Body.GetComponent<CharacterController>().isGrounded;
+    static int X => Mathf.RoundToInt(Body.position.x) - Origin.worldX;
+    static int Z => Mathf.RoundToInt(Body.position.z) - Origin.worldZ;
+    static int Ground => Mathf.RoundToInt(Body.position.y - 1.5f) - Origin.worldY;
+    static int Eyes => Mathf.RoundToInt(PlayerRef.head.position.y) - Origin.worldY;
+
+    // A new world with a fixed seed, so the ground under the spawn is dry land; full health.
+    static void Play(string world)
+    {
+        Game.Start();
+        foreach (string command in new[] { "click Singleplayer", "click Create World", "type Name " + world, "type Seed 7", "click Create", "click " + world })
+            Game.Run(command);
+        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && !LoadingScreen.instance.loadingScreen.activeSelf && Grounded, 90));
+        Subsistion.RestoreHealth();
+    }
+
+    static void Give(string what)
+    {
+        Game.Run("key T");
+        Game.Run("type Message /give " + what);
+        Game.Run("key Return");
+    }
+
+    static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
+
+    // A dirt block two cells ahead at eye height with air before it: the right button's target.
+    static void Wall()
+    {
+        World.EditBlock(X, Eyes, Z + 2, 1);
+        World.EditBlock(X, Eyes, Z + 1, 0);
+    }
+
+    static void Lift(float height)
+    {
+        Body.position += new Vector3(0, height, 0);
+        Assert.True(Game.WaitUntil(() => !Grounded) && Game.WaitUntil(() => Grounded));
+    }
+
+    [Fact]
+    public void WMovesThePlayerAndSpaceJumps()
+    {
+        Play("walk");
+        for (int y = 0; y < 2; y++)
+            for (int z = 1; z < 4; z++)
+                World.EditBlock(X, Ground + 1 + y, Z + z, 0);
+        Vector3 start = Body.position;
+
+        Game.Run("key W 30");
+        Assert.InRange(Body.position.z - start.z, 1.5f, 2.5f);
+        Assert.Equal(start.x, Body.position.x, 3);
+
+        Assert.True(Game.WaitUntil(() => Grounded));
+        float ground = Body.position.y;
+        Game.Run("key Space 10");
+        Assert.True(Body.position.y > ground + 0.8f);
+        Assert.True(Game.WaitUntil(() => Grounded));
+        Assert.Equal(ground, Body.position.y, 3);
+        Assert.Equal(20, SubsistionHealthManager.health);
+    }
+
+    [Fact]
+    public void AFallOfMoreThanFourBlocksCostsHealth()
+    {
+        Play("fall");
+        Lift(3);
+        Assert.Equal(20, SubsistionHealthManager.health);
+        Lift(10);
+        Assert.InRange(SubsistionHealthManager.health, 14, 15);
+    }
+
+    [Fact]
+    public void HoldingTheLeftButtonBreaksDirtAfterItsDigTimeAndPicksItUp()
+    {
+        Play("dig");
+        int x = X, y = Ground, z = Z;
+        World.EditBlock(x, y, z, 1);
+        Game.Run("look 0 -1000");
+
+        Game.Run("mouse 0 30");
+        Assert.Equal(1, World.data[x, y, z]);
+        Game.Run("mouse 0 50");
+        Assert.Equal(0, World.data[x, y, z]);
+        Assert.True(Game.WaitUntil(() => Held(1, true) == 1));
+    }
+
+    [Fact]
+    public void ABlockTheHandCannotCollectBreaksWithoutADrop()
+    {
+        Play("stone");
+        int x = X, y = Ground, z = Z;
+        World.EditBlock(x, y, z, 6);
+        Game.Run("look 0 -1000");
+
+        Game.Run("mouse 0 245");
+        Assert.Equal(0, World.data[x, y, z]);
+        Game.Run("wait 3");
+        Assert.Equal(0, Held(4, true) + Held(6, true));
+    }
+
+    [Fact]
+    public void TheRightButtonPlacesTheSelectedBlockAndOpensACraftingTable()
+    {
+        Play("place");
+        Give("CraftingTable_Block 1");
+        Wall();
+        Game.Run("key Alpha1");
+
+        Game.Run("mouse 1");
+        Assert.Equal(8, World.data[X, Eyes, Z + 1]);
+        Assert.Equal(0, Held(8, true));
+        Assert.False(InventoryMenuController.menuActive);
+
+        Game.Run("mouse 1");
+        Assert.True(InventoryMenuController.instance.Crafting.rootObject.activeSelf);
+    }
+
+    [Fact]
+    public void ATorchIsPlacedWithTheRightButton()
+    {
+        Play("torch");
+        Give("Torch 4");
+        Wall();
+        Game.Run("key Alpha1");
+
+        Game.Run("mouse 1");
+        Assert.Equal(20, World.data[X, Eyes, Z + 1]);
+        Assert.Equal(3, Held(8, false));
+    }
+
+    [Fact]
+    public void HealthAtZeroDropsTheInventoryAndRespawnsThePlayer()
+    {
+        Play("death");
+        Give("Dirt_Block 5");
+        Assert.Equal(5, Held(1, true));
+
+        Subsistion.DecreaseHealth(19);
+        Assert.False(LoadingScreen.instance.loadingScreen.activeSelf);
+        Subsistion.DecreaseHealth(1);
+
+        Assert.True(LoadingScreen.instance.loadingScreen.activeSelf);
+        Assert.Equal(20, SubsistionHealthManager.health);
+        Assert.Equal(0, Held(1, true));
+        Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<FloatingItemEntity>() != null));
+        Assert.True(Game.WaitUntil(() => !LoadingScreen.instance.loadingScreen.activeSelf, 90));
+    }
+
+    [Fact]
+    public void TheDayClockFollowsTheServerAndTheSkyAndLightTurnToNight()
+    {
+        Play("night");
+        Welkien sky = Object.FindObjectOfType<Welkien>();
+        Color day = sky.sky;
+        float light = WelkienLighting.instance.ambientLevel;
+
+        Epoch.Day = 1100;
+        Game.Run("wait 0.2");
+        Assert.False(Config.Runtime.Values.IsDay);
+        Assert.True(sky.sky.b < day.b / 2 && WelkienLighting.instance.ambientLevel < light / 2);
+        Assert.Equal(sky.sky, sky.GetComponent<MeshFilter>().mesh.colors[0]);
+
+        Assert.True(Game.WaitUntil(() => Epoch.Day < 1000, 40));
+        Assert.True(Config.Runtime.Values.IsDay);
+    }
+}
