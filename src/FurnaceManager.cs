@@ -116,11 +116,11 @@ public class FurnaceManager : MonoBehaviour
     {
         get
         {
-            if (ItemIndex.Get(fuelSlot.data.Id).FuelStrength != 0f)
+            if (FurnaceFunctions.GetStrength(fuelSlot.data) != 0f)
             {
                 // E.g. FuelStrength 8 gives 1024 / 8 = 128 clock units; a strength of 0 falls back
                 // to 1024.
-                return 1024f / ItemIndex.Get(fuelSlot.data.Id).FuelStrength;
+                return 1024f / FurnaceFunctions.GetStrength(fuelSlot.data);
             }
             return 1024f;
         }

@@ -1,7 +1,8 @@
 /*
- * The stack carried between clicks, drawn the way a slot draws its item.
+ * The stack carried between clicks, drawn at the cursor the way a slot draws its item.
  */
 using System;
+using UnityEngine;
 
 public class InventorySelector : InventorySlot
 {
@@ -18,5 +19,10 @@ public class InventorySelector : InventorySlot
     {
         instance = this;
         base.Awake();
+    }
+
+    void Update()
+    {
+        transform.position = Input.mousePosition;
     }
 }

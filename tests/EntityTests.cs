@@ -96,7 +96,7 @@ public class EntityTests
             foreach (ZombieEntity zombie in All<ZombieEntity>())
                 spawned.TryAdd(zombie, zombie.transform.position);
             return spawned.Count >= 3;
-        }, 90));
+        }, 90), "zombies: " + spawned.Count);
         Assert.False(Config.Runtime.Values.IsDay);
         foreach (Vector3 at in spawned.Values)
         {

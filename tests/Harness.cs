@@ -11,7 +11,17 @@ public static class Game
 
     static Game()
     {
-        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Scenes.StopServer();
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+        {
+            Scenes.StopServer();
+            Delete(folder);
+        };
+    }
+
+    static void Delete(string path)
+    {
+        if (path != null)
+            try { Directory.Delete(path, true); } catch (IOException) { }
     }
 
     public static void Start()
@@ -22,8 +32,7 @@ public static class Game
         folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Directory.SetCurrentDirectory(folder);
-        if (previous != null)
-            try { Directory.Delete(previous, true); } catch (IOException) { }
+        Delete(previous);
         Scenes.Register();
         Host.Start("Title");
         GameConsole.Frame();

@@ -18,7 +18,7 @@ public class InventoryTests
         Game.Run("key T");
         Game.Run("type Message /give " + what);
         Game.Run("key Return");
-        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<ChatManager>().messageField.text == "", 5));
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<ChatManager>().messageField.text == ""));
     }
 
     static void Click(string manager, params int[] slots)
@@ -41,7 +41,7 @@ public class InventoryTests
         Game.Run("mouse 1");
         Assert.Null(Item("Standard", 71));
         Game.Run("mouse 1");
-        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
     }
 
     [Fact]
@@ -123,7 +123,7 @@ public class InventoryTests
         Give("Oak_Plank_Block 3");
         Give("Stick 2");
         Game.Run("mouse 1");
-        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Click("Crafting", 71, -2, -3, -4, 70, -11, -19);
         Assert.Equal("Wooden Pickaxe", Item("Crafting", 14).Name);
         Click("Crafting", 14, 71);
@@ -138,12 +138,12 @@ public class InventoryTests
         Game.Run("key E");
         Give("Oak_Plank_Block 5");
         Game.Run("mouse 1");
-        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Click("Chest", 79, 0);
         Game.Run("key E");
         Assert.Null(Item("Standard", 71));
         Game.Run("mouse 1");
-        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Assert.Equal(5, Item("Chest", 0).amount);
     }
 
@@ -155,7 +155,7 @@ public class InventoryTests
         Give("Cobble_Block 2");
         Give("Coal 2");
         Game.Run("mouse 1");
-        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive, 5));
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Click("Furnace", 71, 3, 70, 19);
         // The furnace counts Epoch.Day * Epoch.DayCount, so the clock is put on day 1 and run fast.
         Assert.True(Game.WaitUntil(() => { Epoch.DayCount = 1; Epoch.Day += 10; return Item("Furnace", 14) != null; }));
@@ -170,6 +170,6 @@ public class InventoryTests
         Game.Run("key Alpha1");
         Game.Run("key Q");
         Assert.Null(Item("Standard", 71));
-        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<FloatingItemEntity>() != null, 5));
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectOfType<FloatingItemEntity>() != null));
     }
 }

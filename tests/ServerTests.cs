@@ -119,4 +119,45 @@ public class ServerTests
         }
         finally { server.Kill(); }
     }
+
+    static string Slot(string text)
+    {
+        string screen = Game.Run("show");
+        int end = screen.IndexOf("] " + text);
+        return end < 0 ? null : screen.Substring(screen.LastIndexOf('[', end) + 1, end - screen.LastIndexOf('[', end) - 1);
+    }
+
+    [Fact]
+    public void AWorldLeftAndPlayedAgainKeepsItsEditsChestsAndThePlayer()
+    {
+        Game.PlayNewWorld("Kept");
+        Game.Run("key W 20");
+        Chat("/give Oak_Plank_Block 2");
+        Chat("/give Sandstone_Block 5");
+        Chat("/give Chest_Block 1");
+        Game.Run("key Alpha3");
+        Game.Run("look 0 -30");
+        Game.Run("mouse 1");
+        Game.Run("wait 0.5");
+        Game.Run("mouse 1");
+        Game.Run("wait 1");
+        Console.Error.WriteLine("DEBUG " + BitConverter.ToString(File.ReadAllBytes("Worlds/Kept/area/edits")) + Game.Run("show") + PlayerRef.transform.position + PlayerRef.head.forward);
+        Assert.True(Game.WaitUntil(() => Slot("Sandstone Block 5")?.StartsWith("ChestInventoryManager") == true, 5));
+        Game.Run("click " + Slot("Sandstone Block 5") + " shift");
+        Game.Run("key Escape");
+        Vector3 position = PlayerRef.transform.position;
+        Game.Run("key Escape");
+        Game.Run("click Leave");
+        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Title"));
+
+        Game.Run("click Singleplayer");
+        Game.Run("click Kept");
+        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && !LoadingScreen.instance.loadingScreen.activeSelf, 60));
+        Assert.True(Vector3.Distance(position, PlayerRef.transform.position) < 0.1f);
+        Assert.NotNull(Slot("Oak Plank Block 2"));
+        Assert.Null(Slot("Sandstone Block 5"));
+        Game.Run("look 0 -30");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => Slot("Sandstone Block 5")?.StartsWith("ChestInventoryManager") == true, 5));
+    }
 }

@@ -62,8 +62,8 @@ public static class GameScene
         damage.bubbleDisplay = Obj("Air", hud.transform, false);
         damage.bubbleSlider = Add<Slider>("Air Bar", damage.bubbleDisplay.transform);
         damage.bubbleSlider.maxValue = 20;
-        damage.drownEffect = Add<Image>("Drown Effect", canvas.transform).gameObject;
-        damage.smotherEffect = Add<Image>("Smother Effect", canvas.transform).gameObject;
+        damage.drownEffect = Overlay("Drown Effect", "drowning", canvas.transform);
+        damage.smotherEffect = Overlay("Smother Effect", "smothering", canvas.transform);
         damage.drownEffect.SetActive(false);
         damage.smotherEffect.SetActive(false);
         SmotherEffect smother = go.AddComponent<SmotherEffect>();
@@ -77,9 +77,7 @@ public static class GameScene
         HotbarInventoryManager hotbar = Add<HotbarInventoryManager>("Hotbar", hud.transform);
         hotbar.rootObject = Obj("Hotbar Slots", hotbar.transform, false);
         hotbar.highlight = Add<Image>("Hotbar Highlight", hotbar.transform).transform;
-        Texture2D slot = Texture("slot", 32, 32);
-        hotbar.overrideSlotTexture = Sprite.Create(slot, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f), 1);
-        hotbar.overrideSlotTexture.name = "slot";
+        hotbar.overrideSlotTexture = Picture("slot");
 
         InventoryMenuController inventories = Add<InventoryMenuController>("Inventory", canvas.transform);
         inventories.objectsToHide = new[] { hud };
@@ -164,6 +162,20 @@ public static class GameScene
         {
             colorKeys = new[] { new GradientColorKey(dusk, 0), new GradientColorKey(day, 0.25f), new GradientColorKey(dusk, 0.5f), new GradientColorKey(night, 0.75f), new GradientColorKey(dusk, 1) }
         };
+    }
+
+    static Sprite Picture(string name)
+    {
+        Sprite sprite = Sprite.Create(Texture(name, 32, 32), new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f), 1);
+        sprite.name = name;
+        return sprite;
+    }
+
+    static GameObject Overlay(string name, string picture, Transform parent)
+    {
+        Image image = Add<Image>(name, parent);
+        image.sprite = Picture(picture);
+        return image.gameObject;
     }
 
     static T Inventory<T>(Transform parent) where T : InventoryManager
