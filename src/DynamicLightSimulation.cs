@@ -50,20 +50,20 @@ public class DynamicLightSimulation : MonoBehaviour
 
         var nearest = columns.Values.SelectMany(c => c).OrderBy(l => (l.pos - player).sqrMagnitude)
             .Take(DynamicLightManager.noLightSim ? 0 : lightMax).ToArray();
-        for (int i = 0; i < Mathf.Max(nearest.Length, lights.Count); i++)
+        while (lights.Count < nearest.Length)
         {
-            if (i == lights.Count)
-            {
-                var light = new GameObject("Dynamic Light").AddComponent<Light>();
-                light.transform.SetParent(transform);
-                lights.Add(light);
-            }
+            var light = new GameObject("Dynamic Light").AddComponent<Light>();
+            light.transform.SetParent(transform);
+            // Every block light reaches as far as the torch item (8) does.
+            light.range = ItemLightInfo.LightRange(8);
+            lights.Add(light);
+        }
+        for (int i = 0; i < lights.Count; i++)
+        {
             lights[i].enabled = i < nearest.Length;
-            if (i >= nearest.Length)
+            if (!lights[i].enabled)
                 continue;
             lights[i].transform.position = Origin.OffsetToUnity(nearest[i].pos);
-            lights[i].range = ItemLightInfo.LightRange(8);
-            // The torch block shines as the torch item (8) does.
             string hex = nearest[i].id == 20 ? ItemLightInfo.LightColorHex(8) : testLightColors[nearest[i].id];
             if (ColorUtility.TryParseHtmlString(hex, out Color color))
                 lights[i].color = color;

@@ -15,11 +15,7 @@ public class FirstPersonPlayerController : MonoBehaviour
 {
     public bool touchMode;
 
-    public float walkSpeed = 4.3f;
-    public float jumpSpeed = 7.8f;
-    public float gravity = 24f;
-    public float lookSpeed = 2f;
-    public float reach = 5f;
+    const float walkSpeed = 4.3f, jumpSpeed = 7.8f, gravity = 24f, lookSpeed = 2f, reach = 5f;
 
     CharacterController controller;
     float pitch;
@@ -66,7 +62,8 @@ public class FirstPersonPlayerController : MonoBehaviour
         }
 
         fallSpeed = controller.isGrounded && fallSpeed < 0 ? -1f : fallSpeed - gravity * Time.deltaTime;
-        controller.Move((move + Vector3.up * fallSpeed + Knockback.forceCache) * Time.deltaTime);
+        if ((controller.Move((move + Vector3.up * fallSpeed + Knockback.forceCache) * Time.deltaTime) & CollisionFlags.Above) != 0)
+            fallSpeed = 0;
         Knockback.forceCache -= Knockback.forceCache * Mathf.Clamp(4f * Time.deltaTime, 0, 1);
 
         if (!left)

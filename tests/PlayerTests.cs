@@ -30,6 +30,7 @@ public class PlayerTests
         Game.Run("key T");
         Game.Run("type Message /give " + what);
         Game.Run("key Return");
+        Game.Run("wait 0.2");
     }
 
     static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
@@ -170,7 +171,6 @@ public class PlayerTests
         Assert.True(sky.sky.b < day.b / 2 && WelkienLighting.instance.ambientLevel < light / 2);
         Assert.Equal(sky.sky, sky.GetComponent<MeshFilter>().mesh.colors[0]);
 
-        Assert.True(Game.WaitUntil(() => Epoch.Day < 1000, 40));
-        Assert.True(Config.Runtime.Values.IsDay);
+        Assert.True(Game.WaitUntil(() => Epoch.Day < 1000 && Config.Runtime.Values.IsDay, 40));
     }
 }

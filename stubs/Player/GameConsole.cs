@@ -12,6 +12,11 @@ using UnityEngine.UI;
 public static class GameConsole
 {
     public static bool QuitRequested;
+
+    /// <summary>
+    /// Frames run after each action, enough for what it set going to show (a scene load, the chat's 0.1 s delay).
+    /// </summary>
+    const int Settle = 8;
     static readonly Stopwatch clock = Stopwatch.StartNew();
     static double next;
 
@@ -49,7 +54,7 @@ public static class GameConsole
                 case "mouse": return Hold(words, () => int.Parse(words[1]), (b, down) => Host.SetMouseButton((int)b, down));
                 case "look":
                     Host.MoveMouse(float.Parse(words[1]), float.Parse(words[2]));
-                    Frames(2);
+                    Frames(Settle);
                     return "";
                 case "wait":
                     Frames((int)Math.Round(double.Parse(words[1]) * 60));
@@ -73,7 +78,7 @@ public static class GameConsole
         set(what, true);
         Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
         set(what, false);
-        Frames(2);
+        Frames(Settle);
         return "";
     }
 
@@ -84,7 +89,7 @@ public static class GameConsole
             return "no field '" + field + "'";
         input.text = text;
         input.onEndEdit.Invoke(input.text);
-        Frames(2);
+        Frames(Settle);
         return "";
     }
 
@@ -102,7 +107,7 @@ public static class GameConsole
         button.onClick.Invoke();
         Host.SetMouseButton(1, false);
         Host.SetKey(KeyCode.LeftShift, false);
-        Frames(2);
+        Frames(Settle);
         return "";
     }
 
