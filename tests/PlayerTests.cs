@@ -25,21 +25,21 @@ public class PlayerTests
         Subsistion.RestoreHealth();
     }
 
-    static void Give(string what)
+    static void Say(string command)
     {
         Game.Run("key T");
-        Game.Run("type Message /give " + what);
+        Game.Run("type Message " + command);
         Game.Run("key Return");
         Game.Run("wait 0.2");
     }
 
     static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
 
-    // A dirt block two cells ahead at eye height with air before it: the right button's target.
+    // A dirt block two cells ahead at eye height, behind water, which the look passes through.
     static void Wall()
     {
         World.EditBlock(X, Eyes, Z + 2, 1);
-        World.EditBlock(X, Eyes, Z + 1, 0);
+        World.EditBlock(X, Eyes, Z + 1, 3);
     }
 
     static void Lift(float height)
@@ -113,7 +113,7 @@ public class PlayerTests
     public void TheRightButtonPlacesTheSelectedBlockAndOpensACraftingTable()
     {
         Play("place");
-        Give("CraftingTable_Block 1");
+        Say("/give CraftingTable_Block 1");
         Wall();
         Game.Run("key Alpha1");
 
@@ -130,7 +130,7 @@ public class PlayerTests
     public void ATorchIsPlacedWithTheRightButton()
     {
         Play("torch");
-        Give("Torch 4");
+        Say("/give Torch 4");
         Wall();
         Game.Run("key Alpha1");
 
@@ -140,10 +140,23 @@ public class PlayerTests
     }
 
     [Fact]
+    public void ALeftClickAttacksTheCreatureLookedAt()
+    {
+        Play("pig");
+        Say("/summon pig");
+        // It is summoned three blocks above and falls onto the player's cell.
+        Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<PigEntity>() is PigEntity pig && pig.transform.position.y < Body.position.y));
+        Game.Run("look 0 -1000");
+
+        Game.Run("mouse 0");
+        Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<PigEntity>().HP == 9));
+    }
+
+    [Fact]
     public void HealthAtZeroDropsTheInventoryAndRespawnsThePlayer()
     {
         Play("death");
-        Give("Dirt_Block 5");
+        Say("/give Dirt_Block 5");
         Assert.Equal(5, Held(1, true));
 
         Subsistion.DecreaseHealth(19);

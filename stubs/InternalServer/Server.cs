@@ -165,7 +165,7 @@ public static partial class Server
             double seconds = clock.Elapsed.TotalSeconds;
             tcp.Send(23, Packet((float)(seconds % 1440), (int)(seconds / 1440)).ToArray());
         });
-        tcp.AddPacket(24, data => { Console.Error.WriteLine("DEBUGSRV 24"); OpenStore(tcp, data, "chest", 25, GZipCompression.Compress(new byte[64])); });
+        tcp.AddPacket(24, data => OpenStore(tcp, data, "chest", 25, GZipCompression.Compress(new byte[64])));
         tcp.AddPacket(30, data => OpenStore(tcp, data, "furnace", 29, new byte[0]));
         tcp.AddPacket(26, data => SaveStore(data, "chest"));
         tcp.AddPacket(31, data => SaveStore(data, "furnace"));

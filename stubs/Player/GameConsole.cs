@@ -15,6 +15,7 @@ public static class GameConsole
 
     /// <summary>
     /// Frames run after each action, enough for what it set going to show (a scene load, the chat's 0.1 s delay).
+    /// Typing runs none: the key that ends an edit (Return in the chat) comes in the same instant.
     /// </summary>
     const int Settle = 8;
     static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -89,7 +90,6 @@ public static class GameConsole
             return "no field '" + field + "'";
         input.text = text;
         input.onEndEdit.Invoke(input.text);
-        Frames(Settle);
         return "";
     }
 
