@@ -1,4 +1,4 @@
-// The game server stand-in through the game: hosting a world, a second client by address, a taken name, a world kept between plays.
+// The game server stand-in through the game: hosting a world, a second client by address, a taken name, a world kept between plays; then the rules they rest on (status ping, terrain, requests, entities).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -10,17 +10,35 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class ServerTests
+public class ServerTests : IDisposable
 {
+    Process server;
+
+    public void Dispose()
+    {
+        server?.Kill();
+    }
+
+    // The server started by hand in the game's working folder, as README says, for the world Worlds/Remote.
+    int StartServer()
+    {
+        Game.Start();
+        int port = new System.Random().Next(20000, 30000);
+        File.WriteAllLines("server.conf", new[] { "HOST_ADDRESS=0.0.0.0", "HOST_TCP_PORT=" + port, "HOST_UDP_PORT=" + (port + 1), "WORLD_NAME=Worlds/Remote" });
+        server = Process.Start("dotnet", Path.Combine(AppContext.BaseDirectory, "InternalServer", "InternalServer.dll"));
+        Assert.True(Game.WaitUntil(() => File.Exists("init")));
+        return port;
+    }
+
     // A second client that joins by address and speaks the protocol as the game does; what it receives is kept as (id, payload).
-    static BlitClient Join(string name, int port, List<(int, BlitPacket)> received)
+    static BlitClient Join(string name, int port, List<(int, BlitPacket)> received, byte[] skin = null)
     {
         var socket = new TcpClient("localhost", port);
         var stream = socket.GetStream();
         NetworkFunctions.SendOne(stream, 1);
         var hello = new BlitPacket();
         hello.Append(name);
-        hello.Append("");
+        hello.Append(skin == null ? "" : "skin of " + name);
         hello.Append(Application.version);
         NetworkFunctions.Send(stream, hello.ToArray());
         var reply = new BlitPacket(NetworkFunctions.Recv(stream));
@@ -28,15 +46,33 @@ public class ServerTests
             return null;
         if (reply.GetInt32() == 1)
         {
-            NetworkFunctions.Send(stream, new byte[0]);
+            NetworkFunctions.Send(stream, skin ?? new byte[0]);
             NetworkFunctions.RecvOne(stream);
         }
         NetworkFunctions.SendOne(stream, 1);
         var client = new BlitClient { useCallBacks = true };
-        foreach (int id in new[] { 0, 1, 7, 28 })
-            client.AddPacket(id, data => received.Add((id, new BlitPacket(data))));
+        for (int id = 0; id <= 40; id++)
+        {
+            int packetId = id;
+            client.AddPacket(id, data => received.Add((packetId, new BlitPacket(data))));
+        }
         client.Consign(socket, stream);
         return client;
+    }
+
+    static byte[] Packet(params object[] values)
+    {
+        var packet = new BlitPacket();
+        foreach (var value in values)
+        {
+            if (value is string text) packet.Append(text);
+            else if (value is int number) packet.Append(number);
+            else if (value is float real) packet.Append(real);
+            else if (value is ushort block) packet.Append(block);
+            else if (value is ulong entity) packet.Append(entity);
+            else packet.Append((byte[])value);
+        }
+        return packet.ToArray();
     }
 
     static bool Received(BlitClient client, List<(int, BlitPacket)> received, int id, Func<BlitPacket, bool> match)
@@ -96,28 +132,20 @@ public class ServerTests
     [Fact]
     public void ASecondClientWithANameAlreadyOnlineIsRefused()
     {
-        Game.Start();
-        int port = new System.Random().Next(20000, 30000);
-        File.WriteAllLines("server.conf", new[] { "HOST_ADDRESS=0.0.0.0", "HOST_TCP_PORT=" + port, "HOST_UDP_PORT=" + (port + 1), "WORLD_NAME=Worlds/Remote" });
-        using var server = Process.Start("dotnet", Path.Combine(AppContext.BaseDirectory, "InternalServer", "InternalServer.dll"));
-        try
-        {
-            Assert.True(Game.WaitUntil(() => File.Exists("init")));
-            Assert.NotNull(Join("Billard", port, new List<(int, BlitPacket)>()));
+        int port = StartServer();
+        Assert.NotNull(Join("Billard", port, new List<(int, BlitPacket)>()));
 
-            Game.Run("click Multiplayer");
-            Game.Run("click Direct Connect");
-            Game.Run("type Address localhost");
-            Game.Run($"type Port {port}.{port + 1}");
-            Game.Run("click Connect");
-            Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Error"));
-            Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("Username taken!")));
-            string screen = Game.Run("show");
-            Assert.Contains("A player named Billard is already on this server.", screen);
-            Game.Run("click Back to Title");
-            Assert.StartsWith("Scene: Title", Game.Run("show"));
-        }
-        finally { server.Kill(); }
+        Game.Run("click Multiplayer");
+        Game.Run("click Direct Connect");
+        Game.Run("type Address localhost");
+        Game.Run($"type Port {port}.{port + 1}");
+        Game.Run("click Connect");
+        Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("Username taken!")));
+        string screen = Game.Run("show");
+        Assert.StartsWith("Scene: Error", screen);
+        Assert.Contains("A player named Billard is already on this server.", screen);
+        Game.Run("click Back to Title");
+        Assert.StartsWith("Scene: Title", Game.Run("show"));
     }
 
     static string Slot(string text)
@@ -157,5 +185,100 @@ public class ServerTests
         Game.Run("look 0 -30");
         Game.Run("mouse 1");
         Assert.True(Game.WaitUntil(() => Slot("Sandstone Block 5")?.StartsWith("ChestInventoryManager") == true, 5));
+    }
+
+    [Fact]
+    public void TheServerCardShowsThePlayersOnline()
+    {
+        int port = StartServer();
+        Join("Other", port, new List<(int, BlitPacket)>());
+
+        Game.Run("click Multiplayer");
+        Game.Run("click Add Server");
+        Game.Run("type Name Remote");
+        Game.Run("type Address localhost");
+        Game.Run($"type Port {port}.{port + 1}");
+        Game.Run("click Add");
+        Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("| 1 Online"), 10));
+    }
+
+    [Fact]
+    public void ChunksHoldTheSeedTerrainWithTheEditsApplied()
+    {
+        int port = StartServer();
+        var received = new List<(int, BlitPacket)>();
+        BlitClient client = Join("Other", port, received);
+        client.Send(3, Packet(5, 70, 6, (ushort)4));
+        foreach (int y in new[] { -1, 2, 3, 4 })
+            client.Send(5, Packet(0, y, 0));
+        Assert.True(Game.WaitUntil(() => { client.RunCallBacks(); return received.FindAll(r => r.Item1 == 6).Count == 4; }, 10));
+
+        var blocks = new Dictionary<int, byte[]>();
+        foreach (var (id, packet) in received.FindAll(r => r.Item1 == 6))
+        {
+            var p = new BlitPacket(packet.ToArray());
+            Assert.Equal(0, p.GetInt32());
+            int y = p.GetInt32();
+            Assert.Equal(0, p.GetInt32());
+            blocks[y] = Bratevan.Compression.GZipCompression.Decompress(p.GetByteArray());
+        }
+        Func<int, int, int, ushort> at = (x, y, z) => BitConverter.ToUInt16(blocks[y >> 4], ((x & 15) + (z & 15) * 16 + (y & 15) * 256) * 2);
+        Assert.Equal(4, at(5, 70, 6));
+        for (int x = 0; x < 16; x++)
+            for (int z = 0; z < 16; z++)
+            {
+                int surface = 79;
+                while (at(x, surface, z) == 0 || at(x, surface, z) == 3 || at(x, surface, z) == 4)
+                    surface--;
+                Assert.InRange(surface, 48, 64);
+                Assert.Equal(2, at(x, surface, z));
+                for (int y = surface + 1; y <= 50; y++)
+                    Assert.Equal(3, at(x, y, z));
+                Assert.Equal(1, at(x, surface - 1, z));
+                Assert.Equal(6, at(x, 32, z));
+                Assert.Equal(26, at(x, -1, z));
+            }
+    }
+
+    [Fact]
+    public void RequestsAreAnsweredAndKeptAndHitsReachOnlyTheVictim()
+    {
+        int port = StartServer();
+        var first = new List<(int, BlitPacket)>();
+        var second = new List<(int, BlitPacket)>();
+        BlitClient a = Join("First", port, first, new byte[] { 1, 2, 3 });
+        BlitClient b = Join("Second", port, second);
+
+        a.Send(22, new byte[] { 1 });
+        Assert.True(Received(a, first, 23, p => p.GetSingle() < 1440 && p.GetInt32() == 0));
+        a.Send(31, Packet(1, 2, 3, new byte[] { 7, 7 }));
+        b.Send(30, Packet(1, 2, 3));
+        Assert.True(Received(b, second, 29, p => p.GetInt32() == 1 && p.GetInt32() == 2 && p.GetInt32() == 3 && p.GetByteArray().Length == 2));
+        b.Send(32, Packet("/nothing here"));
+        Assert.True(Received(b, second, 28, p => p.GetString() == "Unknown command: /nothing here"));
+        b.Send(8, Packet("skin of First"));
+        Assert.True(Received(b, second, 40, p => p.GetString() == "skin of First" && p.GetByteArray().Length == 3));
+        a.Send(34, Packet("Second", 3));
+        Assert.True(Received(b, second, 35, p => p.GetString() == "First" && p.GetString() == "Second" && p.GetInt32() == 3));
+        Assert.DoesNotContain(first, r => r.Item1 == 35);
+    }
+
+    [Fact]
+    public void EntitiesGetIdsFromTheServerReachLaterClientsAndPassOnWhenTheirOwnerLeaves()
+    {
+        int port = StartServer();
+        var first = new List<(int, BlitPacket)>();
+        var second = new List<(int, BlitPacket)>();
+        BlitClient a = Join("First", port, first);
+        a.Send(10, Packet(3, 1f, 60f, 2f, new byte[] { 9 }));
+        int owner = 0;
+        Assert.True(Received(a, first, 11, p => p.GetUInt64() == 1 && p.GetInt32() == 3 && (owner = p.GetInt32()) > 0));
+
+        BlitClient b = Join("Second", port, second);
+        Assert.True(Received(b, second, 11, p => p.GetUInt64() == 1 && p.GetInt32() == 3 && p.GetInt32() == owner && p.GetSingle() == 1f));
+        a.Close();
+        Assert.True(Received(b, second, 20, p => p.GetUInt64() == 1 && p.GetInt32() > owner));
+        b.Send(12, Packet((ulong)1));
+        Assert.True(Received(b, second, 13, p => p.GetUInt64() == 1));
     }
 }
