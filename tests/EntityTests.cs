@@ -47,7 +47,7 @@ public class EntityTests
         Assert.True(Game.WaitUntil(() => pig.GetComponent<Rigidbody>().velocity.y == 0));
         for (int hp = 9; hp >= 0; hp--)
         {
-            pig.transform.position = PlayerRef.head.position + PlayerRef.head.forward * 2;
+            pig.transform.position = PlayerRef.head.position + PlayerRef.head.forward * 3;
             Game.Run("mouse 0");
             Assert.True(Game.WaitUntil(() => pig.HP == hp, 2));
         }

@@ -23,8 +23,11 @@ public class ServerTests : IDisposable
     int StartServer()
     {
         Game.Start();
-        int port = new System.Random().Next(20000, 30000);
-        File.WriteAllLines("server.conf", new[] { "HOST_ADDRESS=0.0.0.0", "HOST_TCP_PORT=" + port, "HOST_UDP_PORT=" + (port + 1), "WORLD_NAME=Worlds/Remote" });
+        var free = new TcpListener(System.Net.IPAddress.Any, 0);
+        free.Start();
+        int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        File.WriteAllLines("server.conf", new[] { "HOST_ADDRESS=0.0.0.0", "HOST_TCP_PORT=" + port, "HOST_UDP_PORT=" + port, "WORLD_NAME=Worlds/Remote" });
         server = Process.Start("dotnet", Path.Combine(AppContext.BaseDirectory, "InternalServer", "InternalServer.dll"));
         Assert.True(Game.WaitUntil(() => File.Exists("init")));
         return port;
@@ -138,7 +141,7 @@ public class ServerTests : IDisposable
         Game.Run("click Multiplayer");
         Game.Run("click Direct Connect");
         Game.Run("type Address localhost");
-        Game.Run($"type Port {port}.{port + 1}");
+        Game.Run($"type Port {port}.{port}");
         Game.Run("click Connect");
         Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("Username taken!")));
         string screen = Game.Run("show");
@@ -197,7 +200,7 @@ public class ServerTests : IDisposable
         Game.Run("click Add Server");
         Game.Run("type Name Remote");
         Game.Run("type Address localhost");
-        Game.Run($"type Port {port}.{port + 1}");
+        Game.Run($"type Port {port}.{port}");
         Game.Run("click Add");
         Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("| 1 Online"), 10));
     }
@@ -252,14 +255,16 @@ public class ServerTests : IDisposable
         a.Send(22, new byte[] { 1 });
         Assert.True(Received(a, first, 23, p => p.GetSingle() < 1440 && p.GetInt32() == 0));
         a.Send(31, Packet(1, 2, 3, new byte[] { 7, 7 }));
-        b.Send(30, Packet(1, 2, 3));
-        Assert.True(Received(b, second, 29, p => p.GetInt32() == 1 && p.GetInt32() == 2 && p.GetInt32() == 3 && p.GetByteArray().Length == 2));
+        a.Send(30, Packet(1, 2, 3));
+        Assert.True(Received(a, first, 29, p => p.GetInt32() == 1 && p.GetInt32() == 2 && p.GetInt32() == 3 && p.GetByteArray().Length == 2));
         b.Send(32, Packet("/nothing here"));
         Assert.True(Received(b, second, 28, p => p.GetString() == "Unknown command: /nothing here"));
         b.Send(8, Packet("skin of First"));
         Assert.True(Received(b, second, 40, p => p.GetString() == "skin of First" && p.GetByteArray().Length == 3));
         a.Send(34, Packet("Second", 3));
         Assert.True(Received(b, second, 35, p => p.GetString() == "First" && p.GetString() == "Second" && p.GetInt32() == 3));
+        a.Send(22, new byte[] { 1 });
+        Assert.True(Received(a, first, 23, p => first.FindAll(r => r.Item1 == 23).Count == 2));
         Assert.DoesNotContain(first, r => r.Item1 == 35);
     }
 
