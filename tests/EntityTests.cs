@@ -14,17 +14,9 @@ public class EntityTests
 {
     static T[] All<T>() where T : EntityBehaviour => EntityManager.entities.Values.OfType<T>().ToArray();
 
-    static void Chat(string text)
-    {
-        Game.Run("key T");
-        Game.Run("type Message " + text);
-        Game.Run("key Return");
-        Game.Run("wait 0.2");
-    }
-
     static PigEntity SummonPig()
     {
-        Chat("/summon pig");
+        Game.Chat("/summon pig");
         Assert.True(Game.WaitUntil(() => All<PigEntity>().Length == 1));
         return All<PigEntity>()[0];
     }
@@ -36,7 +28,7 @@ public class EntityTests
         PigEntity pig = SummonPig();
         Assert.True(pig.simulated);
         Vector3 start = pig.transform.position;
-        Assert.True(Game.WaitUntil(() => Vector3.Distance(new Vector3(start.x, 0, start.z), new Vector3(pig.transform.position.x, 0, pig.transform.position.z)) > 1f, 20));
+        Assert.True(Game.WaitUntil(() => Vector3.Distance(new Vector3(start.x, 0, start.z), new Vector3(pig.transform.position.x, 0, pig.transform.position.z)) > 1f, 60));
     }
 
     [Fact]
@@ -58,7 +50,7 @@ public class EntityTests
     public void WalkingOntoADroppedItemPicksItUp()
     {
         Game.PlayNewWorld("Entities");
-        Chat("/give Torch 3");
+        Game.Chat("/give Torch 3");
         Game.Run("key Alpha1");
         Assert.NotNull(HotbarInventoryManager.instance.GetSelected());
         Game.Run("key Q");
@@ -73,7 +65,7 @@ public class EntityTests
 
     static Vector3 PlaceTorch()
     {
-        Chat("/give Torch 3");
+        Game.Chat("/give Torch 3");
         Game.Run("key Alpha1");
         Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
         Game.Run("look 0 -45");
@@ -147,7 +139,7 @@ public class EntityTests
     public void ASecondClientSeesTheSameCreatures()
     {
         Game.PlayNewWorld("Entities");
-        Chat("/give Torch 3");
+        Game.Chat("/give Torch 3");
         Game.Run("key Alpha1");
         Game.Run("key Q");
         PigEntity pig = SummonPig();

@@ -55,15 +55,25 @@ public static class Game
         return true;
     }
 
-    public static void PlayNewWorld(string name)
+    // A fixed seed keeps the terrain the tests walk on the same: seed 7 puts dry land at the spawn.
+    public static void PlayNewWorld(string name, string seed = "7")
     {
         Start();
         Run("click Singleplayer");
         Run("click Create World");
         Run("type Name " + name);
+        Run("type Seed " + seed);
         Run("click Create");
         Run("click " + name);
         if (!WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && LoadingScreen.instance != null && !LoadingScreen.instance.loadingScreen.activeSelf, 60))
             throw new Exception("The world '" + name + "' did not load:\n" + Run("show"));
+    }
+
+    public static void Chat(string text)
+    {
+        Run("key T");
+        Run("type Message " + text);
+        Run("key Return");
+        Run("wait 0.2");
     }
 }

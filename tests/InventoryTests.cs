@@ -30,10 +30,7 @@ public class InventoryTests
     // A world whose seed puts dry ground in front of the player, where the block selected with key 1 is placed and then used.
     static void PlaceAndOpen(string kind)
     {
-        Game.Start();
-        foreach (string command in new[] { "click Singleplayer", "click Create World", "type Name Blocks", "type Seed 99949660", "click Create", "click Blocks" })
-            Game.Run(command);
-        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && !LoadingScreen.instance.loadingScreen.activeSelf, 60));
+        Game.PlayNewWorld("Blocks", "99949660");
         Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
         Give(kind + "_Block 1");
         Game.Run("key Alpha1");

@@ -18,19 +18,9 @@ public class PlayerTests
     // A new world with a fixed seed, so the ground under the spawn is dry land; full health.
     static void Play(string world)
     {
-        Game.Start();
-        foreach (string command in new[] { "click Singleplayer", "click Create World", "type Name " + world, "type Seed 7", "click Create", "click " + world })
-            Game.Run(command);
-        Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && !LoadingScreen.instance.loadingScreen.activeSelf && Grounded, 90));
+        Game.PlayNewWorld(world);
+        Assert.True(Game.WaitUntil(() => Grounded, 90));
         Subsistion.RestoreHealth();
-    }
-
-    static void Say(string command)
-    {
-        Game.Run("key T");
-        Game.Run("type Message " + command);
-        Game.Run("key Return");
-        Game.Run("wait 0.2");
     }
 
     static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
@@ -113,7 +103,7 @@ public class PlayerTests
     public void TheRightButtonPlacesTheSelectedBlockAndOpensACraftingTable()
     {
         Play("place");
-        Say("/give CraftingTable_Block 1");
+        Game.Chat("/give CraftingTable_Block 1");
         Wall();
         Game.Run("key Alpha1");
 
@@ -130,7 +120,7 @@ public class PlayerTests
     public void ATorchIsPlacedWithTheRightButton()
     {
         Play("torch");
-        Say("/give Torch 4");
+        Game.Chat("/give Torch 4");
         Wall();
         Game.Run("key Alpha1");
 
@@ -143,7 +133,7 @@ public class PlayerTests
     public void ALeftClickAttacksTheCreatureLookedAt()
     {
         Play("pig");
-        Say("/summon pig");
+        Game.Chat("/summon pig");
         // It is summoned three blocks above and falls onto the player's cell.
         Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<PigEntity>() is PigEntity pig && pig.transform.position.y < Body.position.y));
         Game.Run("look 0 -1000");
@@ -156,7 +146,7 @@ public class PlayerTests
     public void HealthAtZeroDropsTheInventoryAndRespawnsThePlayer()
     {
         Play("death");
-        Say("/give Dirt_Block 5");
+        Game.Chat("/give Dirt_Block 5");
         Assert.Equal(5, Held(1, true));
 
         Subsistion.DecreaseHealth(19);

@@ -90,13 +90,6 @@ public class ServerTests : IDisposable
         }, 10);
     }
 
-    static void Chat(string text)
-    {
-        Game.Run("key T");
-        Game.Run("type Message " + text);
-        Game.Run("key Return");
-    }
-
     [Fact]
     public void PlayingAWorldStartsTheServerAndJoinsIt()
     {
@@ -105,7 +98,7 @@ public class ServerTests : IDisposable
         Assert.True(File.Exists("init"));
         Assert.Contains("WORLD_NAME=Worlds/Hosted", File.ReadAllText("server.conf"));
         Assert.True(Network.Running);
-        Chat("hello");
+        Game.Chat("hello");
         Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("Billard: hello"), 5));
     }
 
@@ -123,7 +116,7 @@ public class ServerTests : IDisposable
         Vector3 moved = Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position);
         Assert.True(Received(second, received, 0, p => p.GetString() == "Billard" && Mathf.Abs(p.GetSingle() - moved.x) < 0.01f && p.GetSingle() != 0 && Mathf.Abs(p.GetSingle() - moved.z) < 0.01f));
 
-        Chat("hi there");
+        Game.Chat("hi there");
         Assert.True(Received(second, received, 28, p => p.GetString() == "Billard: hi there"));
 
         Game.Run("look 0 -100");
@@ -163,9 +156,9 @@ public class ServerTests : IDisposable
     {
         Game.PlayNewWorld("Kept");
         Game.Run("key W 20");
-        Chat("/give Oak_Plank_Block 2");
-        Chat("/give Sandstone_Block 5");
-        Chat("/give Chest_Block 1");
+        Game.Chat("/give Oak_Plank_Block 2");
+        Game.Chat("/give Sandstone_Block 5");
+        Game.Chat("/give Chest_Block 1");
         Game.Run("key Alpha3");
         Game.Run("look 0 -30");
         Game.Run("mouse 1");

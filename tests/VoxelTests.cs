@@ -26,12 +26,6 @@ public class VoxelTests
         return true;
     }
 
-    static void Chat(string text)
-    {
-        Game.Run("key T");
-        Game.Run("type Message " + text);
-    }
-
     // A second client that joins the same server as the game, as another player would.
     static BlitClient Join(string name)
     {
@@ -118,7 +112,7 @@ public class VoxelTests
         BlitClient second = Join("Second");
         Edit(second, 3001, 90, -1998, 4);
 
-        Chat("/tp 3000 30 -2000");
+        Game.Chat("/tp 3000 30 -2000");
         Assert.True(Game.WaitUntil(() => !Loading && Math.Abs(X - 3000) < 40 && Math.Abs(Z + 2000) < 40));
         Assert.True(Game.WaitUntil(AroundRendered));
         Assert.False(Solid(X, Feet, Z));
@@ -126,7 +120,7 @@ public class VoxelTests
         Assert.False(World.PositionIsLoaded(0, 56, 0));
         Assert.True(Game.WaitUntil(() => World.data[3001, 90, -1998] == 4));
 
-        Chat("/spawn");
+        Game.Chat("/spawn");
         Assert.True(Game.WaitUntil(() => !Loading && Math.Abs(X) < 40 && Math.Abs(Z) < 40));
         Assert.True(Game.WaitUntil(AroundRendered));
         Assert.Equal(0, Origin.worldX);
