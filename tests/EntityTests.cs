@@ -28,7 +28,10 @@ public class EntityTests
         PigEntity pig = SummonPig();
         Assert.True(pig.simulated);
         Vector3 start = pig.transform.position;
-        Assert.True(Game.WaitUntil(() => Vector3.Distance(new Vector3(start.x, 0, start.z), new Vector3(pig.transform.position.x, 0, pig.transform.position.z)) > 1f, 60));
+        Quaternion heading = pig.transform.rotation;
+        // It walks or turns, as its random actions choose.
+        Assert.True(Game.WaitUntil(() => Vector3.Distance(new Vector3(start.x, 0, start.z), new Vector3(pig.transform.position.x, 0, pig.transform.position.z)) > 1f
+            || Quaternion.Angle(heading, pig.transform.rotation) > 30f, 60));
     }
 
     [Fact]

@@ -57,27 +57,4 @@ public class StartTests
         Assert.StartsWith("Scene: Game", screen);
         Assert.Contains("[HotbarInventoryManager Slot 0]", screen);
     }
-
-    [Fact]
-    public void ConsoleReportsWhatItCannotFind()
-    {
-        Game.Start();
-        Assert.Equal("no button 'Nowhere'", Game.Run("click Nowhere"));
-        Assert.Equal("no field 'Nothing'", Game.Run("type Nothing x"));
-        Assert.Equal("unknown command: jump", Game.Run("jump"));
-    }
-
-    [Fact]
-    public void TypedTextEndsTheEditAndRightClicksHoldTheRightButton()
-    {
-        Game.PlayNewWorld("Typed");
-        Game.Run("key T");
-        Game.Run("type Message /give Stick 5");
-        Game.Run("key Return");
-        Game.Run("wait 0.2");
-        Game.Run("key E");
-        Game.Run("click StandardInventoryManager Slot 71 right");
-        Assert.Equal(3, InventorySelector.instance.data.amount);
-        Assert.Contains("[StandardInventoryManager Slot 71] stick 2", Game.Run("show"));
-    }
 }

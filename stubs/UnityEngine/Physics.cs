@@ -29,7 +29,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        const float eps = 1e-4f;
+        internal const float eps = 1e-4f;
 
         public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity) => Raycast(ray, out RaycastHit hit, maxDistance);
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) => Raycast(new Ray(origin, direction), maxDistance);
@@ -112,7 +112,7 @@ namespace UnityEngine
         }
 
         static bool Within(Transform t, Transform self) => t != null && (t == self || Within(t.parent, self));
-        static bool Over(Bounds a, Bounds b, int i) => a.min[i] < b.max[i] - eps && a.max[i] > b.min[i] + eps;
+        internal static bool Over(Bounds a, Bounds b, int i) => a.min[i] < b.max[i] - eps && a.max[i] > b.min[i] + eps;
     }
 
     public struct Bounds
@@ -380,6 +380,15 @@ namespace UnityEngine
                 return;
             BoxCollider[] boxes = GetComponentsInChildren<BoxCollider>();
             Bounds body = boxes.Length > 0 ? boxes[0].bounds : new Bounds(transform.position, Vector3.one * 0.1f);
+            // A body moved into a step (Translate) is pushed up onto it, as the engine pushes bodies out of colliders.
+            float lift = 0;
+            foreach (Bounds o in Physics.Obstacles(body, gameObject))
+                if (o.max.y - o.min.y < Physics.eps && o.max.y > body.min.y + Physics.eps && o.max.y < (body.min.y + body.max.y) / 2
+                    && Physics.Over(body, o, 0) && Physics.Over(body, o, 2))
+                    lift = Math.Max(lift, o.max.y - body.min.y);
+            transform.position += new Vector3(0, lift, 0);
+            body.min.y += lift;
+            body.max.y += lift;
             Vector3 want = velocity * dt, made = Physics.Sweep(body, want, gameObject);
             transform.position += made;
             bool hit = false;
