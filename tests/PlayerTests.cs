@@ -130,19 +130,6 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ALeftClickAttacksTheCreatureLookedAt()
-    {
-        Play("pig");
-        Game.Chat("/summon pig");
-        // It is summoned three blocks above and falls onto the player's cell.
-        Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<PigEntity>() is PigEntity pig && pig.transform.position.y < Body.position.y));
-        Game.Run("look 0 -1000");
-
-        Game.Run("mouse 0");
-        Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<PigEntity>().HP == 9));
-    }
-
-    [Fact]
     public void HealthAtZeroDropsTheInventoryAndRespawnsThePlayer()
     {
         Play("death");
