@@ -102,26 +102,9 @@ public class EntityTests
     // A second client that joins the game's server as another player would; what it receives is kept as (id, payload).
     static BlitClient Join(List<(int id, byte[] data)> received)
     {
-        var socket = new TcpClient("localhost", Config.Runtime.Values.ServerTcpPort);
-        var stream = socket.GetStream();
-        NetworkFunctions.SendOne(stream, 1);
-        var hello = new BlitPacket();
-        hello.Append("Second");
-        hello.Append("");
-        hello.Append(Application.version);
-        NetworkFunctions.Send(stream, hello.ToArray());
-        var reply = new BlitPacket(NetworkFunctions.Recv(stream));
-        reply.GetInt32();
-        if (reply.GetInt32() == 1)
-        {
-            NetworkFunctions.Send(stream, new byte[0]);
-            NetworkFunctions.RecvOne(stream);
-        }
-        NetworkFunctions.SendOne(stream, 1);
-        var client = new BlitClient { useCallBacks = true };
+        BlitClient client = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         foreach (int id in new[] { 11, 14, 17 })
             client.AddPacket(id, data => received.Add((id, data)));
-        client.Consign(socket, stream);
         return client;
     }
 

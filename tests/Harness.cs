@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
+using BlitzBit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -75,5 +77,30 @@ public static class Game
         Run("type Message " + text);
         Run("key Return");
         Run("wait 0.2");
+    }
+
+    // A second player that joins a server by address through the game's handshake, sending the skin when the server asks; null when refused.
+    public static BlitClient Join(string name, int port, string hash = "", byte[] skin = null)
+    {
+        var socket = new TcpClient("localhost", port);
+        var stream = socket.GetStream();
+        NetworkFunctions.SendOne(stream, 1);
+        var hello = new BlitPacket();
+        hello.Append(name);
+        hello.Append(hash);
+        hello.Append(Application.version);
+        NetworkFunctions.Send(stream, hello.ToArray());
+        var reply = new BlitPacket(NetworkFunctions.Recv(stream));
+        if (reply.GetInt32() == -1)
+            return null;
+        if (reply.GetInt32() == 1)
+        {
+            NetworkFunctions.Send(stream, skin ?? new byte[0]);
+            NetworkFunctions.RecvOne(stream);
+        }
+        NetworkFunctions.SendOne(stream, 1);
+        var client = new BlitClient { useCallBacks = true };
+        client.Consign(socket, stream);
+        return client;
     }
 }

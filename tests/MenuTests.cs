@@ -53,30 +53,6 @@ public class MenuTests
         }
     }
 
-    /// <summary>
-    /// Another player joining the server of the world being played, with the skin of that hash.
-    /// </summary>
-    static TcpClient OtherPlayer(string name, string hash, byte[] skin)
-    {
-        var client = new TcpClient("127.0.0.1", Config.Runtime.Values.ServerTcpPort);
-        var stream = client.GetStream();
-        stream.WriteByte(1);
-        var hello = new BlitzBit.BlitPacket();
-        hello.Append(name);
-        hello.Append(hash);
-        hello.Append("test");
-        NetworkFunctions.Send(stream, hello.ToArray());
-        var reply = new BlitzBit.BlitPacket(NetworkFunctions.Recv(stream));
-        reply.GetInt32();
-        if (reply.GetInt32() == 1)
-        {
-            NetworkFunctions.Send(stream, skin);
-            stream.ReadByte();
-        }
-        stream.WriteByte(1);
-        return client;
-    }
-
     static string RenderedSkin(string name)
     {
         foreach (NetworkedPlayer player in UnityEngine.Object.FindObjectsOfType<NetworkedPlayer>())
@@ -244,8 +220,8 @@ public class MenuTests
         Game.PlayNewWorld("Crowd");
         EigenschaftkeitManager.SetNewEigenschaft(2, new Texture2D(64, 64).EncodeToPNG());
         string hash = EigenschaftkeitDatabaseSortieren.GetLocalHash();
-        using var other = OtherPlayer("Other", hash, EigenschaftkeitDatabaseSortieren.GetLocalData());
-        using var plain = OtherPlayer("Plain", "", new byte[0]);
+        Game.Join("Other", Config.Runtime.Values.ServerTcpPort, hash, EigenschaftkeitDatabaseSortieren.GetLocalData());
+        Game.Join("Plain", Config.Runtime.Values.ServerTcpPort);
         Assert.True(Game.WaitUntil(() => RenderedSkin("Other") == hash && RenderedSkin("Plain") == ""));
     }
 

@@ -36,30 +36,12 @@ public class ServerTests : IDisposable
     // A second client that joins by address and speaks the protocol as the game does; what it receives is kept as (id, payload).
     static BlitClient Join(string name, int port, List<(int, BlitPacket)> received, byte[] skin = null)
     {
-        var socket = new TcpClient("localhost", port);
-        var stream = socket.GetStream();
-        NetworkFunctions.SendOne(stream, 1);
-        var hello = new BlitPacket();
-        hello.Append(name);
-        hello.Append(skin == null ? "" : "skin of " + name);
-        hello.Append(Application.version);
-        NetworkFunctions.Send(stream, hello.ToArray());
-        var reply = new BlitPacket(NetworkFunctions.Recv(stream));
-        if (reply.GetInt32() == -1)
-            return null;
-        if (reply.GetInt32() == 1)
-        {
-            NetworkFunctions.Send(stream, skin ?? new byte[0]);
-            NetworkFunctions.RecvOne(stream);
-        }
-        NetworkFunctions.SendOne(stream, 1);
-        var client = new BlitClient { useCallBacks = true };
+        BlitClient client = Game.Join(name, port, skin == null ? "" : "skin of " + name, skin);
         for (int id = 0; id <= 40; id++)
         {
             int packetId = id;
-            client.AddPacket(id, data => received.Add((packetId, new BlitPacket(data))));
+            client?.AddPacket(id, data => received.Add((packetId, new BlitPacket(data))));
         }
-        client.Consign(socket, stream);
         return client;
     }
 

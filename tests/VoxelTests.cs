@@ -26,30 +26,6 @@ public class VoxelTests
         return true;
     }
 
-    // A second client that joins the same server as the game, as another player would.
-    static BlitClient Join(string name)
-    {
-        var socket = new TcpClient(Config.Runtime.Values.ServerAddress, Config.Runtime.Values.ServerTcpPort);
-        var stream = socket.GetStream();
-        NetworkFunctions.SendOne(stream, 1);
-        var hello = new BlitPacket();
-        hello.Append(name);
-        hello.Append(name);
-        hello.Append(Application.version);
-        NetworkFunctions.Send(stream, hello.ToArray());
-        var reply = new BlitPacket(NetworkFunctions.Recv(stream));
-        reply.GetInt32();
-        if (reply.GetInt32() == 1)
-        {
-            NetworkFunctions.Send(stream, new byte[0]);
-            NetworkFunctions.RecvOne(stream);
-        }
-        NetworkFunctions.SendOne(stream, 1);
-        var client = new BlitClient { useCallBacks = true };
-        client.Consign(socket, stream);
-        return client;
-    }
-
     static void Edit(BlitClient client, int x, int y, int z, ushort id)
     {
         var p = new BlitPacket();
@@ -76,7 +52,7 @@ public class VoxelTests
     {
         Game.PlayNewWorld("Voxel");
         Assert.True(Game.WaitUntil(AroundRendered));
-        BlitClient second = Join("Second");
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         int x = X + 2, y = Feet + 8, z = Z;
         Func<bool> hit = () => Physics.Raycast(new Ray(Origin.OffsetToUnity(new Vector3(x, y + 3, z)), Vector3.down), 3f);
 
@@ -109,7 +85,7 @@ public class VoxelTests
     public void TeleportAndSpawnMoveThePlayerAndLoadTheTerrainThere()
     {
         Game.PlayNewWorld("Voxel");
-        BlitClient second = Join("Second");
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         Edit(second, 3001, 90, -1998, 4);
 
         Game.Chat("/tp 3000 30 -2000");
