@@ -1,6 +1,5 @@
 // The test harness: starts the game through stubs/Player's scenes in a fresh working folder and drives it with console commands.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using BlitzBit;
@@ -45,12 +44,12 @@ public static class Game
         return GameConsole.Run(command);
     }
 
+    // Waits for a condition, counting game frames (60 a game second), so a slow machine gets the same game time.
     public static bool WaitUntil(Func<bool> condition, double seconds = 30)
     {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!condition())
+        for (int frame = 0; !condition(); frame++)
         {
-            if (clock.Elapsed.TotalSeconds > seconds)
+            if (frame > seconds * 60)
                 return false;
             GameConsole.Frame();
         }
