@@ -168,6 +168,29 @@ public class EntityTests
     }
 
     [Fact]
+    public void AZombiesDeathSoundPlaysOnEveryClient()
+    {
+        Game.PlayNewWorld("Entities");
+        var received = new List<(int id, byte[] data)>();
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
+        second.AddPacket(39, data => received.Add((39, data)));
+        Game.Chat("/summon zombie");
+        Assert.True(Game.WaitUntil(() => All<ZombieEntity>().Length == 1));
+        ZombieEntity zombie = All<ZombieEntity>()[0];
+        Assert.True(Game.WaitUntil(() =>
+        {
+            if (zombie == null) return true;
+            zombie.transform.position = PlayerRef.head.position + PlayerRef.head.forward * 3;
+            Game.Run("mouse 0");
+            return false;
+        }, 5));
+        // The server sends the sound to every client, this one too, which plays it as any other would.
+        Assert.True(Received(second, received, 39, p => p.GetString() == "zombiedeath"));
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(s => s.isPlaying && s.clip.name == "zombiedeath"), 5));
+        second.Close();
+    }
+
+    [Fact]
     public void ACreatureInsideTheGroundIsHurtOnceASecond()
     {
         Game.PlayNewWorld("Entities");

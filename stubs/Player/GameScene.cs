@@ -56,7 +56,9 @@ public static class GameScene
         highlighting.upperHighLight = Obj("Upper Highlight").transform;
 
         GameObject canvas = Canvas();
-        GameObject hud = Obj("HUD", canvas.transform);
+        // F1 hides the HUD's parent, so the menus that switch the HUD itself do not show it again.
+        GameObject ui = Obj("UI", canvas.transform);
+        GameObject hud = Obj("HUD", ui.transform);
         Label("Health", hud.transform).gameObject.AddComponent<SubsistionInternal.SubsistionHealthManager>();
         DamageChecks damage = go.AddComponent<DamageChecks>();
         damage.bubbleDisplay = Obj("Air", hud.transform, false);
@@ -105,6 +107,7 @@ public static class GameScene
         pause.objectsToHide = new[] { hud };
         LANMenuDisplay lan = pause.gameObject.AddComponent<LANMenuDisplay>();
         lan.displayObject = Obj("LAN Panel", pause.transform, false);
+        lan.displayObject.AddComponent<PausePanel>();
         lan.displayText = Label("LAN Secret", lan.displayObject.transform);
 
         DebugTextToggle debug = Add<DebugTextToggle>("Debug", canvas.transform);
@@ -112,7 +115,7 @@ public static class GameScene
         debug.fullDisplay.AddComponent<DebugText>();
         debug.fullDisplay.SetActive(false);
         debug.partialDisplay = Obj("Partial Debug", debug.transform);
-        Add<HideUIToggle>("Hide UI", canvas.transform).objectsToToggle = new[] { hud };
+        Add<HideUIToggle>("Hide UI", canvas.transform).objectsToToggle = new[] { ui };
 
         LoadingScreen loading = Add<LoadingScreen>("Loading", canvas.transform);
         loading.loadingScreen = Obj("Loading Screen", loading.transform);
@@ -187,7 +190,7 @@ public static class GameScene
 
     static AudioClip[] Clips()
     {
-        var names = new List<string> { "hurt", "collect", "creeperfuse" };
+        var names = new List<string> { "hurt", "collect", "creeperfuse", "zombiedeath", "hellzombiedeath" };
         foreach (var (name, count) in new[] { ("stone", 4), ("grass", 8), ("gravel", 4), ("wood", 4), ("slime_small", 5), ("snow", 4), ("sand", 4), ("splash", 2), ("swim", 4),
             ("step_stone", 6), ("step_grass", 6), ("step_gravel", 5), ("step_wood", 4), ("step_snow", 4), ("step_sand", 5), ("mine_stone", 6), ("mine_grass", 6) })
             for (int i = 1; i <= count; i++)

@@ -21,7 +21,7 @@ public static class Program
         GameConsole.Frame();
         while (!Host.QuitRequested && !GameConsole.QuitRequested)
         {
-            while (!GameConsole.QuitRequested && lines.TryTake(out string line))
+            while (!Host.QuitRequested && !GameConsole.QuitRequested && lines.TryTake(out string line))
             {
                 string output = GameConsole.Run(line);
                 if (output != "")
@@ -32,5 +32,7 @@ public static class Program
             GameConsole.Frame();
         }
         Scenes.StopServer();
+        // The process ends as the engine's player's does, though a thread the game started (a server card's ping) still runs.
+        System.Environment.Exit(0);
     }
 }
