@@ -55,7 +55,6 @@ namespace Drifture
         {
             if (entities.TryGetValue(id, out EntityBehaviour entity))
                 entity.simulated = local;
-            entity.gameObject.AddComponent<SyncToOrigin>();
         }
 
         public static void Attack(ulong id, int damage, string sender)
