@@ -50,6 +50,12 @@ public class NetworkedPlayer : MonoBehaviour
 
     public void SetPosition(Vector3 newPosition)
     {
+        if (head == null)
+        {
+            transform.position = newPosition + offset;
+            return;
+        }
+
         if (body.position == newPosition + offset)
             return;
 
@@ -79,6 +85,9 @@ public class NetworkedPlayer : MonoBehaviour
 
     public void SetRotation(float x, float y)
     {
+        if (head == null)
+            return;
+
         head.rotation = Quaternion.Euler(new Vector3(x, y, 0f));
     }
 
