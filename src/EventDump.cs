@@ -44,11 +44,11 @@ public static class EventDump
             string victimName = packet.GetString();
             int damage = packet.GetInt32();
 
-            if ((PlayerRef.transform.position - PlayerManager.instance.GetPlayerPosition(victimName)).magnitude > 16)
+            if ((PlayerRef.transform.position - PlayerManager.instance.GetPlayerPosition(rootName)).magnitude > 16)
                 return;
 
             Subsistion.DecreaseHealth(damage);
-            Knockback.Apply((PlayerManager.instance.GetPlayerDirection(victimName) + new Vector3(0, 2, 0)) * 4);
+            Knockback.Apply((PlayerManager.instance.GetPlayerDirection(rootName) + new Vector3(0, 2, 0)) * 4);
         });
     }
 }
