@@ -132,7 +132,7 @@ public class FirstPersonPlayerController : MonoBehaviour
 
             if (Argosy.Get(id).Interactable(x, y, z, placingId == -1 ? (ushort)0 : (ushort)placingId))
                 return;
-            if (thing.InteractOnHit(item, target, place))
+            if (place == target || thing.InteractOnHit(item, target, place))
                 return;
             if (placingId == -1)
                 return;
