@@ -79,7 +79,7 @@ public class DynamicLightSimulation : MonoBehaviour
                 distance = Mathf.Min(distance, (light.pos - position).magnitude);
 
         ItemBase held = HotbarInventoryManager.instance.GetSelected();
-        if (held != null && ItemLightInfo.IsLight(held.Id))
+        if (held != null && held.IsThing && ItemLightInfo.IsLight(held.Id))
             distance = Mathf.Min(distance, (PlayerRef.head.position - unityPosition).magnitude);
         return distance;
     }
