@@ -90,35 +90,35 @@ public class HotbarInventoryManager : InventoryManager
 
         if (Input.GetKeyDown(KeyCode.Alpha1))
         {
-            indexPointer = 7; Render();
+            indexPointer = 7; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha2))
         {
-            indexPointer = 6; Render();
+            indexPointer = 6; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha3))
         {
-            indexPointer = 5; Render();
+            indexPointer = 5; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha4))
         {
-            indexPointer = 4; Render();
+            indexPointer = 4; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha5))
         {
-            indexPointer = 3; Render();
+            indexPointer = 3; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha6))
         {
-            indexPointer = 2; Render();
+            indexPointer = 2; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha7))
         {
-            indexPointer = 1; Render();
+            indexPointer = 1; Render(); RenderHighlight();
         }
         if (Input.GetKeyDown(KeyCode.Alpha8))
         {
-            indexPointer = 0; Render();
+            indexPointer = 0; Render(); RenderHighlight();
         }
 
         if (Input.GetKeyDown(KeyCode.Q))
