@@ -9,7 +9,7 @@ using Torlelix.Meshing;
 public class Log_Birch : BlockData
 {
     public override ushort Id{get{return 12;}}
-    public override string Name  {get {return "Log_Birch Block";}}
+    public override string Name  {get {return "Birch Log Block";}}
     public override BlockType Type {get {return BlockType.Wood;}}
     public override SoundType Sound {get {return SoundType.Wood;}}
     public override bool Erodable {get {return false;}}

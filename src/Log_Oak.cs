@@ -9,7 +9,7 @@ using Torlelix.Meshing;
 public class Log_Oak : BlockData
 {
     public override ushort Id{get{return 11;}}
-    public override string Name  {get {return "Log_Oak Block";}}
+    public override string Name  {get {return "Oak Log Block";}}
     public override BlockType Type {get {return BlockType.Wood;}}
     public override SoundType Sound {get {return SoundType.Wood;}}
     public override bool Erodable {get {return false;}}
