@@ -102,6 +102,7 @@ public static class MenuObjects
     private static void JoinLan(string secret)
     {
         string[] parts = secret.Split('.');
+        if (parts.Length < 2) { return; }
         string address = string.Join(".", parts, 0, parts.Length - 2);
         if (parts.Length == 4) { address = "192.168." + address; }
         Join(address, parts[parts.Length - 2] + "." + parts[parts.Length - 1]);
@@ -111,6 +112,7 @@ public static class MenuObjects
     {
         PlayTimeLoggerStats.SetSpecial(address + "." + address + ":" + port);
         if (port == "") { port = "4444.5555"; }
+        if (!port.Contains(".")) { return; }
         Config.Runtime.Values.ServerName = address;
         Config.Runtime.Values.ServerAddress = address;
         Config.Runtime.Values.ServerTcpPort = int.Parse(port.Split('.')[0]);
