@@ -130,6 +130,19 @@ public class PlayerTests
     }
 
     [Fact]
+    public void TheRightButtonPlacesNothingIntoATorchInTheHeadsCell()
+    {
+        Play("inside");
+        Game.Chat("/give Dirt_Block 1");
+        World.EditBlock(X, Eyes, Z, 20);
+        Game.Run("key Alpha1");
+
+        Game.Run("mouse 1");
+        Assert.Equal(20, World.data[X, Eyes, Z]);
+        Assert.Equal(1, Held(1, true));
+    }
+
+    [Fact]
     public void HealthAtZeroDropsTheInventoryAndRespawnsThePlayer()
     {
         Play("death");

@@ -126,6 +126,42 @@ public class ServerTests : IDisposable
         Assert.StartsWith("Scene: Title", Game.Run("show"));
     }
 
+    [Fact]
+    public void AClientJoiningSeesThePlayersAlreadyThereWhereTheyStand()
+    {
+        int port = StartServer();
+        BlitClient other = Game.Join("Other", port);
+        // It answers the newcomer at once, as a game's ForcePosSync does.
+        other.useCallBacks = false;
+        other.AddPacket(1, data => other.Send(0, Packet("Other", 3f, 75f, 4f, 0f, 0f)));
+
+        Game.Run("click Multiplayer");
+        Game.Run("click Direct Connect");
+        Game.Run("type Address localhost");
+        Game.Run($"type Port {port}.{port}");
+        Game.Run("click Connect");
+        Assert.True(Game.WaitUntil(() => GameObject.Find("Other's head") != null));
+        Vector3 at = Torlelix.FloatingOrigin.Origin.UnityToOffset(GameObject.Find("Other").transform.position);
+        Assert.True(Vector3.Distance(at, new Vector3(3, 75, 4)) < 0.01f, at.ToString());
+    }
+
+    [Fact]
+    public void AHitFromAnotherPlayerPushesTheVictimAwayFromTheAttacker()
+    {
+        Game.PlayNewWorld("Hit");
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
+        Assert.True(Game.WaitUntil(() => GameObject.Find("Second's head") != null && PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Vector3 at = Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position);
+
+        // It comes from the west, looking east, up to 3 blocks from the player, and hits; the ground falls away to the east.
+        second.Send(0, Packet("Second", at.x - 4, at.y, at.z, 0f, 90f));
+        second.Send(0, Packet("Second", at.x - 3, at.y, at.z, 0f, 90f));
+        Assert.True(Game.WaitUntil(() => GameObject.Find("Second").transform.position.x > PlayerRef.transform.position.x - 3.1f));
+        second.Send(34, Packet("Billard", 1));
+        Assert.True(Game.WaitUntil(() => Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position).x > at.x + 0.5f, 5));
+        second.Close();
+    }
+
     static string Slot(string text)
     {
         string screen = Game.Run("show");
