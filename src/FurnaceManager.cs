@@ -152,10 +152,10 @@ public class FurnaceManager : MonoBehaviour
         {
             return;
         }
-        // Elapsed time is Epoch.Day * Epoch.DayCount minus inputTime * inputDay; with 100 and 2
-        // stored and a clock of 400 on day 2, that is 800 - 200 = 600, past a smeltTime of 128.
-        double inputCount = ((double)inputTime * (double)inputDay);
-        double totalCount = ((double)Epoch.Day * (double)Epoch.DayCount);
+        // Elapsed time counts a day as 1440 clock units; with 1300 on day 0 stored and a clock of
+        // 100 on day 1, that is 1540 - 1300 = 240, short of a smeltTime of 256.
+        double inputCount = ((double)inputDay * 1440 + (double)inputTime);
+        double totalCount = ((double)Epoch.DayCount * 1440 + (double)Epoch.Day);
         progressBar.value = (float)(totalCount - inputCount) / smeltTime;
         if ((totalCount - inputCount) > smeltTime)
         {

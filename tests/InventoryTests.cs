@@ -154,8 +154,8 @@ public class InventoryTests
         Game.Run("mouse 1");
         Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Click("Furnace", 71, 3, 70, 19);
-        // The furnace counts Epoch.Day * Epoch.DayCount, so the clock is put on day 1 and run fast.
-        Assert.True(Game.WaitUntil(() => { Epoch.DayCount = 1; Epoch.Day += 10; return Item("Furnace", 14) != null; }));
+        // A new world's clock starts on day 0; coal smelts an item in 1024 / 4 = 256 clock units, one a second.
+        Assert.True(Game.WaitUntil(() => Item("Furnace", 14) != null, 300));
         Assert.Equal(new[] { 1, 1 }, new[] { Item("Furnace", 3).amount, Item("Furnace", 19).amount });
     }
 

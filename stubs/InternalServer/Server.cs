@@ -20,6 +20,7 @@ public static partial class Server
     static readonly ConcurrentDictionary<string, bool> online = new ConcurrentDictionary<string, bool>();
     static readonly ConcurrentQueue<Action> work = new ConcurrentQueue<Action>();
     static readonly Stopwatch clock = Stopwatch.StartNew();
+    static long start, saved;
 
     public static void Main()
     {
@@ -27,6 +28,7 @@ public static partial class Server
         foreach (var line in File.ReadAllLines("server.conf"))
             if (line.IndexOf('=') > 0) conf[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
         world = new WorldStore(conf["WORLD_NAME"]);
+        start = saved = BitConverter.ToInt64(world.Load("clock", "world") ?? new byte[8]);
         var address = IPAddress.Parse(conf["HOST_ADDRESS"]);
         var listener = new TcpListener(address, int.Parse(conf["HOST_TCP_PORT"]));
         listener.Start();
@@ -39,9 +41,13 @@ public static partial class Server
         {
             while (work.TryDequeue(out var action)) Guard(action);
             foreach (var session in sessions.ToArray()) Guard(session.tcp.RunCallBacks);
+            if ((long)Seconds() != saved) world.Save("clock", "world", BitConverter.GetBytes(saved = (long)Seconds()));
             Thread.Sleep(2);
         }
     }
+
+    // The world's clock in seconds, one clock unit each, going on from the one kept under WORLD_NAME.
+    static double Seconds() => start + clock.Elapsed.TotalSeconds;
 
     static void Guard(Action action)
     {
@@ -162,7 +168,7 @@ public static partial class Server
         });
         tcp.AddPacket(22, data =>
         {
-            double seconds = clock.Elapsed.TotalSeconds;
+            double seconds = Seconds();
             tcp.Send(23, Packet((float)(seconds % 1440), (int)(seconds / 1440)).ToArray());
         });
         tcp.AddPacket(24, data => OpenStore(tcp, data, "chest", 25, GZipCompression.Compress(new byte[64])));

@@ -1,4 +1,4 @@
-// Part of the game server stand-in: the world kept under WORLD_NAME (seed, block edits, chests, furnaces, players, skins) and its seed terrain.
+// Part of the game server stand-in: the world kept under WORLD_NAME (seed, block edits, chests, furnaces, players, skins, clock) and its seed terrain.
 using System;
 using System.Collections.Generic;
 using System.IO;
