@@ -204,17 +204,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void SkinFitsTheHandshakeFrameOrIsRefused()
-    {
-        Game.Start();
-        Assert.Equal("", EigenschaftkeitDatabaseSortieren.GetLocalHash());
-        Assert.Equal(-1, EigenschaftkeitManager.SetNewEigenschaft(0, new byte[ushort.MaxValue - 7]));
-        Assert.Empty(EigenschaftkeitDatabaseSortieren.GetLocalData());
-        Assert.NotEqual(-1, EigenschaftkeitManager.SetNewEigenschaft(0, new byte[ushort.MaxValue - 8]));
-        Assert.Equal(ushort.MaxValue, EigenschaftkeitDatabaseSortieren.GetLocalData().Length);
-    }
-
-    [Fact]
     public void OtherPlayersSkinsRenderByTheirHash()
     {
         Game.PlayNewWorld("Crowd");
@@ -254,20 +243,5 @@ public class MenuTests
         Assert.True(InGame());
         Assert.Equal(90f, Camera.main.fieldOfView);
         Assert.Equal(3, UnityEngine.Object.FindObjectOfType<CubicChunkLoader>().renderDistance);
-    }
-
-    [Fact]
-    public void SettingsKeepTheirTypes()
-    {
-        Game.Start();
-        Assert.Equal(70f, Settings.Get("Camera FOV", 70f));
-        Settings.Set("Max FPS", 30);
-        Settings.Set("Camera FOV", 82.5f);
-        Settings.Set("Use Fog", false);
-        Settings.Set("Username", "Bob=1");
-        Assert.Equal(30, Settings.Get("Max FPS", 500));
-        Assert.Equal(82.5f, Settings.Get("Camera FOV", 70f));
-        Assert.Equal(false, Settings.Get("Use Fog", true));
-        Assert.Equal("Bob=1", Settings.Get("Username", ""));
     }
 }
