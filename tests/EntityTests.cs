@@ -83,7 +83,7 @@ public class EntityTests
         Game.PlayNewWorld("Entities");
         Vector3 torch = PlaceTorch();
         var spawned = new Dictionary<ZombieEntity, Vector3>();
-        // The server's clock says night (minute 1000 of 1440) the whole time.
+        // The test holds the client's clock at night (minute 1000 of 1440) every frame, over the server's replies.
         Assert.True(Game.WaitUntil(() =>
         {
             Epoch.Day = 1000;
