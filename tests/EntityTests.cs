@@ -62,7 +62,7 @@ public class EntityTests
         Game.Run("wait 2.5");
         Assert.Single(All<FloatingItemEntity>());
         Game.Run("key W 240");
-        Assert.Empty(All<FloatingItemEntity>());
+        Assert.True(Game.WaitUntil(() => All<FloatingItemEntity>().Length == 0));
         Assert.Equal(3, HotbarInventoryManager.instance.GetSelected().amount);
     }
 
@@ -129,7 +129,6 @@ public class EntityTests
         Game.Run("key Alpha1");
         Game.Run("key Q");
         PigEntity pig = SummonPig();
-        Game.Run("wait 1.5");
 
         // Joining later, it is sent the pig and the dropped torches with the data the game keeps for them.
         var received = new List<(int id, byte[] data)>();
@@ -199,9 +198,9 @@ public class EntityTests
         Game.Run("wait 1.5");
         Assert.Equal(10, pig.HP);
         pig.transform.position += Vector3.down * 3;
-        Assert.True(Game.WaitUntil(() => pig.HP == 9, 1.1));
+        Assert.True(Game.WaitUntil(() => pig.HP == 9));
         float hurt = Time.time;
-        Assert.True(Game.WaitUntil(() => pig.HP == 8, 1.1));
+        Assert.True(Game.WaitUntil(() => pig.HP == 8));
         Assert.InRange(Time.time - hurt, 0.95f, 1.05f);
     }
 

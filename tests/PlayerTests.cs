@@ -32,6 +32,14 @@ public class PlayerTests
         World.EditBlock(X, Eyes, Z + 1, 3);
     }
 
+    // On the ground and still: a push kept from an earlier world (Knockback) has died away.
+    static bool AtRest()
+    {
+        Vector3 before = Body.position;
+        Game.Run("wait 0.1");
+        return Grounded && Vector3.Distance(before, Body.position) < 0.0001f;
+    }
+
     static void Lift(float height)
     {
         Body.position += new Vector3(0, height, 0);
@@ -45,11 +53,12 @@ public class PlayerTests
         for (int y = 0; y < 2; y++)
             for (int z = 1; z < 4; z++)
                 World.EditBlock(X, Ground + 1 + y, Z + z, 0);
+        Assert.True(Game.WaitUntil(AtRest));
         Vector3 start = Body.position;
 
         Game.Run("key W 30");
         Assert.InRange(Body.position.z - start.z, 1.5f, 2.5f);
-        Assert.Equal(start.x, Body.position.x, 3);
+        Assert.InRange(Body.position.x - start.x, -0.001f, 0.001f);
 
         Assert.True(Game.WaitUntil(() => Grounded));
         float ground = Body.position.y;
@@ -152,13 +161,12 @@ public class PlayerTests
     {
         Play("night");
         Welkien sky = Object.FindObjectOfType<Welkien>();
+        Assert.True(Game.WaitUntil(() => Config.Runtime.Values.IsDay));
         Color day = sky.sky;
         float light = WelkienLighting.instance.ambientLevel;
 
-        Epoch.Day = 1100;
-        Game.Run("wait 0.2");
-        Assert.False(Config.Runtime.Values.IsDay);
-        Assert.True(sky.sky.b < day.b / 2 && WelkienLighting.instance.ambientLevel < light / 2);
+        // Held at minute 1100 until the sky turns, over a reply of the server's clock that may come meanwhile.
+        Assert.True(Game.WaitUntil(() => { Epoch.Day = 1100; return !Config.Runtime.Values.IsDay && sky.sky.b < day.b / 2 && WelkienLighting.instance.ambientLevel < light / 2; }));
         Assert.Equal(sky.sky, sky.GetComponent<MeshFilter>().mesh.colors[0]);
 
         Assert.True(Game.WaitUntil(() => Epoch.Day < 1000 && Config.Runtime.Values.IsDay, 40));

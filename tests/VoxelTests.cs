@@ -73,6 +73,7 @@ public class VoxelTests
 
         // Opening a block on a chunk's face gives the chunk across that face a new face.
         int border = (X & ~15) + 16, deep = Feet - 20;
+        Assert.True(Game.WaitUntil(() => World.PositionIsRendered(border - 1, deep, z) && World.PositionIsRendered(border, deep, z)));
         Assert.True(Solid(border - 1, deep, z) && Solid(border, deep, z));
         Chunk neighbour = World.GetChunk(border - 1, deep, z);
         int faces = neighbour.collVertices.Count;
