@@ -113,14 +113,6 @@ public class EntityTests
         return Game.WaitUntil(() => { client.RunCallBacks(); return received.Any(r => r.id == id && match(new BlitPacket(r.data))); }, 10);
     }
 
-    static byte[] Packet(params object[] values)
-    {
-        var p = new BlitPacket();
-        foreach (object v in values)
-            switch (v) { case ulong u: p.Append(u); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
-        return p.ToArray();
-    }
-
     [Fact]
     public void ASecondClientSeesTheSameCreatures()
     {
@@ -148,19 +140,19 @@ public class EntityTests
         Assert.True(Received(second, received, 14, p => p.GetUInt64() == pig.entityId));
 
         // Its hit reaches the client that simulates the pig.
-        second.Send(16, Packet(pig.entityId, 3, "Second"));
+        second.Send(16, Game.Packet(pig.entityId, 3, "Second"));
         Assert.True(Game.WaitUntil(() => pig.HP == 7));
         Assert.True(Received(second, received, 17, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 3));
 
         // A cow it creates shows here where it moves it, and is simulated here once it leaves.
         Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position) + new Vector3(4, 2, 0);
-        second.Send(10, Packet(3, at.x, at.y, at.z, new byte[0]));
+        second.Send(10, Game.Packet(3, at.x, at.y, at.z, new byte[0]));
         Assert.True(Game.WaitUntil(() => All<CowEntity>().Length == 1));
         CowEntity cow = All<CowEntity>()[0];
         Assert.False(cow.simulated);
-        second.Send(14, Packet(cow.entityId, at.x, at.y + 5, at.z, 0f, 90f, 0f));
+        second.Send(14, Game.Packet(cow.entityId, at.x, at.y + 5, at.z, 0f, 90f, 0f));
         Assert.True(Game.WaitUntil(() => Origin.UnityToOffset(cow.transform.position).y > at.y + 4));
-        second.Send(12, Packet(pig.entityId));
+        second.Send(12, Game.Packet(pig.entityId));
         Assert.True(Game.WaitUntil(() => pig == null));
         second.Close();
         Assert.True(Game.WaitUntil(() => cow.simulated));

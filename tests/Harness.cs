@@ -102,4 +102,13 @@ public static class Game
         client.Consign(socket, stream);
         return client;
     }
+
+    // A message's payload as the protocol lays out these values.
+    public static byte[] Packet(params object[] values)
+    {
+        var p = new BlitPacket();
+        foreach (object v in values)
+            switch (v) { case ulong u: p.Append(u); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
+        return p.ToArray();
+    }
 }

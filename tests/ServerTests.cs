@@ -118,7 +118,7 @@ public class ServerTests : IDisposable
         BlitClient other = Game.Join("Other", port);
         // It answers the newcomer at once, as a game's ForcePosSync does.
         other.useCallBacks = false;
-        other.AddPacket(1, data => other.Send(0, Packet("Other", 3f, 75f, 4f, 0f, 0f)));
+        other.AddPacket(1, data => other.Send(0, Game.Packet("Other", 3f, 75f, 4f, 0f, 0f)));
 
         Game.Run("click Multiplayer");
         Game.Run("click Direct Connect");
@@ -139,10 +139,10 @@ public class ServerTests : IDisposable
         Vector3 at = Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position);
 
         // It comes from the west, looking east, up to 3 blocks from the player, and hits; the ground falls away to the east.
-        second.Send(0, Packet("Second", at.x - 4, at.y, at.z, 0f, 90f));
-        second.Send(0, Packet("Second", at.x - 3, at.y, at.z, 0f, 90f));
+        second.Send(0, Game.Packet("Second", at.x - 4, at.y, at.z, 0f, 90f));
+        second.Send(0, Game.Packet("Second", at.x - 3, at.y, at.z, 0f, 90f));
         Assert.True(Game.WaitUntil(() => GameObject.Find("Second").transform.position.x > PlayerRef.transform.position.x - 3.1f));
-        second.Send(34, Packet("Billard", 1));
+        second.Send(34, Game.Packet("Billard", 1));
         Assert.True(Game.WaitUntil(() => Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position).x > at.x + 0.5f, 5));
         second.Close();
     }
