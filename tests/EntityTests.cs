@@ -99,6 +99,28 @@ public class EntityTests
         }
     }
 
+    [Fact]
+    public void ByDayAnimalsSpawnAroundThePlayer()
+    {
+        Game.PlayNewWorld("Entities");
+        Assert.True(Game.WaitUntil(() => All<PigEntity>().Length + All<ChickenEntity>().Length + All<CowEntity>().Length > 0, 300));
+        Assert.True(Config.Runtime.Values.IsDay);
+    }
+
+    // A pig spawner block set by another client turns into pigs around it and leaves air.
+    [Fact]
+    public void ASpawnerBlockTurnsIntoCreatures()
+    {
+        Game.PlayNewWorld("Entities");
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
+        Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
+        int x = Mathf.RoundToInt(at.x) + 3, y = Mathf.RoundToInt(at.y), z = Mathf.RoundToInt(at.z) + 3;
+        second.Send(3, Packet(x, y, z, (ushort)30));
+        Assert.True(Game.WaitUntil(() => All<PigEntity>().Length > 0));
+        Assert.True(Game.WaitUntil(() => World.data[x, y, z] == 0));
+        second.Close();
+    }
+
     // A second client that joins the game's server as another player would; what it receives is kept as (id, payload).
     static BlitClient Join(List<(int id, byte[] data)> received)
     {
@@ -117,7 +139,7 @@ public class EntityTests
     {
         var p = new BlitPacket();
         foreach (object v in values)
-            switch (v) { case ulong u: p.Append(u); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
+            switch (v) { case ulong u: p.Append(u); break; case ushort s: p.Append(s); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
         return p.ToArray();
     }
 
@@ -186,6 +208,24 @@ public class EntityTests
         // The server sends the sound to every client, this one too, which plays it as any other would.
         Assert.True(Received(second, received, 39, p => p.GetString() == "zombiedeath"));
         Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(s => s.isPlaying && s.clip.name == "zombiedeath"), 5));
+        second.Close();
+    }
+
+    [Fact]
+    public void ThePlayersDamageParticleShowsOnEveryClient()
+    {
+        Game.PlayNewWorld("Entities");
+        var received = new List<(int id, byte[] data)>();
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
+        second.AddPacket(37, data => received.Add((37, data)));
+        Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Vector3 head = Origin.UnityToOffset(PlayerRef.head.position);
+        World.EditBlock(Mathf.RoundToInt(head.x), Mathf.RoundToInt(head.y), Mathf.RoundToInt(head.z), 1);
+        // Smothered, the player is hurt, and the particle goes through the server to the other client and back to this one.
+        Vector3 sent = Vector3.zero;
+        Assert.True(Received(second, received, 37, p => p.GetString() == "damage" && (sent = new Vector3(p.GetSingle(), p.GetSingle(), p.GetSingle())) != Vector3.zero));
+        Assert.True(Vector3.Distance(sent, PlayerRef.transform.position) < 1);
+        Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "damage(Clone)" && t.position == sent)));
         second.Close();
     }
 

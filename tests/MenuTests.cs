@@ -126,6 +126,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void AMinuteOfPlayIsLoggedForTheWorldAndInTheTotal()
+    {
+        Game.PlayNewWorld("Timed");
+        Game.Run("wait 61");
+        Leave();
+        Assert.Contains("Total Play Time: 1 Minutes", Game.Run("show"));
+        Game.Run("click Singleplayer");
+        Assert.Matches("Timed .* Play Time: 1 Minutes", Game.Run("show"));
+    }
+
+    [Fact]
     public void ServerIsAddedListedJoinedAndRemoved()
     {
         using var server = new TestServer();
@@ -228,6 +239,20 @@ public class MenuTests
         Assert.Contains("The LAN-Secret is:", Game.Run("show"));
         Game.Run("click Leave");
         Assert.True(Game.WaitUntil(() => SceneManager.GetActiveScene().name == "Title"));
+    }
+
+    [Fact]
+    public void F1HidesTheHudAndF3ShowsThePosition()
+    {
+        Game.PlayNewWorld("Keys");
+        Game.Run("key F1");
+        Assert.DoesNotContain("[HotbarInventoryManager Slot 0]", Game.Run("show"));
+        Game.Run("key F1");
+        Assert.Contains("[HotbarInventoryManager Slot 0]", Game.Run("show"));
+        Game.Run("key F3");
+        Assert.Matches(@"POS: -?\d+\.\d, -?\d+\.\d, -?\d+\.\d", Game.Run("show"));
+        Game.Run("key F3");
+        Assert.DoesNotContain("POS:", Game.Run("show"));
     }
 
     [Fact]

@@ -79,6 +79,32 @@ public class PlayerTests
         Assert.InRange(SubsistionHealthManager.health, 14, 15);
     }
 
+    // A solid block in the head's cell smothers, water there drowns once the air runs out, lava at the feet burns.
+    [Fact]
+    public void SmotheringDrowningAndLavaCostHealth()
+    {
+        Play("hazards");
+        int health = SubsistionHealthManager.health;
+        World.EditBlock(X, Eyes, Z, 1);
+        Assert.True(Game.WaitUntil(() => SubsistionHealthManager.health == health - 2));
+        Assert.Contains("Smother Effect: smothering", Game.Run("show"));
+
+        World.EditBlock(X, Eyes, Z, 3);
+        Assert.True(Game.WaitUntil(() => Game.Run("show") is string s && s.Contains("Drown Effect: drowning") && !s.Contains("smothering")));
+        health = SubsistionHealthManager.health;
+        float under = Time.time;
+        Assert.True(Game.WaitUntil(() => SubsistionHealthManager.health < health));
+        Assert.True(Time.time - under > 18);
+        Assert.Equal(health - 2, SubsistionHealthManager.health);
+        Assert.Contains("Air Bar: 0/20", Game.Run("show"));
+
+        World.EditBlock(X, Eyes, Z, 0);
+        Assert.True(Game.WaitUntil(() => !Game.Run("show").Contains("drowning")));
+        health = SubsistionHealthManager.health;
+        World.EditBlock(X, Ground + 1, Z, 29);
+        Assert.True(Game.WaitUntil(() => SubsistionHealthManager.health == health - 8));
+    }
+
     [Fact]
     public void HoldingTheLeftButtonBreaksDirtAfterItsDigTimeAndPicksItUp()
     {

@@ -1,4 +1,4 @@
-// The game server stand-in through the game: hosting a world, a second client by address, a taken name, a world kept between plays, the status ping.
+// The game server stand-in through the game: hosting a world, a second client by address, another player seen moving and leaving, a taken name, a world kept between plays, the status ping.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -90,6 +90,27 @@ public class ServerTests : IDisposable
         Game.Run("mouse 0 120");
         Assert.True(Received(second, received, 7, p => World.data[p.GetInt32(), p.GetInt32(), p.GetInt32()] == 0 && p.GetUInt16() == 0));
         second.Close();
+    }
+
+    [Fact]
+    public void AnotherPlayerIsSeenWhereItMovesAndGoesWhenItLeaves()
+    {
+        Game.PlayNewWorld("Visited");
+        BlitClient other = Game.Join("Other", Config.Runtime.Values.ServerTcpPort);
+        NetworkedPlayer Seen() => Array.Find(UnityEngine.Object.FindObjectsOfType<NetworkedPlayer>(), p => p.username == "Other");
+        Vector3 at = Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position) + new Vector3(3, 0, 2);
+        // It sends its place each frame, as a moving player's client does.
+        Assert.True(Game.WaitUntil(() =>
+        {
+            var p = new BlitPacket();
+            p.Append("Other");
+            foreach (float value in new[] { at.x, at.y, at.z, 0, 90 })
+                p.Append(value);
+            other.Send(0, p.ToArray());
+            return Seen() != null && Vector3.Distance(Seen().transform.position, Torlelix.FloatingOrigin.Origin.OffsetToUnity(at) + Seen().offset) < 0.01f;
+        }));
+        other.Close();
+        Assert.True(Game.WaitUntil(() => Seen() == null));
     }
 
     [Fact]
