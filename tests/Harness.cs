@@ -108,7 +108,7 @@ public static class Game
     {
         var p = new BlitPacket();
         foreach (object v in values)
-            switch (v) { case ulong u: p.Append(u); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
+            switch (v) { case ulong u: p.Append(u); break; case ushort s: p.Append(s); break; case int i: p.Append(i); break; case float f: p.Append(f); break; case string t: p.Append(t); break; case byte[] b: p.Append(b); break; }
         return p.ToArray();
     }
 }
