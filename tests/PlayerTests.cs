@@ -15,12 +15,11 @@ public class PlayerTests
     static int Ground => Mathf.RoundToInt(Body.position.y - 1.5f) - Origin.worldY;
     static int Eyes => Mathf.RoundToInt(PlayerRef.head.position.y) - Origin.worldY;
 
-    // A new world with a fixed seed, so the ground under the spawn is dry land; full health.
+    // A new world with a fixed seed, so the ground under the spawn is dry land.
     static void Play(string world)
     {
         Game.PlayNewWorld(world);
         Assert.True(Game.WaitUntil(() => Grounded, 90));
-        Subsistion.RestoreHealth();
     }
 
     static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
@@ -36,6 +35,13 @@ public class PlayerTests
     {
         Body.position += new Vector3(0, height, 0);
         Assert.True(Game.WaitUntil(() => !Grounded) && Game.WaitUntil(() => Grounded));
+    }
+
+    [Fact]
+    public void ANewWorldsFirstJoinIsAtFullHealth()
+    {
+        Play("join");
+        Assert.Equal(20, SubsistionHealthManager.health);
     }
 
     [Fact]
@@ -145,6 +151,8 @@ public class PlayerTests
         Assert.Equal(0, Held(1, true));
         Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<FloatingItemEntity>() != null));
         Assert.True(Game.WaitUntil(() => !LoadingScreen.instance.loadingScreen.activeSelf, 90));
+        Assert.True(Game.WaitUntil(() => Grounded));
+        Assert.Equal(20, SubsistionHealthManager.health);
     }
 
     [Fact]

@@ -187,7 +187,7 @@ public class ServerTests : IDisposable
         var received = new List<(int, BlitPacket)>();
         BlitClient client = Join("Other", port, received);
         client.Send(3, Packet(5, 70, 6, (ushort)4));
-        foreach (int y in new[] { -1, 2, 3, 4 })
+        foreach (int y in new[] { -1, 2, 4, 5 })
             client.Send(5, Packet(0, y, 0));
         Assert.True(Game.WaitUntil(() => { client.RunCallBacks(); return received.FindAll(r => r.Item1 == 6).Count == 4; }, 10));
 
@@ -205,12 +205,12 @@ public class ServerTests : IDisposable
         for (int x = 0; x < 16; x++)
             for (int z = 0; z < 16; z++)
             {
-                int surface = 79;
+                int surface = 95;
                 while (at(x, surface, z) == 0 || at(x, surface, z) == 3 || at(x, surface, z) == 4)
                     surface--;
-                Assert.InRange(surface, 48, 64);
+                Assert.InRange(surface, 70, 86);
                 Assert.Equal(2, at(x, surface, z));
-                for (int y = surface + 1; y <= 50; y++)
+                for (int y = surface + 1; y <= 72; y++)
                     Assert.Equal(3, at(x, y, z));
                 Assert.Equal(1, at(x, surface - 1, z));
                 Assert.Equal(6, at(x, 32, z));

@@ -93,7 +93,7 @@ public class VoxelTests
         Assert.True(Game.WaitUntil(AroundRendered));
         Assert.False(Solid(X, Feet, Z));
         Assert.True(Math.Abs(PlayerRef.transform.position.x) <= 512 && Math.Abs(PlayerRef.transform.position.z) <= 512);
-        Assert.False(World.PositionIsLoaded(0, 56, 0));
+        Assert.False(World.PositionIsLoaded(0, 70, 0));
         Assert.True(Game.WaitUntil(() => World.data[3001, 90, -1998] == 4));
 
         Game.Chat("/spawn");

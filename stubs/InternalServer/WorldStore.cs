@@ -51,12 +51,12 @@ public class WorldStore
             for (int z = 0; z < 16; z++)
             {
                 int wx = cx * 16 + x, wz = cz * 16 + z;
-                int height = 48 + (int)Math.Round((noise.Evaluate(wx / 64.0, 0, wz / 64.0) + 1) * 8);
-                height = Math.Clamp(height, 48, 64);
+                int height = 70 + (int)Math.Round((noise.Evaluate(wx / 64.0, 0, wz / 64.0) + 1) * 8);
+                height = Math.Clamp(height, 70, 86);
                 for (int y = 0; y < 16; y++)
                 {
                     int wy = cy * 16 + y;
-                    ushort id = wy <= 0 ? (ushort)26 : wy < height - 3 ? (ushort)6 : wy < height ? (ushort)1 : wy == height ? (ushort)2 : wy <= 50 ? (ushort)3 : (ushort)0;
+                    ushort id = wy <= 0 ? (ushort)26 : wy < height - 3 ? (ushort)6 : wy < height ? (ushort)1 : wy == height ? (ushort)2 : wy <= 72 ? (ushort)3 : (ushort)0;
                     BitConverter.TryWriteBytes(new Span<byte>(ids, (x + z * 16 + y * 256) * 2, 2), id);
                 }
             }
