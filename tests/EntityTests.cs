@@ -50,6 +50,31 @@ public class EntityTests
     }
 
     [Fact]
+    public void ACreatureRunningInAPenIsStoppedByItsWallsAndStaysOnTheGround()
+    {
+        Game.PlayNewWorld("Entities");
+        Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
+        int x = Mathf.RoundToInt(at.x), y = Mathf.RoundToInt(at.y - 1.5f), z = Mathf.RoundToInt(at.z);
+        for (int dy = 1; dy <= 4; dy++)
+            for (int dx = -1; dx <= 1; dx++)
+                for (int dz = -1; dz <= 1; dz++)
+                    if (dx != 0 || dz != 0)
+                        World.EditBlock(x + dx, y + dy, z + dz, 1);
+        PigEntity pig = SummonPig();
+        // A hit from above, between its jumps at the walls four blocks high, makes it run into them.
+        Game.Run("look 0 -1000");
+        Assert.True(Game.WaitUntil(() => Origin.UnityToOffset(pig.transform.position).y < y + 1.3f));
+        Game.Run("mouse 0");
+        Assert.True(Game.WaitUntil(() => pig.HP == 9, 2));
+        Assert.False(Game.WaitUntil(() =>
+        {
+            Vector3 p = Origin.UnityToOffset(pig.transform.position);
+            return Math.Abs(p.x - x) > 0.5f || Math.Abs(p.z - z) > 0.5f || p.y < y + 0.99f;
+        }, 10));
+    }
+
+    [Fact]
     public void WalkingOntoADroppedItemPicksItUp()
     {
         Game.PlayNewWorld("Entities");

@@ -71,6 +71,23 @@ public class PlayerTests
     }
 
     [Fact]
+    public void ATeleportOntoTheSurfaceEndsStandingOnIt()
+    {
+        Play("tp");
+        // A surface block of odd height two columns over: the loading screen leaves the body half a block inside it.
+        int x = X + 2, y = Ground + 20;
+        while (World.data[x, y, Z] == 0)
+            y--;
+        if (y % 2 == 0)
+            World.EditBlock(x, ++y, Z, 1);
+        Game.Chat("/tp " + x + " " + (y + 1) + " " + Z);
+        Assert.True(Game.WaitUntil(() => !LoadingScreen.instance.loadingScreen.activeSelf, 60));
+        Assert.True(Game.WaitUntil(() => Grounded && Mathf.Abs(Body.position.y - (y + 1.5f)) < 0.01f, 2));
+        Assert.Equal(x, X);
+        Assert.Equal(20, SubsistionHealthManager.health);
+    }
+
+    [Fact]
     public void HoldingTheLeftButtonBreaksDirtAfterItsDigTimeAndPicksItUp()
     {
         Play("dig");

@@ -111,6 +111,16 @@ namespace UnityEngine
             return m;
         }
 
+        // How far box b rises onto the flat faces that reach into its lower half, as the engine pushes bodies out of colliders.
+        internal static float Lift(Bounds b, GameObject self)
+        {
+            float lift = 0;
+            foreach (Bounds o in Obstacles(b, self))
+                if (o.max.y - o.min.y < eps && o.max.y > b.min.y + eps && o.max.y < (b.min.y + b.max.y) / 2 && Over(b, o, 0) && Over(b, o, 2))
+                    lift = Math.Max(lift, o.max.y - b.min.y);
+            return lift;
+        }
+
         static bool Within(Transform t, Transform self) => t != null && (t == self || Within(t.parent, self));
         internal static bool Over(Bounds a, Bounds b, int i) => a.min[i] < b.max[i] - eps && a.max[i] > b.min[i] + eps;
     }
@@ -157,8 +167,6 @@ namespace UnityEngine
                     yield return c;
         }
 
-        public Bounds bounds => Box();
-        internal virtual Bounds Box() => new Bounds(transform.position, Vector3.zero);
         internal virtual bool Cast(Ray ray, float maxDistance, ref RaycastHit hit) => false;
         internal virtual void Gather(Bounds region, List<Bounds> found)
         {
@@ -169,7 +177,7 @@ namespace UnityEngine
     {
         public Vector3 center, size = Vector3.one;
 
-        internal override Bounds Box()
+        internal Bounds Box()
         {
             Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
             for (int i = 0; i < 8; i++)
@@ -252,12 +260,6 @@ namespace UnityEngine
             return b;
         }
 
-        internal override Bounds Box()
-        {
-            Triangles();
-            return box;
-        }
-
         // Walks the grid cells along the ray and tests their triangles, front faces only.
         internal override bool Cast(Ray ray, float maxDistance, ref RaycastHit hit)
         {
@@ -331,10 +333,15 @@ namespace UnityEngine
         public Vector3 center;
         public bool isGrounded { get; private set; }
 
-        // The capsule is taken as the axis-aligned box of its radius and height.
+        // The capsule is taken as the axis-aligned box of its radius and height; a box sunk into a step is first lifted onto it.
         public CollisionFlags Move(Vector3 motion)
         {
-            Vector3 made = Physics.Sweep(new Bounds(transform.position + center, new Vector3(radius * 2, height, radius * 2)), motion, gameObject);
+            Bounds box = new Bounds(transform.position + center, new Vector3(radius * 2, height, radius * 2));
+            float lift = Physics.Lift(box, gameObject);
+            transform.position += new Vector3(0, lift, 0);
+            box.min.y += lift;
+            box.max.y += lift;
+            Vector3 made = Physics.Sweep(box, motion, gameObject);
             transform.position += made;
             CollisionFlags flags = (made.x != motion.x || made.z != motion.z ? CollisionFlags.Sides : 0)
                 | (made.y != motion.y ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : 0);
@@ -350,7 +357,8 @@ namespace UnityEngine
         public float mass = 1;
         public bool useGravity = true, isKinematic;
         [NonSerialized] Vector3 force;
-        [NonSerialized] bool touching;
+        [NonSerialized] bool touching, stepped;
+        [NonSerialized] Vector3 last;
 
         public Rigidbody()
         {
@@ -378,14 +386,23 @@ namespace UnityEngine
             force = Vector3.zero;
             if (isKinematic)
                 return;
+            // The body is the box of its collider's size, kept axis-aligned as it turns.
             BoxCollider[] boxes = GetComponentsInChildren<BoxCollider>();
-            Bounds body = boxes.Length > 0 ? boxes[0].bounds : new Bounds(transform.position, Vector3.one * 0.1f);
-            // A body moved into a step (Translate) is pushed up onto it, as the engine pushes bodies out of colliders.
-            float lift = 0;
-            foreach (Bounds o in Physics.Obstacles(body, gameObject))
-                if (o.max.y - o.min.y < Physics.eps && o.max.y > body.min.y + Physics.eps && o.max.y < (body.min.y + body.max.y) / 2
-                    && Physics.Over(body, o, 0) && Physics.Over(body, o, 2))
-                    lift = Math.Max(lift, o.max.y - body.min.y);
+            Bounds body = boxes.Length > 0 ? new Bounds(boxes[0].transform.TransformPoint(boxes[0].center), boxes[0].size) : new Bounds(transform.position, Vector3.one * 0.1f);
+            // A move made since the last step (Translate) is swept from where the body was, so a block stops it;
+            // one of half a block or more is a teleport and is taken as it is.
+            Vector3 moved = transform.position - last;
+            if (stepped && moved.magnitude < 0.5f)
+            {
+                body.min -= moved;
+                body.max -= moved;
+                Vector3 kept = Physics.Sweep(body, moved, gameObject);
+                transform.position += kept - moved;
+                body.min += kept;
+                body.max += kept;
+            }
+            // A body moved into a step is pushed up onto it, as the engine pushes bodies out of colliders.
+            float lift = Physics.Lift(body, gameObject);
             transform.position += new Vector3(0, lift, 0);
             body.min.y += lift;
             body.max.y += lift;
@@ -408,6 +425,8 @@ namespace UnityEngine
             if (hit && !touching)
                 Host.SendAll(gameObject, "OnCollisionEnter", new Collision());
             touching = hit;
+            last = transform.position;
+            stepped = true;
         }
     }
 }
