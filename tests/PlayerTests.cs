@@ -15,12 +15,11 @@ public class PlayerTests
     static int Ground => Mathf.RoundToInt(Body.position.y - 1.5f) - Origin.worldY;
     static int Eyes => Mathf.RoundToInt(PlayerRef.head.position.y) - Origin.worldY;
 
-    // A new world with a fixed seed, so the ground under the spawn is dry land; full health.
+    // A new world with a fixed seed, so the ground under the spawn is dry land.
     static void Play(string world)
     {
         Game.PlayNewWorld(world);
         Assert.True(Game.WaitUntil(() => Grounded, 90));
-        Subsistion.RestoreHealth();
     }
 
     static int Held(ushort id, bool block) => HotbarInventoryManager.slots.Where(s => s.data != null && s.data.Id == id && s.data.IsBlock == block).Sum(s => s.data.amount);
@@ -44,6 +43,13 @@ public class PlayerTests
     {
         Body.position += new Vector3(0, height, 0);
         Assert.True(Game.WaitUntil(() => !Grounded) && Game.WaitUntil(() => Grounded));
+    }
+
+    [Fact]
+    public void ANewWorldsFirstJoinIsAtFullHealth()
+    {
+        Play("join");
+        Assert.Equal(20, SubsistionHealthManager.health);
     }
 
     [Fact]
@@ -103,6 +109,23 @@ public class PlayerTests
         health = SubsistionHealthManager.health;
         World.EditBlock(X, Ground + 1, Z, 29);
         Assert.True(Game.WaitUntil(() => SubsistionHealthManager.health == health - 8));
+    }
+
+    [Fact]
+    public void ATeleportOntoTheSurfaceEndsStandingOnIt()
+    {
+        Play("tp");
+        // A surface block of odd height two columns over: the loading screen leaves the body half a block inside it.
+        int x = X + 2, y = Ground + 20;
+        while (World.data[x, y, Z] == 0)
+            y--;
+        if (y % 2 == 0)
+            World.EditBlock(x, ++y, Z, 1);
+        Game.Chat("/tp " + x + " " + (y + 1) + " " + Z);
+        Assert.True(Game.WaitUntil(() => !LoadingScreen.instance.loadingScreen.activeSelf, 60));
+        Assert.True(Game.WaitUntil(() => Grounded && Mathf.Abs(Body.position.y - (y + 1.5f)) < 0.01f, 2));
+        Assert.Equal(x, X);
+        Assert.Equal(20, SubsistionHealthManager.health);
     }
 
     [Fact]
@@ -193,6 +216,8 @@ public class PlayerTests
         Assert.Equal(0, Held(1, true));
         Assert.True(Game.WaitUntil(() => Object.FindObjectOfType<FloatingItemEntity>() != null));
         Assert.True(Game.WaitUntil(() => !LoadingScreen.instance.loadingScreen.activeSelf, 90));
+        Assert.True(Game.WaitUntil(() => Grounded));
+        Assert.Equal(20, SubsistionHealthManager.health);
     }
 
     [Fact]
