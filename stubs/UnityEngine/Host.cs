@@ -150,7 +150,6 @@ namespace UnityEngine
             if (down == Input.buttons[button])
                 return;
             Input.buttons[button] = down;
-            (down ? Input.pressedButtons : Input.releasedButtons)[button] = true;
         }
 
         public static void MoveMouse(float dx, float dy)
@@ -158,8 +157,6 @@ namespace UnityEngine
             Input.nextX += dx;
             Input.nextY += dy;
         }
-
-        public static void Scroll(float delta) => Input.nextScroll += delta;
 
         static bool InScene(GameObject go) => !go.destroyed && !go.transform.root.gameObject.prefab;
 

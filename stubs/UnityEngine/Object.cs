@@ -155,16 +155,11 @@ namespace UnityEngine
                 Host.Refresh(go, false);
             }
         }
-
-        public bool isActiveAndEnabled => enabledCalled;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Call { target = this, method = methodName, time = Time.time + time, repeat = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.invokes.Add(new Host.Call { target = this, method = methodName, time = Time.time + time, repeat = repeatRate });
-        public void CancelInvoke() => Host.invokes.RemoveAll(c => c.target == this);
-        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(c => c.target == this && c.method == methodName);
-        public bool IsInvoking(string methodName) => Host.invokes.Exists(c => c.target == this && c.method == methodName);
     }
 }

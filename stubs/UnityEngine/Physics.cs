@@ -354,8 +354,6 @@ namespace UnityEngine
     {
         static readonly List<Rigidbody> all = new List<Rigidbody>();
         public Vector3 velocity;
-        public float mass = 1;
-        public bool useGravity = true, isKinematic;
         [NonSerialized] Vector3 force;
         [NonSerialized] bool touching, stepped;
         [NonSerialized] Vector3 last;
@@ -381,11 +379,8 @@ namespace UnityEngine
         void Step()
         {
             float dt = Time.deltaTime;
-            if (!isKinematic)
-                velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            velocity += (force + Physics.gravity) * dt;
             force = Vector3.zero;
-            if (isKinematic)
-                return;
             // The body is the box of its collider's size, kept axis-aligned as it turns.
             BoxCollider[] boxes = GetComponentsInChildren<BoxCollider>();
             Bounds body = boxes.Length > 0 ? new Bounds(boxes[0].transform.TransformPoint(boxes[0].center), boxes[0].size) : new Bounds(transform.position, Vector3.one * 0.1f);

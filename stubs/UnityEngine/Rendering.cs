@@ -17,7 +17,6 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
-        public int vertexCount => verts.Length;
 
         public void Clear()
         {
@@ -27,12 +26,6 @@ namespace UnityEngine
             colors = new Color[0];
             normals = new Vector3[0];
         }
-
-        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
-        public void SetTriangles(List<int> inTriangles, int submesh) => triangles = inTriangles.ToArray();
-        public void SetTriangles(int[] inTriangles, int submesh) => triangles = inTriangles;
-        public void SetUVs(int channel, List<Vector2> inUVs) => uv = inUVs.ToArray();
-        public void SetColors(List<Color> inColors) => colors = inColors.ToArray();
 
         public void RecalculateNormals()
         {
@@ -44,10 +37,6 @@ namespace UnityEngine
                     n[tris[i + k]] += f;
             }
             normals = n.Select(v => v.normalized).ToArray();
-        }
-
-        public void RecalculateBounds()
-        {
         }
     }
 
@@ -83,7 +72,6 @@ namespace UnityEngine
             textures = new Dictionary<string, Texture>(source.textures);
         }
 
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }
@@ -200,9 +188,6 @@ namespace UnityEngine
         static byte Byte(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255);
 
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
 
         public void Apply()
         {
@@ -246,7 +231,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60, farClipPlane = 1000;
-        public Color backgroundColor = Color.black;
 
         public static Camera main => Host.Find<Camera>(false).FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
     }
@@ -255,7 +239,6 @@ namespace UnityEngine
     {
         public static bool fog;
         public static float fogStartDistance, fogEndDistance = 300, ambientIntensity = 1;
-        public static Color fogColor = Color.white, ambientLight = Color.white;
     }
 
     public enum ShadowResolution
@@ -315,6 +298,5 @@ namespace UnityEngine
         }
 
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => played = clip;
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static float deltaTime => step;
         public static float smoothDeltaTime => step;
-        public static float fixedDeltaTime => step;
         public static float time => (float)now;
         public static int frameCount { get; internal set; }
     }
@@ -34,9 +33,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static readonly bool[] buttons = new bool[3];
-        internal static bool[] buttonsDown = new bool[3], buttonsUp = new bool[3];
-        internal static readonly bool[] pressedButtons = new bool[3], releasedButtons = new bool[3];
-        internal static float mouseX, mouseY, scroll, nextX, nextY, nextScroll;
+        internal static float mouseX, mouseY, nextX, nextY;
 
         internal static void NextFrame()
         {
@@ -44,14 +41,9 @@ namespace UnityEngine
             up = new HashSet<KeyCode>(released);
             pressed.Clear();
             released.Clear();
-            buttonsDown = (bool[])pressedButtons.Clone();
-            buttonsUp = (bool[])releasedButtons.Clone();
-            Array.Clear(pressedButtons, 0, 3);
-            Array.Clear(releasedButtons, 0, 3);
             mouseX = nextX;
             mouseY = nextY;
-            scroll = nextScroll;
-            nextX = nextY = nextScroll = 0;
+            nextX = nextY = 0;
         }
 
         internal static void Clear()
@@ -66,10 +58,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => buttons[button];
-        public static bool GetMouseButtonDown(int button) => buttonsDown[button];
-        public static bool GetMouseButtonUp(int button) => buttonsUp[button];
-        public static bool anyKey => held.Count > 0 || buttons.Contains(true);
-        public static bool anyKeyDown => down.Count > 0 || buttonsDown.Contains(true);
         public static Vector3 mousePosition => Vector3.zero;
 
         public static float GetAxis(string axisName)
@@ -78,14 +66,12 @@ namespace UnityEngine
             {
                 case "Mouse X": return mouseX;
                 case "Mouse Y": return mouseY;
-                case "Mouse ScrollWheel": return scroll;
+                case "Mouse ScrollWheel": return 0;
                 case "Horizontal": return (GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) ? 1 : 0);
                 case "Vertical": return (GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow) ? 1 : 0);
             }
             throw new ArgumentException("Input Axis " + axisName + " is not setup.");
         }
-
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     }
 
     public enum CursorLockMode
@@ -155,8 +141,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Prefs().TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
         public static string GetString(string key, string defaultValue = "") => Prefs().TryGetValue(key, out string v) ? v : defaultValue;
-        public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => Prefs().ContainsKey(key);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => lp; set { lp = value; stamp = ++clock; } }
         public Quaternion localRotation { get => lr; set { lr = value.normalized; stamp = ++clock; } }
         public Vector3 localScale { get => ls; set { ls = value; stamp = ++clock; } }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         // Grows whenever this transform or one of its parents changes.
         internal int WorldStamp => par == null ? stamp : Math.Max(stamp, par.WorldStamp);
@@ -50,7 +49,6 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Transform root => par == null ? this : par.root;
-        public int childCount => children.Count;
         public Transform parent { get => par; set => SetParent(value); }
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -104,7 +102,6 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * translation : translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));

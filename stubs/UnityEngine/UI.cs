@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> calls = new List<Delegate>();
 
-        public void RemoveAllListeners() => calls.Clear();
-
         // A copy for a cloned hierarchy: listeners on objects of the original call their clones.
         internal UnityEventBase Clone(IDictionary<Object, Object> map)
         {
@@ -27,7 +25,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
@@ -38,7 +35,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in calls.ToArray())
@@ -63,7 +59,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public float fillAmount = 1;
     }
 
     public class CanvasScaler : Behaviour
@@ -78,7 +73,6 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public bool interactable = true;
     }
 
     public class InputField : Behaviour
@@ -114,7 +108,6 @@ namespace UnityEngine.UI
         }
 
         public void ActivateInputField() => isFocused = true;
-        public void DeactivateInputField() => isFocused = false;
     }
 
     public class Slider : Behaviour
