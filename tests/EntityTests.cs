@@ -146,11 +146,11 @@ public class EntityTests
         second.Close();
     }
 
-    // A second client that joins the game's server as another player would; what it receives is kept as (id, payload).
-    static BlitClient Join(List<(int id, byte[] data)> received)
+    // A second client that joins the game's server as another player would; what it receives under the given ids is kept as (id, payload).
+    static BlitClient Join(List<(int id, byte[] data)> received, params int[] ids)
     {
         BlitClient client = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
-        foreach (int id in new[] { 11, 14, 17 })
+        foreach (int id in ids)
             client.AddPacket(id, data => received.Add((id, data)));
         return client;
     }
@@ -171,7 +171,7 @@ public class EntityTests
 
         // Joining later, it is sent the pig and the dropped torches with the data the game keeps for them.
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Join(received);
+        BlitClient second = Join(received, 11, 14, 17);
         Assert.True(Received(second, received, 11, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 0 && p.GetInt32() == Network.clientId));
         Assert.True(Received(second, received, 11, p =>
         {
@@ -210,8 +210,7 @@ public class EntityTests
     {
         Game.PlayNewWorld("Entities");
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
-        second.AddPacket(39, data => received.Add((39, data)));
+        BlitClient second = Join(received, 39);
         Game.Chat("/summon zombie");
         Assert.True(Game.WaitUntil(() => All<ZombieEntity>().Length == 1));
         ZombieEntity zombie = All<ZombieEntity>()[0];
@@ -233,8 +232,7 @@ public class EntityTests
     {
         Game.PlayNewWorld("Entities");
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
-        second.AddPacket(37, data => received.Add((37, data)));
+        BlitClient second = Join(received, 37);
         Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
         Vector3 head = Origin.UnityToOffset(PlayerRef.head.position);
         World.EditBlock(Mathf.RoundToInt(head.x), Mathf.RoundToInt(head.y), Mathf.RoundToInt(head.z), 1);
