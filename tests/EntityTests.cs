@@ -146,20 +146,6 @@ public class EntityTests
         second.Close();
     }
 
-    // A second client that joins the game's server as another player would; what it receives under the given ids is kept as (id, payload).
-    static BlitClient Join(List<(int id, byte[] data)> received, params int[] ids)
-    {
-        BlitClient client = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
-        foreach (int id in ids)
-            client.AddPacket(id, data => received.Add((id, data)));
-        return client;
-    }
-
-    static bool Received(BlitClient client, List<(int id, byte[] data)> received, int id, Func<BlitPacket, bool> match)
-    {
-        return Game.WaitUntil(() => { client.RunCallBacks(); return received.Any(r => r.id == id && match(new BlitPacket(r.data))); }, 10);
-    }
-
     [Fact]
     public void ASecondClientSeesTheSameCreatures()
     {
@@ -171,9 +157,9 @@ public class EntityTests
 
         // Joining later, it is sent the pig and the dropped torches with the data the game keeps for them.
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Join(received, 11, 14, 17);
-        Assert.True(Received(second, received, 11, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 0 && p.GetInt32() == Network.clientId));
-        Assert.True(Received(second, received, 11, p =>
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort, received, 11, 14, 17);
+        Assert.True(Game.Received(second, received, 11, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 0 && p.GetInt32() == Network.clientId));
+        Assert.True(Game.Received(second, received, 11, p =>
         {
             p.GetUInt64();
             if (p.GetInt32() != 1) return false;
@@ -184,12 +170,12 @@ public class EntityTests
             item.Deserialize(meta.GetByteArray());
             return item.Id == 8 && item.amount == 3;
         }));
-        Assert.True(Received(second, received, 14, p => p.GetUInt64() == pig.entityId));
+        Assert.True(Game.Received(second, received, 14, p => p.GetUInt64() == pig.entityId));
 
         // Its hit reaches the client that simulates the pig.
         second.Send(16, Game.Packet(pig.entityId, 3, "Second"));
         Assert.True(Game.WaitUntil(() => pig.HP == 7));
-        Assert.True(Received(second, received, 17, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 3));
+        Assert.True(Game.Received(second, received, 17, p => p.GetUInt64() == pig.entityId && p.GetInt32() == 3));
 
         // A cow it creates shows here where it moves it, and is simulated here once it leaves.
         Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position) + new Vector3(4, 2, 0);
@@ -210,7 +196,7 @@ public class EntityTests
     {
         Game.PlayNewWorld("Entities");
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Join(received, 39);
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort, received, 39);
         Game.Chat("/summon zombie");
         Assert.True(Game.WaitUntil(() => All<ZombieEntity>().Length == 1));
         ZombieEntity zombie = All<ZombieEntity>()[0];
@@ -222,7 +208,7 @@ public class EntityTests
             return false;
         }, 5));
         // The server sends the sound to every client, this one too, which plays it as any other would.
-        Assert.True(Received(second, received, 39, p => p.GetString() == "zombiedeath"));
+        Assert.True(Game.Received(second, received, 39, p => p.GetString() == "zombiedeath"));
         Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(s => s.isPlaying && s.clip.name == "zombiedeath"), 5));
         second.Close();
     }
@@ -232,13 +218,13 @@ public class EntityTests
     {
         Game.PlayNewWorld("Entities");
         var received = new List<(int id, byte[] data)>();
-        BlitClient second = Join(received, 37);
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort, received, 37);
         Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
         Vector3 head = Origin.UnityToOffset(PlayerRef.head.position);
         World.EditBlock(Mathf.RoundToInt(head.x), Mathf.RoundToInt(head.y), Mathf.RoundToInt(head.z), 1);
         // Smothered, the player is hurt, and the particle goes through the server to the other client and back to this one.
         Vector3 sent = Vector3.zero;
-        Assert.True(Received(second, received, 37, p => p.GetString() == "damage" && (sent = new Vector3(p.GetSingle(), p.GetSingle(), p.GetSingle())) != Vector3.zero));
+        Assert.True(Game.Received(second, received, 37, p => p.GetString() == "damage" && (sent = new Vector3(p.GetSingle(), p.GetSingle(), p.GetSingle())) != Vector3.zero));
         Assert.True(Vector3.Distance(sent, PlayerRef.transform.position) < 1);
         Assert.True(Game.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == "damage(Clone)" && t.position == sent)));
         second.Close();

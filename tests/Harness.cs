@@ -1,6 +1,8 @@
 // The test harness: starts the game through stubs/Player's scenes in a fresh working folder and drives it with console commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using BlitzBit;
 using UnityEngine;
@@ -101,6 +103,21 @@ public static class Game
         var client = new BlitClient { useCallBacks = true };
         client.Consign(socket, stream);
         return client;
+    }
+
+    // A second client, as Join gives it, that keeps what it receives under the given ids as (id, payload).
+    public static BlitClient Join(string name, int port, List<(int id, byte[] data)> received, params int[] ids)
+    {
+        BlitClient client = Join(name, port);
+        foreach (int id in ids)
+            client?.AddPacket(id, data => received.Add((id, data)));
+        return client;
+    }
+
+    // Waits until the client has received a message of this id that matches.
+    public static bool Received(BlitClient client, List<(int id, byte[] data)> received, int id, Func<BlitPacket, bool> match)
+    {
+        return WaitUntil(() => { client.RunCallBacks(); return received.ToArray().Any(r => r.id == id && match(new BlitPacket(r.data))); }, 10);
     }
 
     // A message's payload as the protocol lays out these values.

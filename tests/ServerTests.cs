@@ -33,30 +33,6 @@ public class ServerTests : IDisposable
         return port;
     }
 
-    // A second client that joins by address and speaks the protocol as the game does; what it receives is kept as (id, payload).
-    static BlitClient Join(string name, int port, List<(int, BlitPacket)> received)
-    {
-        BlitClient client = Game.Join(name, port);
-        for (int id = 0; id <= 40; id++)
-        {
-            int packetId = id;
-            client?.AddPacket(id, data => received.Add((packetId, new BlitPacket(data))));
-        }
-        return client;
-    }
-
-    static bool Received(BlitClient client, List<(int, BlitPacket)> received, int id, Func<BlitPacket, bool> match)
-    {
-        return Game.WaitUntil(() =>
-        {
-            client.RunCallBacks();
-            foreach (var (packetId, packet) in received.ToArray())
-                if (packetId == id && match(new BlitPacket(packet.ToArray())))
-                    return true;
-            return false;
-        }, 10);
-    }
-
     [Fact]
     public void PlayingAWorldStartsTheServerAndJoinsIt()
     {
@@ -73,22 +49,22 @@ public class ServerTests : IDisposable
     public void ASecondClientJoinsByAddressAndSeesTheFirstPlayerMoveChatAndEdit()
     {
         Game.PlayNewWorld("Shared");
-        var received = new List<(int, BlitPacket)>();
-        BlitClient second = Join("Second", Config.Runtime.Values.ServerTcpPort, received);
+        var received = new List<(int id, byte[] data)>();
+        BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort, received, 0, 1, 7, 28);
 
-        Assert.True(Received(second, received, 1, p => p.GetString() == "Billard"));
-        Assert.True(Received(second, received, 0, p => p.GetString() == "Billard"));
+        Assert.True(Game.Received(second, received, 1, p => p.GetString() == "Billard"));
+        Assert.True(Game.Received(second, received, 0, p => p.GetString() == "Billard"));
         received.Clear();
         Game.Run("key W 30");
         Vector3 moved = Torlelix.FloatingOrigin.Origin.UnityToOffset(PlayerRef.transform.position);
-        Assert.True(Received(second, received, 0, p => p.GetString() == "Billard" && Mathf.Abs(p.GetSingle() - moved.x) < 0.01f && p.GetSingle() != 0 && Mathf.Abs(p.GetSingle() - moved.z) < 0.01f));
+        Assert.True(Game.Received(second, received, 0, p => p.GetString() == "Billard" && Mathf.Abs(p.GetSingle() - moved.x) < 0.01f && p.GetSingle() != 0 && Mathf.Abs(p.GetSingle() - moved.z) < 0.01f));
 
         Game.Chat("hi there");
-        Assert.True(Received(second, received, 28, p => p.GetString() == "Billard: hi there"));
+        Assert.True(Game.Received(second, received, 28, p => p.GetString() == "Billard: hi there"));
 
         Game.Run("look 0 -100");
         Game.Run("mouse 0 120");
-        Assert.True(Received(second, received, 7, p => World.data[p.GetInt32(), p.GetInt32(), p.GetInt32()] == 0 && p.GetUInt16() == 0));
+        Assert.True(Game.Received(second, received, 7, p => World.data[p.GetInt32(), p.GetInt32(), p.GetInt32()] == 0 && p.GetUInt16() == 0));
         second.Close();
     }
 
@@ -102,11 +78,7 @@ public class ServerTests : IDisposable
         // It sends its place each frame, as a moving player's client does.
         Assert.True(Game.WaitUntil(() =>
         {
-            var p = new BlitPacket();
-            p.Append("Other");
-            foreach (float value in new[] { at.x, at.y, at.z, 0, 90 })
-                p.Append(value);
-            other.Send(0, p.ToArray());
+            other.Send(0, Game.Packet("Other", at.x, at.y, at.z, 0f, 90f));
             return Seen() != null && Vector3.Distance(Seen().transform.position, Torlelix.FloatingOrigin.Origin.OffsetToUnity(at) + Seen().offset) < 0.01f;
         }));
         other.Close();
@@ -117,7 +89,7 @@ public class ServerTests : IDisposable
     public void ASecondClientWithANameAlreadyOnlineIsRefused()
     {
         int port = StartServer();
-        Assert.NotNull(Join("Billard", port, new List<(int, BlitPacket)>()));
+        Assert.NotNull(Game.Join("Billard", port));
 
         Game.Run("click Multiplayer");
         Game.Run("click Direct Connect");
@@ -211,7 +183,7 @@ public class ServerTests : IDisposable
     public void TheServerCardShowsThePlayersOnline()
     {
         int port = StartServer();
-        Join("Other", port, new List<(int, BlitPacket)>());
+        Game.Join("Other", port);
 
         Game.Run("click Multiplayer");
         Game.Run("click Add Server");
