@@ -78,6 +78,7 @@ public class EntityTests
     public void WalkingOntoADroppedItemPicksItUp()
     {
         Game.PlayNewWorld("Entities");
+        Game.Level(6);
         Game.Chat("/give Torch 3");
         Game.Run("key Alpha1");
         Assert.NotNull(HotbarInventoryManager.instance.GetSelected());

@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using BlitzBit;
+using Torlelix.Core;
+using Torlelix.FloatingOrigin;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -70,6 +72,19 @@ public static class Game
         Run("click " + name);
         if (!WaitUntil(() => SceneManager.GetActiveScene().name == "Game" && LoadingScreen.instance != null && !LoadingScreen.instance.loadingScreen.activeSelf, 60))
             throw new Exception("The world '" + name + "' did not load:\n" + Run("show"));
+    }
+
+    // Levels the ground ahead of the landed player (+z) for some cells, so no step up stops a walk there
+    // and a block placed in front does not go into the player's own cell.
+    public static void Level(int cells)
+    {
+        if (!WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded))
+            throw new Exception("The player did not land:\n" + Run("show"));
+        Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
+        int x = Mathf.RoundToInt(at.x), ground = Mathf.RoundToInt(at.y - 1.5f), z = Mathf.RoundToInt(at.z);
+        for (int ahead = 1; ahead <= cells; ahead++)
+            for (int y = 0; y < 3; y++)
+                World.EditBlock(x, ground + y, z + ahead, (ushort)(y == 0 ? 1 : 0));
     }
 
     public static void Chat(string text)

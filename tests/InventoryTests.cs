@@ -27,11 +27,11 @@ public class InventoryTests
             Game.Run("click " + manager + "InventoryManager Slot " + Math.Abs(slot) + (slot < 0 ? " right" : ""));
     }
 
-    // A world whose seed puts dry ground in front of the player, where the block selected with key 1 is placed and then used.
+    // A new world with the ground in front of the player levelled, where the block selected with key 1 is placed and then used.
     static void PlaceAndOpen(string kind)
     {
         Game.PlayNewWorld("Blocks", "99949660");
-        Assert.True(Game.WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded));
+        Game.Level(1);
         Give(kind + "_Block 1");
         Game.Run("key Alpha1");
         Game.Run("look 0 -30");

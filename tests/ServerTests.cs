@@ -151,6 +151,7 @@ public class ServerTests : IDisposable
     public void AWorldLeftAndPlayedAgainKeepsItsEditsChestsAndThePlayer()
     {
         Game.PlayNewWorld("Kept");
+        Game.Level(4);
         Game.Run("key W 20");
         Game.Chat("/give Oak_Plank_Block 2");
         Game.Chat("/give Sandstone_Block 5");
