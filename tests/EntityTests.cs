@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Sockets;
 using BlitzBit;
 using Drifture;
 using Torlelix.Core;

@@ -74,8 +74,8 @@ public static class Game
             throw new Exception("The world '" + name + "' did not load:\n" + Run("show"));
     }
 
-    // Levels the ground ahead of the landed player (+z) for some cells, so no step up stops a walk there
-    // and a block placed in front does not go into the player's own cell.
+    // Levels the ground ahead of the landed player (+z) for some cells, dirt under two cells of air, so no step up
+    // stops a walk there and a block placed in front does not go into the player's own cell.
     public static void Level(int cells)
     {
         if (!WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded))
