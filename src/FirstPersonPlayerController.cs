@@ -136,6 +136,9 @@ public class FirstPersonPlayerController : MonoBehaviour
                 return;
             if (placingId == -1)
                 return;
+            Vector3 body = Origin.UnityToOffset(transform.position + controller.center) - place;
+            if (Argosy.Get((ushort)placingId).Solid && Mathf.Abs(body.x) < 0.5f + controller.radius && Mathf.Abs(body.y) < 0.5f + controller.height / 2 && Mathf.Abs(body.z) < 0.5f + controller.radius)
+                return;
 
             World.EditBlock((int)place.x, (int)place.y, (int)place.z, (ushort)placingId);
             EffectManager.PlayPlaceEffect(place, (ushort)placingId, true);

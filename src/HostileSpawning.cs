@@ -75,6 +75,7 @@ private void Check(GridPos pos)
 
 private void CheckSpawn(GridPos pos)
 {
+                if(!World.PositionIsRendered(pos.x, pos.y, pos.z)) return;
                 if(pos.y < -33)
                 {
                                 return;

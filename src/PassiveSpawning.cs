@@ -86,6 +86,7 @@ private void Check(GridPos pos)
 
 private void CheckSpawn(GridPos pos)
 {               
+                if(!World.PositionIsRendered(pos.x, pos.y, pos.z)) return;
                 
                 
                 if(Random.Range(0, 32) == 0)  

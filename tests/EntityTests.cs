@@ -5,6 +5,7 @@ using System.Linq;
 using BlitzBit;
 using Drifture;
 using Torlelix.Core;
+using Torlelix.Data.Blocks;
 using Torlelix.FloatingOrigin;
 using UnityEngine;
 using Xunit;
@@ -12,6 +13,13 @@ using Xunit;
 public class EntityTests
 {
     static T[] All<T>() where T : EntityBehaviour => EntityManager.entities.Values.OfType<T>().ToArray();
+
+    // A creature below the lowest surface (y 70) or in a solid block has fallen into the ground.
+    static bool InTheGround(EntityBehaviour creature)
+    {
+        Vector3 at = Origin.UnityToOffset(creature.transform.position);
+        return at.y < 70 || Argosy.Get(World.data[Mathf.RoundToInt(at.x), Mathf.RoundToInt(at.y), Mathf.RoundToInt(at.z)]).Solid;
+    }
 
     static PigEntity SummonPig()
     {
@@ -122,6 +130,7 @@ public class EntityTests
             Assert.True(Vector3.Distance(at + Vector3.down, torch) >= 10);
             Assert.True(Vector3.Distance(at, PlayerRef.transform.position) < 80);
         }
+        Assert.False(Game.WaitUntil(() => All<ZombieEntity>().Any(InTheGround), 3));
     }
 
     [Fact]
@@ -130,19 +139,23 @@ public class EntityTests
         Game.PlayNewWorld("Entities");
         Assert.True(Game.WaitUntil(() => All<PigEntity>().Length + All<ChickenEntity>().Length + All<CowEntity>().Length > 0, 300));
         Assert.True(Config.Runtime.Values.IsDay);
+        Assert.False(Game.WaitUntil(() => All<EntityBehaviour>().Any(InTheGround), 3));
     }
 
-    // A pig spawner block set by another client turns into pigs around it and leaves air.
+    // Pig spawner blocks set on the ground by another client turn into pigs that stand on it, and leave air.
     [Fact]
     public void ASpawnerBlockTurnsIntoCreatures()
     {
         Game.PlayNewWorld("Entities");
+        Game.Level(5);
         BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
-        int x = Mathf.RoundToInt(at.x) + 3, y = Mathf.RoundToInt(at.y), z = Mathf.RoundToInt(at.z) + 3;
-        second.Send(3, Game.Packet(x, y, z, (ushort)30));
+        int x = Mathf.RoundToInt(at.x), y = Mathf.RoundToInt(at.y - 0.5f), z = Mathf.RoundToInt(at.z);
+        for (int ahead = 2; ahead <= 5; ahead++)
+            second.Send(3, Game.Packet(x, y, z + ahead, (ushort)30));
         Assert.True(Game.WaitUntil(() => All<PigEntity>().Length > 0));
-        Assert.True(Game.WaitUntil(() => World.data[x, y, z] == 0));
+        Assert.True(Game.WaitUntil(() => Enumerable.Range(2, 4).All(ahead => World.data[x, y, z + ahead] == 0)));
+        Assert.False(Game.WaitUntil(() => All<PigEntity>().Any(InTheGround), 10));
         second.Close();
     }
 

@@ -187,14 +187,22 @@ public class PlayerTests
         Assert.Equal(3, Held(8, false));
     }
 
+    // Looking down, no solid block goes into the feet's cell; looking ahead, none into a torch in the head's cell.
     [Fact]
-    public void TheRightButtonPlacesNothingIntoATorchInTheHeadsCell()
+    public void TheRightButtonPlacesNothingIntoTheBodyOrATorchInTheHeadsCell()
     {
         Play("inside");
         Game.Chat("/give Dirt_Block 1");
-        World.EditBlock(X, Eyes, Z, 20);
         Game.Run("key Alpha1");
+        int x = X, feet = Ground + 1, z = Z;
 
+        Game.Run("look 0 -45");
+        Game.Run("mouse 1");
+        Assert.Equal(0, World.data[x, feet, z]);
+        Assert.Equal(1, Held(1, true));
+
+        Game.Run("look 0 45");
+        World.EditBlock(X, Eyes, Z, 20);
         Game.Run("mouse 1");
         Assert.Equal(20, World.data[X, Eyes, Z]);
         Assert.Equal(1, Held(1, true));

@@ -298,7 +298,7 @@ public static class GameScene
         foreach (var (id, mob) in new (ushort, int)[] { (30, 0), (31, 2), (32, 3), (33, 4), (34, 5) })
         {
             SpawnEventHandler spawn = Prefab("Spawn " + mob).AddComponent<SpawnEventHandler>();
-            (spawn.MobId, spawn.SpawnRange, spawn.MinAmount, spawn.MaxAmount) = (mob, 2, 1, 4);
+            (spawn.MobId, spawn.SpawnRange, spawn.MinAmount, spawn.MaxAmount) = (mob, 0.5f, 1, 4);
             EntityBlockBase.prefabs[id] = spawn.gameObject;
         }
     }

@@ -111,12 +111,13 @@ namespace UnityEngine
             return m;
         }
 
-        // How far box b rises onto the flat faces that reach into its lower half, as the engine pushes bodies out of colliders.
-        internal static float Lift(Bounds b, GameObject self)
+        // How far box b rises onto the flat faces that reach into its lower half (into any of it when whole, as for a rigid body),
+        // as the engine pushes bodies out of colliders.
+        internal static float Lift(Bounds b, GameObject self, bool whole = false)
         {
             float lift = 0;
             foreach (Bounds o in Obstacles(b, self))
-                if (o.max.y - o.min.y < eps && o.max.y > b.min.y + eps && o.max.y < (b.min.y + b.max.y) / 2 && Over(b, o, 0) && Over(b, o, 2))
+                if (o.max.y - o.min.y < eps && o.max.y > b.min.y + eps && o.max.y < (whole ? b.max.y : (b.min.y + b.max.y) / 2) && Over(b, o, 0) && Over(b, o, 2))
                     lift = Math.Max(lift, o.max.y - b.min.y);
             return lift;
         }
@@ -397,7 +398,7 @@ namespace UnityEngine
                 body.max += kept;
             }
             // A body moved into a step is pushed up onto it, as the engine pushes bodies out of colliders.
-            float lift = Physics.Lift(body, gameObject);
+            float lift = Physics.Lift(body, gameObject, true);
             transform.position += new Vector3(0, lift, 0);
             body.min.y += lift;
             body.max.y += lift;
