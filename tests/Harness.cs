@@ -74,8 +74,8 @@ public static class Game
             throw new Exception("The world '" + name + "' did not load:\n" + Run("show"));
     }
 
-    // Levels the ground ahead of the landed player (+z) for some cells, dirt under two cells of air, so no step up
-    // stops a walk there and a block placed in front does not go into the player's own cell.
+    // Levels the ground ahead of the landed player (+z) for some cells, three wide, dirt under two cells of air, so no step up
+    // stops a walk there, a block placed in front does not go into the player's own cell, and nothing set there starts in a step beside it.
     public static void Level(int cells)
     {
         if (!WaitUntil(() => PlayerRef.transform.GetComponent<CharacterController>().isGrounded))
@@ -83,8 +83,9 @@ public static class Game
         Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
         int x = Mathf.RoundToInt(at.x), ground = Mathf.RoundToInt(at.y - 1.5f), z = Mathf.RoundToInt(at.z);
         for (int ahead = 1; ahead <= cells; ahead++)
-            for (int y = 0; y < 3; y++)
-                World.EditBlock(x, ground + y, z + ahead, (ushort)(y == 0 ? 1 : 0));
+            for (int side = -1; side <= 1; side++)
+                for (int y = 0; y < 3; y++)
+                    World.EditBlock(x + side, ground + y, z + ahead, (ushort)(y == 0 ? 1 : 0));
     }
 
     public static void Chat(string text)

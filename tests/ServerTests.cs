@@ -157,7 +157,7 @@ public class ServerTests : IDisposable
         Game.Chat("/give Sandstone_Block 5");
         Game.Chat("/give Chest_Block 1");
         Game.Run("key Alpha3");
-        Game.Run("look 0 -30");
+        Game.Run("look 0 -22.5");
         Game.Run("mouse 1");
         Game.Run("wait 0.5");
         Game.Run("mouse 1");
@@ -175,7 +175,7 @@ public class ServerTests : IDisposable
         Assert.True(Vector3.Distance(position, PlayerRef.transform.position) < 0.1f);
         Assert.NotNull(Slot("Oak Plank Block 2"));
         Assert.Null(Slot("Sandstone Block 5"));
-        Game.Run("look 0 -30");
+        Game.Run("look 0 -22.5");
         Game.Run("mouse 1");
         Assert.True(Game.WaitUntil(() => Slot("Sandstone Block 5")?.StartsWith("ChestInventoryManager") == true, 5));
     }
