@@ -147,7 +147,7 @@ public class EntityTests
     public void ASpawnerBlockTurnsIntoCreatures()
     {
         Game.PlayNewWorld("Entities");
-        Game.Level(5);
+        Game.Level(6);
         BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         Vector3 at = Origin.UnityToOffset(PlayerRef.transform.position);
         int x = Mathf.RoundToInt(at.x), y = Mathf.RoundToInt(at.y - 0.5f), z = Mathf.RoundToInt(at.z);
