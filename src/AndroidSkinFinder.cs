@@ -18,7 +18,8 @@ public class AndroidSkinFinder : MonoBehaviour
 
     public void Render()
     {
-        Directory.GetFiles("");
+        Config.EnsureDirectory("Skins");
+        Directory.GetFiles(Config.Path + "Skins");
         display.text = "";
     }
 

@@ -92,7 +92,7 @@ public class BackgroundServerLoader : MonoBehaviour
         serverProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
         serverProcess.Start();
 
-        while (!System.IO.File.Exists("init"))
+        while (!System.IO.File.Exists("init") && !serverProcess.HasExited)
             Thread.Sleep(16);
         currentProcess = serverProcess;
         running = true;

@@ -17,7 +17,7 @@ public class BlockRenderer : MonoBehaviour
 
     private void EnsureInit()
     {
-        if (mRenderer.material == material)
+        if (mRenderer.sharedMaterial == material)
             return;
 
         mesh = new Mesh();

@@ -27,7 +27,7 @@ public override System.Action<InventorySlot, bool> onSlotClick
                                                                 }
 
                                                                 
-                                                                if (ChestInventoryManager.InventoryIsFull(slot.data) == true)
+                                                                if (ChestInventoryManager.ChestIsFull(slot.data) == true)
                                                                 {
                                                                                 return;
                                                                 }

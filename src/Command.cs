@@ -121,7 +121,7 @@ public static class Command
 
 		public static void Teleport(string[] args)
 		{
-			if (args.Length < 4)
+			if (args.Length < 4 || !float.TryParse(args[1], out float x) || !float.TryParse(args[2], out float y) || !float.TryParse(args[3], out float z))
 			{
 				ChatManager.Append("Failed to Teleport: Incorrect teleportation arguments!", Color.red);
 				return;
@@ -129,7 +129,7 @@ public static class Command
 
 			LoadingScreen.instance.Show("Teleporting to "+args[1]+" "+args[2]+" "+args[3]+"..");
 			Origin.ReturnToOrigin();
-			PlayerRef.transform.position = new Vector3(float.Parse(args[1]), float.Parse(args[2]), float.Parse(args[3]));
+			PlayerRef.transform.position = new Vector3(x, y, z);
 			LoadingScreen.instance.LoadChunks();
 		}
 	}

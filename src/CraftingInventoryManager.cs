@@ -62,6 +62,7 @@ public override void OnInventoryClose()
                                 StandardInventoryManager.instance.AddInverse(slot.data);
                                 slot.data = null;
                 }
+                CraftingOutputInventorySlot.instance.data = null;
                 this.Render();
 }
 

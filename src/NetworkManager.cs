@@ -66,9 +66,10 @@ public static class Network
 
             // Now, we recv data!
             BlitPacket recvFirst = new BlitPacket(NetworkFunctions.Recv(networkStream));
+            int status = recvFirst.GetInt32();
 
             // -1 means failed to connect -> Causes Error
-            if (recvFirst.GetInt32() == -1)
+            if (status == -1)
             {
                 NetworkFunctions.SendOne(networkStream, 1);
                 // On rejection the reply carries a title and then a message, which become the
@@ -80,7 +81,7 @@ public static class Network
                 return;
             }
             // 1 Means we need to send our skin data..
-            else if (recvFirst.GetInt32() == 1)
+            else if (status == 1)
             {
                 byte[] data = EigenschaftkeitDatabaseSortieren.GetLocalData();
                 NetworkFunctions.Send(networkStream, data);

@@ -124,6 +124,9 @@ public class NetworkedPlayer : MonoBehaviour
             username = Config.Runtime.Values.HideUI ? "" : usernameCache;
         }
 
+        if (head == null)
+            return;
+
         Quaternion headR = Quaternion.Euler(0, head.eulerAngles.y, 0);
         if (Quaternion.Angle(body.rotation, headR) > 32)
         {

@@ -55,7 +55,7 @@ public class ServerMenu : MonoBehaviour
         // An index past the end wraps to 0, and one below 0 wraps to the last file; for example,
         // with 5 files, shifting back from 0 gives index 4.
         if (index >= list.Length) { index = 0; }
-        if(index < 0) { index = list.Length - 1; }
+        if(index < 0) { index = Mathf.Max(list.Length - 1, 0); }
 
         // The template is active while cloning so the clones start active, then it is hidden
         // again.

@@ -36,9 +36,9 @@ public class ShrinkDropEffect : MonoBehaviour {
 		var noise = new OpenSimplex.OpenSimplexNoise(Epoch.Day);
 
 		GetComponent<Rigidbody>().AddForce(
-			(float)noise.Evaluate(transform.position.x, transform.position.y, transform.position.z) - 0.5f * popForce,
-			(float)noise.Evaluate(transform.position.y, transform.position.z, transform.position.x) - 0.5f * popForce,
-			(float)noise.Evaluate(transform.position.z, transform.position.x, transform.position.y) - 0.5f * popForce
+			((float)noise.Evaluate(transform.position.x, transform.position.y, transform.position.z) - 0.5f) * popForce,
+			((float)noise.Evaluate(transform.position.y, transform.position.z, transform.position.x) - 0.5f) * popForce,
+			((float)noise.Evaluate(transform.position.z, transform.position.x, transform.position.y) - 0.5f) * popForce
 		);
 	}
 

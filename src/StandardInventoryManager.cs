@@ -155,6 +155,7 @@ public class StandardInventoryManager : InventoryManager
             instance.AddInverse(slot.data);
             slot.data = null;
         }
+        StandardOutputInventorySlot.instance.data = null;
 
         Render();
     }

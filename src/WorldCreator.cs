@@ -19,9 +19,11 @@ public class WorldCreator : MonoBehaviour
         // An empty name creates nothing; otherwise the folder is named exactly by the field text.
         if(nameField.text == "" ) { return; }
         // An empty seed gets a random value from 0 to 99999998, because Random.Range excludes its
-        // int upper bound. The value is written back into the field so int.Parse below can read
-        // it.
+        // int upper bound. The value is written back into the field so int.TryParse below can
+        // read it.
         if(seedField.text == "") { seedField.text = UnityEngine.Random.Range(0, 99999999).ToString(); }
+        // A seed that is no int, such as 'abc', creates nothing, as an empty name does.
+        if(!int.TryParse(seedField.text, out int seed)) { return; }
 
         Config.EnsureDirectory("Worlds");
         Config.EnsureDirectory("Worlds/" + nameField.text);
@@ -32,7 +34,7 @@ public class WorldCreator : MonoBehaviour
         Config.EnsureDirectory("Worlds/" + nameField.text + "/stow");
         // The seed file holds the int's bytes from BitConverter.GetBytes; for example, seed 1 on a
         // little-endian machine gives 01 00 00 00.
-        File.WriteAllBytes(Config.Path + "Worlds/" + nameField.text + "/seed", BitConverter.GetBytes(int.Parse(seedField.text)));
+        File.WriteAllBytes(Config.Path + "Worlds/" + nameField.text + "/seed", BitConverter.GetBytes(seed));
 
         SceneManager.LoadScene("Singleplayer");
     }

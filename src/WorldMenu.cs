@@ -40,7 +40,7 @@ public class WorldMenu : MonoBehaviour
         string[] list = Directory.GetDirectories(Config.Path + "Worlds", "*", SearchOption.TopDirectoryOnly);
         // Wraps past either end; for example, with 3 worlds, index 3 becomes 0.
         if (index >= list.Length) { index = 0; }
-        if (index < 0) { index = list.Length - 1; }
+        if (index < 0) { index = Mathf.Max(list.Length - 1, 0); }
 
         cardTemplate.SetActive(true);
         // Every clone except the template is destroyed before the page is rebuilt.

@@ -108,9 +108,10 @@ public static class Game
         hello.Append(Application.version);
         NetworkFunctions.Send(stream, hello.ToArray());
         var reply = new BlitPacket(NetworkFunctions.Recv(stream));
-        if (reply.GetInt32() == -1)
+        int status = reply.GetInt32();
+        if (status == -1)
             return null;
-        if (reply.GetInt32() == 1)
+        if (status == 1)
         {
             NetworkFunctions.Send(stream, skin ?? new byte[0]);
             NetworkFunctions.RecvOne(stream);

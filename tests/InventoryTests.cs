@@ -107,6 +107,11 @@ public class InventoryTests
         Game.Run("key E");
         Click("Standard", 71, -11, -12, -19, -20);
         Assert.Equal(8, Item("Standard", 22).Id);
+        // Closing gives the planks back and leaves no table to take.
+        Game.Run("key E");
+        Game.Run("key E");
+        Assert.Null(Item("Standard", 22));
+        Click("Standard", 71, -11, -12, -19, -20);
         Click("Standard", 22);
         Assert.Equal(8, Held.Id);
         Assert.Null(Item("Standard", 11));
@@ -123,6 +128,12 @@ public class InventoryTests
         Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Click("Crafting", 71, -2, -3, -4, 70, -11, -19);
         Assert.Equal("Wooden Pickaxe", Item("Crafting", 14).Name);
+        // Closing gives the planks and sticks back and leaves no pickaxe to take.
+        Game.Run("key E");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
+        Assert.Null(Item("Crafting", 14));
+        Click("Crafting", 71, -2, -3, -4, 70, -11, -19);
         Click("Crafting", 14, 71);
         Game.Run("key E");
         Assert.Equal("Wooden Pickaxe", Item("Standard", 71).Name);
@@ -142,6 +153,15 @@ public class InventoryTests
         Game.Run("mouse 1");
         Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
         Assert.Equal(5, Item("Chest", 0).amount);
+        // With every inventory slot taken, a shift click still moves an item into the chest.
+        Game.Run("key E");
+        for (int i = 0; i < 32; i++)
+            Give("Wooden_Pickaxe 1");
+        Game.Run("mouse 1");
+        Assert.True(Game.WaitUntil(() => InventoryMenuController.menuActive));
+        Game.Run("click ChestInventoryManager Slot 79 shift");
+        Assert.Equal("Wooden Pickaxe", Item("Chest", 1).Name);
+        Assert.Null(Item("Chest", 79));
     }
 
     [Fact]

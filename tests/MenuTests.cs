@@ -89,6 +89,7 @@ public class MenuTests
         Game.Run("click Back");
         Game.Run("click Back");
         Game.Run("click Multiplayer");
+        Assert.Equal("", Game.Run("click Previous Page"));
         AssertShows(Game.Run("show"), "Direct Connect", "Add Server", "LAN", "Previous Page", "Next Page", "Back");
         Game.Run("click Direct Connect");
         AssertShows(Game.Run("show"), "Connect", "Cancel");
@@ -109,10 +110,16 @@ public class MenuTests
     {
         Game.Start();
         Game.Run("click Singleplayer");
+        Assert.Equal("", Game.Run("click Previous Page"));
+        Assert.DoesNotContain("World Card", Game.Run("show"));
         Game.Run("click Create World");
         Game.Run("click Create");
         Assert.Equal("CreateWorld", SceneManager.GetActiveScene().name);
         Game.Run("type Name Meadow");
+        Game.Run("type Seed abc");
+        Game.Run("click Create");
+        Assert.False(Directory.Exists("Worlds/Meadow"));
+        Game.Run("type Seed 1");
         Game.Run("click Create");
         string list = Game.Run("show");
         Assert.Contains("Meadow 4 Bytes Total Play Time: Not Yet Played.", list);

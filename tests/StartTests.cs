@@ -17,5 +17,14 @@ public class StartTests
         Assert.Contains("Failed to Connect!", screen);
         Game.Run("click Back to Title");
         Assert.StartsWith("Scene: Title", Game.Run("show"));
+
+        // A world whose server ends at its start, here on a seed file cut short, ends there too.
+        Game.Run("click Singleplayer");
+        Game.Run("click Create World");
+        Game.Run("type Name Cut");
+        Game.Run("click Create");
+        System.IO.File.WriteAllBytes("Worlds/Cut/seed", new byte[2]);
+        Game.Run("click Cut");
+        Assert.True(Game.WaitUntil(() => Game.Run("show").Contains("[Back to Title]")));
     }
 }

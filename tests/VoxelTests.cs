@@ -89,6 +89,9 @@ public class VoxelTests
         BlitClient second = Game.Join("Second", Config.Runtime.Values.ServerTcpPort);
         Edit(second, 3001, 90, -1998, 4);
 
+        Game.Chat("/tp 3000 x -2000");
+        Assert.Contains("Failed to Teleport", Game.Run("show"));
+        Assert.False(Loading);
         Game.Chat("/tp 3000 30 -2000");
         Assert.True(Game.WaitUntil(() => !Loading && Math.Abs(X - 3000) < 40 && Math.Abs(Z + 2000) < 40));
         Assert.True(Game.WaitUntil(AroundRendered));

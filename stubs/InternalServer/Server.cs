@@ -87,7 +87,6 @@ public static partial class Server
             reserved = session.name;
             int wantSkin = world.Load("skin", session.skinHash) == null ? 1 : 0;
             reply.Append(wantSkin);
-            reply.Append(wantSkin);
             reply.Append(world.Load("player", session.name) ?? new byte[0]);
             reply.Append(session.id);
             SendRaw(stream, reply.ToArray());
