@@ -12,13 +12,13 @@ public class HealthManager : MonoBehaviour
             foreach (var slot in StandardInventoryManager.mainSlots)
             {
                 if (!slot.isEmpty)
-                    EffectManager.SpawnFloatingItem(PlayerRef.head.position, slot.data, new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1)), 4f);
+                    EffectManager.SpawnFloatingItem(PlayerRef.head.position, slot.data, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)), 4f);
             }
 
             foreach (var slot in StandardInventoryManager.inputSlots)
             {
                 if (!slot.isEmpty)
-                    EffectManager.SpawnFloatingItem(PlayerRef.head.position, slot.data, new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1)), 4f);
+                    EffectManager.SpawnFloatingItem(PlayerRef.head.position, slot.data, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)), 4f);
             }
 
             StandardInventoryManager.instance.Clear();

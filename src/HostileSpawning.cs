@@ -51,7 +51,7 @@ private void PerformScan()
                 this.bfsQueue.Clear();
                 this.bfsQueue.Enqueue(new GridPos((int)PlayerRef.transform.position.x - Origin.worldX + Random.Range(-48, 48), (int)PlayerRef.transform.position.y - Origin.worldY + Random.Range(-16, 16), (int)PlayerRef.transform.position.z - Origin.worldZ + Random.Range(-48, 48)));
 
-                for (int i = 0; i < this.cycleMax; i++)
+                for (int i = 0; i < this.cycleMax && this.bfsQueue.Count > 0; i++)
                 {
                                 this.Check(this.bfsQueue.Dequeue());
                 }
@@ -93,7 +93,7 @@ private void CheckSpawn(GridPos pos)
                 
                 if(Random.Range(0, 24) == 0)
                 {
-                                for(int i = 0; i < Random.Range(1, 4); i++)
+                                for(int i = 0, count = Random.Range(1, 4); i < count; i++)
                                 {
                                                 DriftureManager.CreateEntity(4, new Vector3(pos.x, pos.y+1, pos.z), new byte[0]);
                                 }

@@ -2,8 +2,8 @@
  * Sends the local player's position and camera pitch and yaw to the server, offset by the floating
  * origin's world coordinates. Update sends over UDP at most every 0.025 seconds, and only when
  * position or rotation changed. LateUpdate repeats the same packet over TCP about once a second.
- * ForcePosSync sends over TCP with no checks. Both timed paths share posCache and rotCache, so
- * LateUpdate only sends when a change has not already gone out through Update.
+ * ForcePosSync sends over TCP with no checks. LateUpdate keeps its own caches, so a change that went
+ * out only over UDP, which may be lost, is sent again over TCP.
  */
 using UnityEngine;
 using BlitzBit;
@@ -20,6 +20,8 @@ public class PlayerPosSync : MonoBehaviour {
 	
 	private Vector3 posCache;
 	private Quaternion rotCache; 
+	private Vector3 ensurePosCache;
+	private Quaternion ensureRotCache;
 	
 	/// <summary>
 	/// While true, y is sent as -32767 instead of the real height.
@@ -50,9 +52,9 @@ public class PlayerPosSync : MonoBehaviour {
 		ensuretimer -= Time.deltaTime;
 		if(ensuretimer < 0){ensuretimer = 1.025f;}
 		else return;
-		if(posCache == player.position && rotCache == cam.rotation)return;
-		posCache = player.position;
-		rotCache = cam.rotation;
+		if(ensurePosCache == player.position && ensureRotCache == cam.rotation)return;
+		ensurePosCache = player.position;
+		ensureRotCache = cam.rotation;
 		BlitPacket p = new BlitPacket();
 		p.Append(Config.Runtime.Values.Username);
 		p.Append(player.position.x - Torlelix.FloatingOrigin.Origin.worldX);

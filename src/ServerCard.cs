@@ -190,7 +190,7 @@ public class ServerCard : MonoBehaviour
                 pingDone = true;
                 mutex.ReleaseMutex();
             }
-            catch { }
+            catch { stopChecking = true; }
         });
         pingThread.Start();
 

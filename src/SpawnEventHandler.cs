@@ -38,7 +38,7 @@ private void Start()
 
                 World.ToggleBlock((int)blockPos.x, (int)blockPos.y, (int)blockPos.z, 0);
 
-                for (int i = 0; i < Random.Range(MinAmount, MaxAmount); i++)
+                for (int i = 0, count = Random.Range(MinAmount, MaxAmount); i < count; i++)
                 {
                                 DriftureManager.CreateEntity(MobId, Torlelix.FloatingOrigin.Origin.UnityToOffset(transform.position + new Vector3(Random.Range(-SpawnRange, SpawnRange), Random.Range(-SpawnRange, SpawnRange), Random.Range(-SpawnRange, SpawnRange))), new byte[0]);
                 }

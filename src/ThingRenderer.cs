@@ -37,6 +37,7 @@ public class ThingRenderer : MonoBehaviour
         mesh.triangles = meshData.triangles.ToArray();
         mesh.colors = meshData.colors.ToArray();
         mesh.RecalculateNormals();
+        Destroy(meshFilter.sharedMesh);
         meshFilter.mesh = mesh;
 
         if (lightComponent == null)
