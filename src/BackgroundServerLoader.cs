@@ -52,6 +52,7 @@ public class BackgroundServerLoader : MonoBehaviour
             };
             setExecutablePermissions.Start();
             setExecutablePermissions.WaitForExit();
+            setExecutablePermissions.Dispose();
         }
         else if (Application.platform == RuntimePlatform.WindowsPlayer)
         {

@@ -45,13 +45,15 @@ private void Update()
 
 
 private Queue<GridPos> bfsQueue = new Queue<GridPos>();
+private HashSet<GridPos> visited = new HashSet<GridPos>();
 private void PerformScan()
 {
 
                 this.bfsQueue.Clear();
+                this.visited.Clear();
                 this.bfsQueue.Enqueue(new GridPos((int)PlayerRef.transform.position.x - Origin.worldX + Random.Range(-48, 48), (int)PlayerRef.transform.position.y - Origin.worldY + Random.Range(-16, 16), (int)PlayerRef.transform.position.z - Origin.worldZ + Random.Range(-48, 48)));
 
-                for (int i = 0; i < this.cycleMax && this.bfsQueue.Count > 0; i++)
+                while (this.visited.Count < this.cycleMax && this.bfsQueue.Count > 0)
                 {
                                 this.Check(this.bfsQueue.Dequeue());
                 }
@@ -59,6 +61,7 @@ private void PerformScan()
 
 private void Check(GridPos pos)
 {
+                if (!this.visited.Add(pos)) return;
                 
                 if (Argosy.Get(World.data[pos.x, pos.y, pos.z]).Solid && World.data[pos.x, pos.y + 1, pos.z] != 3 && Argosy.Get(World.data[pos.x, pos.y + 1, pos.z]).Solid == false)
                 {

@@ -49,13 +49,15 @@ private void Update()
                
 
                 private Queue<GridPos> bfsQueue = new Queue<GridPos>();
+                private HashSet<GridPos> visited = new HashSet<GridPos>();
 private void PerformScan()
 {
 
                 this.bfsQueue.Clear();
+                this.visited.Clear();
                 this.bfsQueue.Enqueue(new GridPos((int)PlayerRef.transform.position.x - Origin.worldX + Random.Range(-64, 64), (int)PlayerRef.transform.position.y - Origin.worldY + Random.Range(-16, 16), (int)PlayerRef.transform.position.z - Origin.worldZ + Random.Range(-64, 64)));
 
-                for (int i = 0; i < this.cycleMax && this.bfsQueue.Count > 0; i++)
+                while (this.visited.Count < this.cycleMax && this.bfsQueue.Count > 0)
                 {
                                 this.Check(this.bfsQueue.Dequeue());
                 }
@@ -63,6 +65,7 @@ private void PerformScan()
 
 private void Check(GridPos pos)
 {
+                if (!this.visited.Add(pos)) return;
                 
                 if(pos.y < 48)
                 {

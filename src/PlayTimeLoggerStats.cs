@@ -23,7 +23,7 @@ public static class PlayTimeLoggerStats
         }
         if(timeNow == 0)
         {
-            return "Total Play Time: Not Yet Played.";
+            return "Play Time: Not Yet Played.";
         }
         int hours = 0;
         // Splits the minutes into hours; for example, 125 gives '2 Hours and 5 Minutes', while 45

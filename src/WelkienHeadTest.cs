@@ -90,6 +90,7 @@ public class WelkienHeadTest : MonoBehaviour
 			{
 				axisObject.eulerAngles = new Vector3(90, 0, 0);
 			}
+			angleCache = -1;
 
 			return;
 		}

@@ -122,7 +122,7 @@ public class MenuTests
         Game.Run("type Seed 1");
         Game.Run("click Create");
         string list = Game.Run("show");
-        Assert.Contains("Meadow 4 Bytes Total Play Time: Not Yet Played.", list);
+        Assert.Contains("Meadow 4 Bytes Play Time: Not Yet Played.", list);
         Game.Run("click Delete");
         Game.Run("click No");
         Assert.True(Directory.Exists("Worlds/Meadow"));
