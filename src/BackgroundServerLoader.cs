@@ -24,17 +24,17 @@ public class BackgroundServerLoader : MonoBehaviour
         string execName = "";
         string workingDirectory = "";
 
-        string data = Application.streamingAssetsPath;
-        data = data.Replace('\\', '/');
-        string[] separation = data.Split('/');
+        string streamingAssetsPath = Application.streamingAssetsPath;
+        streamingAssetsPath = streamingAssetsPath.Replace('\\', '/');
+        string[] separation = streamingAssetsPath.Split('/');
 
-        string streamingAssetsPath = "";
+        string gameFolder = "";
         for (int i = 0; i < separation.Length - 2; i++)
-            streamingAssetsPath += separation[i] + "/";
+            gameFolder += separation[i] + "/";
         
         if (Application.platform == RuntimePlatform.LinuxPlayer)
         {
-            execName = streamingAssetsPath + execName_Linux;
+            execName = gameFolder + execName_Linux;
 
             Process setExecutablePermissions = new Process()
             {
@@ -56,7 +56,7 @@ public class BackgroundServerLoader : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            execName = streamingAssetsPath + execName_Win10;
+            execName = gameFolder + execName_Win10;
         }
         else
         {

@@ -97,12 +97,12 @@ public class ChickenEntity : EntityBehaviour {
 			case 4:
 				if(subAction == 0){
 					head.LookAt(closestPlayer);
-					Quaternion Tr = Quaternion.Euler(0, head.eulerAngles.y, 0);
+					Quaternion euler = Quaternion.Euler(0, head.eulerAngles.y, 0);
 
 					// At most 64 lerp steps of 10% toward the head's rotation run within a single
 					// frame, stopping once the body is within 48 degrees of the head's yaw.
 					int i = 64;
-					while(Quaternion.Angle(transform.rotation, Tr) > 48){
+					while(Quaternion.Angle(transform.rotation, euler) > 48){
 						i--;
 						if(i <= 0)
 							break;

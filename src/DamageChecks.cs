@@ -28,7 +28,7 @@ public class DamageChecks : MonoBehaviour
             return;
 
         DrownCheck();
-        SufficateCheck();
+        SuffocateCheck();
         LavaCheck();
     }
 
@@ -49,7 +49,7 @@ public class DamageChecks : MonoBehaviour
         }
     }
 
-    private void SufficateCheck()
+    private void SuffocateCheck()
     {
         if (smotherEffect.activeSelf)
             Subsistion.DecreaseHealth(2);

@@ -7,62 +7,62 @@ using BlitzBit;
 public static class DigValues {
 	
 	public static float GetDigTime(ItemBase tool, ushort targetId){
-		float woodDamage = 0;
-		float stoneDamage = 0;
-		float soilDamage = 0;
+		float woodSharpness = 0;
+		float stoneSharpness = 0;
+		float soilSharpness = 0;
 		
-		float otherDamage = 0;
+		float otherSharpness = 0;
 		
 		if(tool != null && tool.typeId == 2){
-			woodDamage = tool.WoodSharpness;
-			stoneDamage = tool.StoneSharpness;
-			soilDamage = tool.SoilSharpness;
-			otherDamage = tool.OtherSharpness;
+			woodSharpness = tool.WoodSharpness;
+			stoneSharpness = tool.StoneSharpness;
+			soilSharpness = tool.SoilSharpness;
+			otherSharpness = tool.OtherSharpness;
 		}
 		
 		var targettype = GetBlockType(targetId);
 		var digtime = GetBlockDigTime(targetId);
 		
-		var shar = targettype switch {
-			BlockType.Soil => soilDamage,
-			BlockType.Stone => stoneDamage,
-			BlockType.Wood => woodDamage,
-			_ => otherDamage
+		var sharpness = targettype switch {
+			BlockType.Soil => soilSharpness,
+			BlockType.Stone => stoneSharpness,
+			BlockType.Wood => woodSharpness,
+			_ => otherSharpness
 		};
 		
 		// Strength 5 with sharpness 4 gives 3. Sharpness 20 on strength 2 gives exactly -8, which
 		// becomes 0.40; sharpness 22 gives -9, which becomes 0.16.
-		float a = digtime-shar/2;
+		float a = digtime-sharpness/2;
 		if(a < -8)a = 0.16f;
 		else if(a <= 0)a = 0.40f;
 		return a;
 	}
 	
 	public static bool ToolCanCollect(ItemBase tool, ushort targetId){
-		float woodDamage = 0;
-		float stoneDamage = 0;
-		float soilDamage = 0;
+		float woodSharpness = 0;
+		float stoneSharpness = 0;
+		float soilSharpness = 0;
 		
-		float otherDamage = 0;
+		float otherSharpness = 0;
 		
 		if(tool != null && tool.typeId == 2){
-			woodDamage = tool.WoodSharpness;
-			stoneDamage = tool.StoneSharpness;
-			soilDamage = tool.SoilSharpness;
-			otherDamage = tool.OtherSharpness;
+			woodSharpness = tool.WoodSharpness;
+			stoneSharpness = tool.StoneSharpness;
+			soilSharpness = tool.SoilSharpness;
+			otherSharpness = tool.OtherSharpness;
 		}
 
 		var targettype = GetBlockType(targetId);
 		var digtime = GetBlockDigTime(targetId);
 
-		var shar = targettype switch {
-			BlockType.Soil => soilDamage,
-			BlockType.Stone => stoneDamage,
-			BlockType.Wood => woodDamage,
-			_ => otherDamage
+		var sharpness = targettype switch {
+			BlockType.Soil => soilSharpness,
+			BlockType.Stone => stoneSharpness,
+			BlockType.Wood => woodSharpness,
+			_ => otherSharpness
 		};
 		
-		float d = digtime-shar/2;
+		float d = digtime-sharpness/2;
 		if(d <= 0)d = 0.1f;
 		// Strength 6 with sharpness 6 gives 3, which can collect. A bare hand on strength 4 gives
 		// 4, which cannot.

@@ -26,10 +26,10 @@ public class EntityAnimationController : MonoBehaviour {
 		isWalking = false;
 	}
 
-	Transform parent;
+	Transform root;
 
 	void Start(){
-		parent = transform.root;
+		root = transform.root;
 	}
 
 	Vector3 lastPosition;
@@ -39,12 +39,12 @@ public class EntityAnimationController : MonoBehaviour {
 		if(timer < 0f){
 			timer = 0.1f;
 
-			if(lastPosition != parent.position)
+			if(lastPosition != root.position)
 				Walk();
 			else
 				Idle();
 
-			lastPosition = parent.position;
+			lastPosition = root.position;
 		} else
 		timer -= Time.deltaTime;
 	}

@@ -9,13 +9,13 @@ public static class EventDump
         {
             BlitPacket packet = new BlitPacket(bytes);
 
-            int driftureId = packet.GetInt32();
-            int chunkPosX = packet.GetInt32();
-            int chunkPosZ = packet.GetInt32();
+            int x = packet.GetInt32();
+            int y = packet.GetInt32();
+            int z = packet.GetInt32();
             byte[] data = packet.GetByteArray();
 
             InventoryMenuController.instance.OpenMenu(InventoryType.Chest);
-            ChestInventoryManager.instance.Load(driftureId, chunkPosX, chunkPosZ, data);
+            ChestInventoryManager.instance.Load(x, y, z, data);
         });
 
         Network.tcpClient.AddPacket(28, (bytes) =>
@@ -28,27 +28,27 @@ public static class EventDump
         {
             BlitPacket packet = new BlitPacket(bytes);
 
-            int rootId = packet.GetInt32();
-            int chunkPosX = packet.GetInt32();
-            int chunkPosZ = packet.GetInt32();
+            int x = packet.GetInt32();
+            int y = packet.GetInt32();
+            int z = packet.GetInt32();
             byte[] data = packet.GetByteArray();
 
             InventoryMenuController.instance.OpenMenu(InventoryType.Furnace);
-            FurnaceManager.instance.LoadData(rootId, chunkPosX, chunkPosZ, data);
+            FurnaceManager.instance.LoadData(x, y, z, data);
         });
 
         Network.tcpClient.AddPacket(35, (bytes) =>
         {
             BlitPacket packet = new BlitPacket(bytes);
-            string rootName = packet.GetString();
+            string attackerName = packet.GetString();
             string victimName = packet.GetString();
             int damage = packet.GetInt32();
 
-            if ((PlayerRef.transform.position - PlayerManager.instance.GetPlayerPosition(rootName)).magnitude > 16)
+            if ((PlayerRef.transform.position - PlayerManager.instance.GetPlayerPosition(attackerName)).magnitude > 16)
                 return;
 
             Subsistion.DecreaseHealth(damage);
-            Knockback.Apply((PlayerManager.instance.GetPlayerDirection(rootName) + new Vector3(0, 2, 0)) * 4);
+            Knockback.Apply((PlayerManager.instance.GetPlayerDirection(attackerName) + new Vector3(0, 2, 0)) * 4);
         });
     }
 }

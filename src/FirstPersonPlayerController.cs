@@ -200,10 +200,10 @@ public class FirstPersonPlayerController : MonoBehaviour
                 return true;
 
             place = target;
-            int a = next[0] < next[1] ? (next[0] < next[2] ? 0 : 2) : (next[1] < next[2] ? 1 : 2);
-            t = next[a];
-            next[a] += delta[a];
-            cell[a] += step[a];
+            int axis = next[0] < next[1] ? (next[0] < next[2] ? 0 : 2) : (next[1] < next[2] ? 1 : 2);
+            t = next[axis];
+            next[axis] += delta[axis];
+            cell[axis] += step[axis];
         }
 
         return false;

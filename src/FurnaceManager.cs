@@ -53,21 +53,21 @@ public class FurnaceManager : MonoBehaviour
         // Any flag other than 1 leaves the slot empty and reads no item bytes.
         if (builder.GetUInt16() == 1)
         {
-            ItemBase nIB = new ItemBase();
-            nIB.Deserialize(builder.GetByteArray());
-            fuelSlot.data = nIB;
+            ItemBase item = new ItemBase();
+            item.Deserialize(builder.GetByteArray());
+            fuelSlot.data = item;
         }
         if (builder.GetUInt16() == 1)
         {
-            ItemBase nIB = new ItemBase();
-            nIB.Deserialize(builder.GetByteArray());
-            inputSlot.data = nIB;
+            ItemBase item = new ItemBase();
+            item.Deserialize(builder.GetByteArray());
+            inputSlot.data = item;
         }
         if (builder.GetUInt16() == 1)
         {
-            ItemBase nIB = new ItemBase();
-            nIB.Deserialize(builder.GetByteArray());
-            outputSlot.data = nIB;
+            ItemBase item = new ItemBase();
+            item.Deserialize(builder.GetByteArray());
+            outputSlot.data = item;
         }
         inputTime = builder.GetSingle();
         inputDay = builder.GetInt32();

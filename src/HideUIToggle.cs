@@ -9,7 +9,7 @@ public class HideUIToggle : MonoBehaviour
     public GameObject[] objectsToToggle;
 
     private bool hide = false;
-    private bool lhide = false;
+    private bool lastHide = false;
 
     // Update is called once per frame
     void Update()
@@ -18,11 +18,11 @@ public class HideUIToggle : MonoBehaviour
         {   
             hide = !hide;
         }
-        // lhide holds the last applied state, so objects are switched only on the frame a key
+        // lastHide holds the last applied state, so objects are switched only on the frame a key
         // press changes it.
-        if (lhide != hide)
+        if (lastHide != hide)
         {
-            lhide = hide;
+            lastHide = hide;
         }
         else
         {

@@ -11,19 +11,17 @@ public static class ItemIndex
     [RuntimeInitializeOnLoadMethod]
     public static void InitializeItemData()
     {
-        List<ItemData> i = new List<ItemData>();
-        i.Add(new ItemData());
+        List<ItemData> items = new List<ItemData>();
+        items.Add(new ItemData());
       
-        Type[] Objects = Assembly.GetAssembly(typeof(ItemData)).GetTypes();
-
-        foreach (Type type in Objects)
+        foreach (Type type in Assembly.GetAssembly(typeof(ItemData)).GetTypes())
         {
             if (type.IsClass && !type.IsAbstract && type.IsSubclassOf(typeof(ItemData)))
-                i.Add((ItemData)Activator.CreateInstance(type));
+                items.Add((ItemData)Activator.CreateInstance(type));
         }
-        itemDataBuffer = i.ToArray();
+        itemDataBuffer = items.ToArray();
 
-        Debug.Log("Total Items Loaded: " + i.Count);
+        Debug.Log("Total Items Loaded: " + items.Count);
     }
 
     public static ItemData Get(ushort Id)

@@ -117,11 +117,11 @@ public class PigEntity : EntityBehaviour
 
                     // No more than 63 lerp steps, so the loop stops even if the angle stays above
                     // 48 degrees.
-                    int ind = 64;
+                    int limiter = 64;
                     while(Quaternion.Angle(transform.rotation, euler) > 48.0f)
                     {
-                        ind--;
-                        if(ind <= 0)
+                        limiter--;
+                        if(limiter <= 0)
                         {
                             break;
                         }

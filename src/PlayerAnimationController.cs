@@ -25,10 +25,10 @@ public class PlayerAnimationController : MonoBehaviour {
 		isWalking = false;
 	}
 
-	Transform parent;
+	Transform root;
 
 	void Start(){
-		parent = transform.root;
+		root = transform.root;
 	}
 
 	Vector3 lastPosition;
@@ -38,12 +38,12 @@ public class PlayerAnimationController : MonoBehaviour {
 		if(timer < 0f){
 			timer = 0.1f;
 
-			if(lastPosition != parent.position)
+			if(lastPosition != root.position)
 				Walk();
 			else
 				Idle();
 
-			lastPosition = parent.position;
+			lastPosition = root.position;
 		} else
 		timer -= Time.deltaTime;
 	}

@@ -219,41 +219,41 @@ public class PlayerManager : MonoBehaviour
 
     public Transform GetClosestPlayer(Vector3 position)
     {
-        Transform t = null;
-        float f = Mathf.Infinity;
+        Transform closest = null;
+        float closestDistance = Mathf.Infinity;
 
         foreach(var player in playerCache.Values)
         {
             float dist = (player.gameObject.transform.position - position).magnitude;
-            if(dist < f)
+            if(dist < closestDistance)
             {
-                f = dist;
-                t = player.gameObject.transform;
+                closestDistance = dist;
+                closest = player.gameObject.transform;
             }
         }
 
-        return t;
+        return closest;
     }
 
     public Transform GetClosestPlayer(Vector3 position, bool t)
     {
-        Transform tr = null;
-        float f = Mathf.Infinity;
+        Transform closest = null;
+        float closestDistance = Mathf.Infinity;
 
         foreach (var player in playerCache.Values)
         {
             float dist = (player.gameObject.transform.position - position).magnitude;
-            if (dist < f)
+            if (dist < closestDistance)
             {
-                f = dist;
-                tr = player.gameObject.transform;
+                closestDistance = dist;
+                closest = player.gameObject.transform;
             }
         }
 
-        if ((PlayerRef.transform.position - position).magnitude < f)
-            tr = PlayerRef.transform;
+        if ((PlayerRef.transform.position - position).magnitude < closestDistance)
+            closest = PlayerRef.transform;
 
-        return tr;
+        return closest;
     }
 
     public Vector3 GetPlayerDirection(string username)

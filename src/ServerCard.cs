@@ -175,7 +175,7 @@ public class ServerCard : MonoBehaviour
                 // The reply holds the player count and then the icon bytes.
                 var resp = new BufferSharp.BufferBuilder(data);
                 int players = resp.GetInt32();
-                byte[] icon = resp.GetByteArray();
+                byte[] iconData = resp.GetByteArray();
 
                 int ping = (int)sw.Elapsed.TotalMilliseconds;
                 result = new PingResult();
@@ -184,7 +184,7 @@ public class ServerCard : MonoBehaviour
                 // gives the text '128ms | 3 Online' for three players.
                 result.resultString = "<color=#" + ColorUtility.ToHtmlStringRGB(Color.Lerp(Color.green, Color.red, (float)ping / 512.0f))
                     + ">" + ping.ToString() + "ms</color> | " + players.ToString() + " Online";
-                result.resultArray = icon;
+                result.resultArray = iconData;
 
                 mutex.WaitOne();
                 pingDone = true;

@@ -19,20 +19,20 @@ public class SmotherEffect : MonoBehaviour {
 			timer = 0;
 
 			var data = Torlelix.Core.World.data;
-			var hasWater = data[
+			var headBlock = data[
 				Mathf.RoundToInt(PlayerRef.transform.position.x)-Torlelix.FloatingOrigin.Origin.worldX,
 				Mathf.RoundToInt(PlayerRef.transform.position.y+0.5f)-Torlelix.FloatingOrigin.Origin.worldY,
 				Mathf.RoundToInt(PlayerRef.transform.position.z)-Torlelix.FloatingOrigin.Origin.worldZ
 			];
 
-			if(!Torlelix.Data.Blocks.Argosy.Get(hasWater).Solid){
+			if(!Torlelix.Data.Blocks.Argosy.Get(headBlock).Solid){
 				smotherEffect.SetActive(false);
 			} else {
 				if(!smotherEffect.activeSelf)
 					smotherEffect.SetActive(true);
 			}
 
-			if(hasWater == 3){
+			if(headBlock == 3){
 				if(!drownEffect.activeSelf)
 					drownEffect.SetActive(true);
 			} else {

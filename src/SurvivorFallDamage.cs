@@ -10,7 +10,7 @@ public class SurvivorFallDamage : MonoBehaviour
     // fall height gets saved on protag fall
     // once protag lands - determine damage based on relative position
 
-    private int checkCache;
+    private int fallStartY;
 
     private void Start()
     {
@@ -30,8 +30,8 @@ public class SurvivorFallDamage : MonoBehaviour
                 return;
 
             reading = true;
-            checkCache = Mathf.RoundToInt(transform.position.y);
-            checkCache -= Origin.worldY;
+            fallStartY = Mathf.RoundToInt(transform.position.y);
+            fallStartY -= Origin.worldY;
         }
 
         if (reading && InWater())
@@ -56,10 +56,10 @@ public class SurvivorFallDamage : MonoBehaviour
         int playerPos = Mathf.RoundToInt(transform.position.y);
         playerPos -= Origin.worldY;
 
-        if (checkCache <= playerPos)
+        if (fallStartY <= playerPos)
             return 0;
 
-        return checkCache - playerPos;
+        return fallStartY - playerPos;
     }
 
     private bool InWater() => World.data[Mathf.RoundToInt(transform.position.x) - Origin.worldX,

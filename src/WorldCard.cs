@@ -18,11 +18,11 @@ public class WorldCard : MonoBehaviour
 
     public void Create(string folder)
     {
-        DirectoryInfo info = new DirectoryInfo(folder);
-        title.text = info.Name;
-        size.text = DirSize(info);
+        DirectoryInfo directoryInfo = new DirectoryInfo(folder);
+        title.text = directoryInfo.Name;
+        size.text = DirSize(directoryInfo);
         // The play-time key is the bare world name, matching SetSpecial in On_Play.
-        this.info.text = PlayTimeLoggerStats.GetSpecial(info.Name);
+        info.text = PlayTimeLoggerStats.GetSpecial(directoryInfo.Name);
     }
 
     public void On_Delete()

@@ -165,11 +165,11 @@ public class ZombieEntity : EntityBehaviour
 
                     // Caps the loop at 63 lerp steps, so it ends even if the angle never falls
                     // below 48 degrees.
-                    int ind = 64;
+                    int limiter = 64;
                     while(Quaternion.Angle(transform.rotation, euler) > 48.0f)
                     {
-                        ind--;
-                        if(ind <= 0)
+                        limiter--;
+                        if(limiter <= 0)
                         {
                             break;
                         }
