@@ -3,7 +3,6 @@ using Torlelix;
 using Torlelix.Core;
 public static class BaseMeshing
 {
-    private static bool tempValue;
     private static float tileSize = 0.0625f;
 
     public static void BasicLiquid(Chunk chunk, int x, int y, int z, Torlelix.Meshing.MeshUVSet uvSet, ushort waterID, float size)

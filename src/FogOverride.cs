@@ -13,9 +13,9 @@ public static class FogOverride {
 		if(fogState == 0) return; else
 		fogState = 0;
 
-		if(!(bool)Settings.Get("Use Fog", (object)true)) return;
+		if(!(bool)Settings.Get("Use Fog", true)) return;
 
-		int rDistance = (int)Settings.Get("Render Distance", (object)Config.Prefix.DefaultRenderDistance);
+		int rDistance = (int)Settings.Get("Render Distance", Config.Prefix.DefaultRenderDistance);
 		RenderSettings.fogEndDistance = rDistance*10;
 		RenderSettings.fogStartDistance = rDistance*5;
 	}
@@ -24,9 +24,9 @@ public static class FogOverride {
 		if(fogState == 1) return; else
 		fogState = 1;
 
-		if(!(bool)Settings.Get("Use Fog", (object)true)) return;
+		if(!(bool)Settings.Get("Use Fog", true)) return;
 
-		int rDistance = (int)Settings.Get("Render Distance", (object)Config.Prefix.DefaultRenderDistance);
+		int rDistance = (int)Settings.Get("Render Distance", Config.Prefix.DefaultRenderDistance);
 		RenderSettings.fogEndDistance = rDistance*10;
 		RenderSettings.fogStartDistance = rDistance*5;
 	}
@@ -35,9 +35,9 @@ public static class FogOverride {
 		if(fogState == 2) return; else
 		fogState = 2;
 
-		if(!(bool)Settings.Get("Use Fog", (object)true)) return;
+		if(!(bool)Settings.Get("Use Fog", true)) return;
 
-		int rDistance = (int)Settings.Get("Render Distance", (object)Config.Prefix.DefaultRenderDistance);
+		int rDistance = (int)Settings.Get("Render Distance", Config.Prefix.DefaultRenderDistance);
 		RenderSettings.fogEndDistance = rDistance*10;
 		// With a render distance of 8, the end is 80 and the start is 20.
 		RenderSettings.fogStartDistance = rDistance*2.5f;

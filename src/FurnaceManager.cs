@@ -133,7 +133,7 @@ public class FurnaceManager : MonoBehaviour
         if (!fuelSlot.isEmpty)
         {
             // Scaled against 64, so 32 fuel items show half.
-            fuelBar.value = (float)fuelSlot.data.amount / 64f;
+            fuelBar.value = fuelSlot.data.amount / 64f;
         }
         else
         {
@@ -154,8 +154,8 @@ public class FurnaceManager : MonoBehaviour
         }
         // Elapsed time counts a day as 1440 clock units; with 1300 on day 0 stored and a clock of
         // 100 on day 1, that is 1540 - 1300 = 240, short of a smeltTime of 256.
-        double inputCount = ((double)inputDay * 1440 + (double)inputTime);
-        double totalCount = ((double)Epoch.DayCount * 1440 + (double)Epoch.Day);
+        double inputCount = ((double)inputDay * 1440 + inputTime);
+        double totalCount = ((double)Epoch.DayCount * 1440 + Epoch.Day);
         progressBar.value = (float)(totalCount - inputCount) / smeltTime;
         if ((totalCount - inputCount) > smeltTime)
         {

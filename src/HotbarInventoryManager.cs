@@ -219,7 +219,7 @@ public class HotbarInventoryManager : InventoryManager
         }
         else
         {
-            slots[indexPointer].data.percent = ((float)slots[indexPointer].data.durabCurrent / (float)slots[indexPointer].data.durabOriginal);
+            slots[indexPointer].data.percent = ((float)slots[indexPointer].data.durabCurrent / slots[indexPointer].data.durabOriginal);
         }
 
     }

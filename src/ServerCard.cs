@@ -182,7 +182,7 @@ public class ServerCard : MonoBehaviour
                 // The colour goes from green at 0 ms to red at 512 ms, and Color.Lerp clamps
                 // anything above 512 ms to red. For example, 128 ms is a quarter of the way and
                 // gives the text '128ms | 3 Online' for three players.
-                result.resultString = "<color=#" + ColorUtility.ToHtmlStringRGB(Color.Lerp(Color.green, Color.red, (float)ping / 512.0f))
+                result.resultString = "<color=#" + ColorUtility.ToHtmlStringRGB(Color.Lerp(Color.green, Color.red, ping / 512.0f))
                     + ">" + ping.ToString() + "ms</color> | " + players.ToString() + " Online";
                 result.resultArray = iconData;
 

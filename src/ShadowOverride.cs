@@ -15,7 +15,7 @@ public static class ShadowOverride {
 
 		// Settings 0 and 1 both detach the light and put it at (0, 3, 0) pitched 90 degrees; only
 		// setting 1 casts soft shadows. Any other value updates only the state.
-		switch((int)Settings.Get("Sun Shadows", (object)Config.Prefix.DefaultSunShadows)){
+		switch((int)Settings.Get("Sun Shadows", Config.Prefix.DefaultSunShadows)){
 			case 0:
 			//Backplane
 			SettingsLoader.instance.sunLight.shadows = LightShadows.None;

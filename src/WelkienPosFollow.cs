@@ -10,6 +10,6 @@ public class WelkienPosFollow : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.position = new Vector3(PlayerRef.transform.position.x, PlayerRef.transform.position.y, PlayerRef.transform.position.z);
+        transform.position = PlayerRef.transform.position;
     }
 }
