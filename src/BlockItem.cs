@@ -13,7 +13,7 @@ public class BlockItem : ItemBase
 {
     public BlockItem()
     {
-        Setup(404, 1);
+        Setup(BlockId.Unknown, 1);
     }
     public BlockItem(ushort blockId)
     {

@@ -192,7 +192,7 @@ public class ChickenEntity : EntityBehaviour {
 			// second.
 			EffectManager.SpawnFloatingItem(
 				transform.position,
-				new BlockItem(1, (ushort)Random.Range(1, 4)),
+				new BlockItem(BlockId.Dirt, (ushort)Random.Range(1, 4)),
 				new Vector3(0f, 4f, 0f)
 			);
 			ParticleSpawner.SpawnParticle("ascend", transform.position);

@@ -233,7 +233,7 @@ public class CowEntity : EntityBehaviour
             DriftureManager.DeleteEntity(entityId);
             // Drops a BlockItem built from 1 and a random 1, 2 or 3, spawned with an upward vector
             // of (0, 4, 0).
-            EffectManager.SpawnFloatingItem(transform.position, new BlockItem(1, (ushort)Random.Range(1, 4)), new Vector3(0f, 4f, 0f));
+            EffectManager.SpawnFloatingItem(transform.position, new BlockItem(BlockId.Dirt, (ushort)Random.Range(1, 4)), new Vector3(0f, 4f, 0f));
             ParticleSpawner.SpawnParticle("ascend", transform.position);
         }
     }

@@ -16,11 +16,11 @@ public static class CraftingEngine
         {
             // Empty slots become -1, the value patterns must use for an empty cell.
             if (inputItems[i] == null) { ids[i] = -1; continue; }
-            if (inputItems[i].typeId == 0) { ids[i] = -1; continue; }
-            if (inputItems[i].typeId == 1) { ids[i] = inputItems[i].Id; continue; }
+            if (inputItems[i].typeId == Types.Null) { ids[i] = -1; continue; }
+            if (inputItems[i].typeId == Types.Block) { ids[i] = inputItems[i].Id; continue; }
             // Adding 67000 keeps typeId 2 ids apart from typeId 1 ids while those stay below
             // 67000; an Id of 5 with typeId 2 becomes 67005.
-            if (inputItems[i].typeId == 2) { ids[i] = inputItems[i].Id + 67000; continue; }
+            if (inputItems[i].typeId == Types.Thing) { ids[i] = inputItems[i].Id + 67000; continue; }
         }
         foreach(Recipe r in RecipeIndex.recipeData)
         {
@@ -53,9 +53,9 @@ public static class CraftingEngine
         for (int i = 0; i < 4; i++)
         {
             if (inputItems[i] == null) { ids[i] = -1; continue; }
-            if (inputItems[i].typeId == 0) { ids[i] = -1; continue; }
-            if (inputItems[i].typeId == 1) { ids[i] = inputItems[i].Id; continue; }
-            if (inputItems[i].typeId == 2) { ids[i] = inputItems[i].Id + 67000; continue; }
+            if (inputItems[i].typeId == Types.Null) { ids[i] = -1; continue; }
+            if (inputItems[i].typeId == Types.Block) { ids[i] = inputItems[i].Id; continue; }
+            if (inputItems[i].typeId == Types.Thing) { ids[i] = inputItems[i].Id + 67000; continue; }
         }
         foreach (Recipe r in RecipeIndex.recipeData)
         {

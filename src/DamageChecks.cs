@@ -59,7 +59,7 @@ public class DamageChecks : MonoBehaviour
     {
         if(World.data[Mathf.RoundToInt(transform.position.x) - Torlelix.FloatingOrigin.Origin.worldX,
             Mathf.RoundToInt(transform.position.y - 0.5f) - Torlelix.FloatingOrigin.Origin.worldY,
-            Mathf.RoundToInt(transform.position.z) - Torlelix.FloatingOrigin.Origin.worldZ] == 29)
+            Mathf.RoundToInt(transform.position.z) - Torlelix.FloatingOrigin.Origin.worldZ] == BlockId.Lava)
             Subsistion.DecreaseHealth(8);
     }
 }

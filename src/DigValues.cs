@@ -13,7 +13,7 @@ public static class DigValues {
 		
 		float otherSharpness = 0;
 		
-		if(tool != null && tool.typeId == 2){
+		if(tool != null && tool.typeId == Types.Thing){
 			woodSharpness = tool.WoodSharpness;
 			stoneSharpness = tool.StoneSharpness;
 			soilSharpness = tool.SoilSharpness;
@@ -45,7 +45,7 @@ public static class DigValues {
 		
 		float otherSharpness = 0;
 		
-		if(tool != null && tool.typeId == 2){
+		if(tool != null && tool.typeId == Types.Thing){
 			woodSharpness = tool.WoodSharpness;
 			stoneSharpness = tool.StoneSharpness;
 			soilSharpness = tool.SoilSharpness;

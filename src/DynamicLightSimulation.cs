@@ -17,7 +17,7 @@ public class DynamicLightSimulation : MonoBehaviour
     const int range = 64, height = 32;
     static readonly Dictionary<ushort, string> testLightColors = new Dictionary<ushort, string>
     {
-        { 56, "#FFFFFF" }, { 561, "#FF0000" }, { 562, "#00FF00" }, { 563, "#0000FF" }
+        { BlockId.TestLight, "#FFFFFF" }, { BlockId.TestLightRed, "#FF0000" }, { BlockId.TestLightGreen, "#00FF00" }, { BlockId.TestLightBlue, "#0000FF" }
     };
 
     Dictionary<int, List<(Vector3 pos, ushort id)>> columns = new Dictionary<int, List<(Vector3, ushort)>>();
@@ -41,7 +41,7 @@ public class DynamicLightSimulation : MonoBehaviour
             for (int z = pz - range; z <= pz + range; z++)
             {
                 ushort id = Torlelix.Core.World.data[scanX, y, z];
-                if (id == 20 || testLightColors.ContainsKey(id))
+                if (id == BlockId.TorchBlock || testLightColors.ContainsKey(id))
                     found.Add((new Vector3(scanX, y, z), id));
             }
         columns[scanX++] = found;
@@ -54,8 +54,8 @@ public class DynamicLightSimulation : MonoBehaviour
         {
             var light = new GameObject("Dynamic Light").AddComponent<Light>();
             light.transform.SetParent(transform);
-            // Every block light reaches as far as the torch item (8) does.
-            light.range = ItemLightInfo.LightRange(8);
+            // Every block light reaches as far as the torch item does.
+            light.range = ItemLightInfo.LightRange(ItemId.Torch);
             lights.Add(light);
         }
         for (int i = 0; i < lights.Count; i++)
@@ -64,7 +64,7 @@ public class DynamicLightSimulation : MonoBehaviour
             if (!lights[i].enabled)
                 continue;
             lights[i].transform.position = Origin.OffsetToUnity(nearest[i].pos);
-            string hex = nearest[i].id == 20 ? ItemLightInfo.LightColorHex(8) : testLightColors[nearest[i].id];
+            string hex = nearest[i].id == BlockId.TorchBlock ? ItemLightInfo.LightColorHex(ItemId.Torch) : testLightColors[nearest[i].id];
             if (ColorUtility.TryParseHtmlString(hex, out Color color))
                 lights[i].color = color;
         }

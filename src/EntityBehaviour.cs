@@ -15,7 +15,7 @@ public class EntityBehaviour : MonoBehaviour
         return Torlelix.Core.World.data[
             Mathf.RoundToInt(transform.position.x) - Torlelix.FloatingOrigin.Origin.worldX,
             Mathf.RoundToInt(transform.position.y) - Torlelix.FloatingOrigin.Origin.worldY,
-            Mathf.RoundToInt(transform.position.z) - Torlelix.FloatingOrigin.Origin.worldZ] == 3;
+            Mathf.RoundToInt(transform.position.z) - Torlelix.FloatingOrigin.Origin.worldZ] == BlockId.Water;
     }
 
     public virtual void OnAwake() { }

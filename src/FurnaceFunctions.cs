@@ -12,8 +12,8 @@ public static class FurnaceFunctions
     {
         switch (input.typeId)
         {
-            case 1: return Argosy.Get(input.Id).IsFuel;
-            case 2: return ItemIndex.Get(input.Id).IsFuel;
+            case Types.Block: return Argosy.Get(input.Id).IsFuel;
+            case Types.Thing: return ItemIndex.Get(input.Id).IsFuel;
         }
         return false;
     }
@@ -22,8 +22,8 @@ public static class FurnaceFunctions
     {
         switch (input.typeId)
         {
-            case 1: return Argosy.Get(input.Id).FuelStrength;
-            case 2: return ItemIndex.Get(input.Id).FuelStrength;
+            case Types.Block: return Argosy.Get(input.Id).FuelStrength;
+            case Types.Thing: return ItemIndex.Get(input.Id).FuelStrength;
         }
         return 0f;
     }
@@ -32,9 +32,9 @@ public static class FurnaceFunctions
     {
         switch (input.typeId)
         {
-            case 1: return Argosy.Get(input.Id).SmeltResult();
-            case 2: return ItemIndex.Get(input.Id).SmeltResult();
+            case Types.Block: return Argosy.Get(input.Id).SmeltResult();
+            case Types.Thing: return ItemIndex.Get(input.Id).SmeltResult();
         }
-        return new BlockItem(19);
+        return new BlockItem(BlockId.Ash);
     }
 }

@@ -61,6 +61,6 @@ public class FurnaceOn : BlockData
 	{
 		// Block id 9 is Furnace's Id, so collecting a lit furnace yields a Furnace item, not block
 		// 10.
-		return new BlockItem(9, 1);
+		return new BlockItem(BlockId.Furnace, 1);
 	}
 }

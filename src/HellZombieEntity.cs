@@ -226,8 +226,8 @@ public class HellZombieEntity : EntityBehaviour
         if(HP <= 0)
         {
             DriftureManager.DeleteEntity(entityId);
-            // Drops a BlockItem from 1 and a random 1, 2 or 3, with an upward vector of (0, 4, 0).
-            EffectManager.SpawnFloatingItem(transform.position, new BlockItem(1, (ushort)Random.Range(1, 4)), new Vector3(0, 4, 0));
+            // Drops a random 1, 2 or 3 Dirt, with an upward vector of (0, 4, 0).
+            EffectManager.SpawnFloatingItem(transform.position, new BlockItem(BlockId.Dirt, (ushort)Random.Range(1, 4)), new Vector3(0, 4, 0));
             Sound.Play("hellzombiedeath", transform.position);
             ParticleSpawner.SpawnParticle("ascend", transform.position);
         }

@@ -121,7 +121,7 @@ public class ItemData
     public virtual ItemBase SmeltResult()
     {
         // Same BlockItem(19) that FurnaceFunctions.GetResult falls back to.
-        return new BlockItem(19);
+        return new BlockItem(BlockId.Ash);
     }
 
     public virtual bool IsFuel

@@ -73,7 +73,7 @@ private void Check(GridPos pos)
                 }
 
 
-                if (Argosy.Get(World.data[pos.x, pos.y, pos.z]).Solid && World.data[pos.x, pos.y + 1, pos.z] != 3 && Argosy.Get(World.data[pos.x, pos.y + 1, pos.z]).Solid == false)
+                if (Argosy.Get(World.data[pos.x, pos.y, pos.z]).Solid && World.data[pos.x, pos.y + 1, pos.z] != BlockId.Water && Argosy.Get(World.data[pos.x, pos.y + 1, pos.z]).Solid == false)
                 {
                                 this.CheckSpawn(pos);
                 }

@@ -32,7 +32,7 @@ public class SmotherEffect : MonoBehaviour {
 					smotherEffect.SetActive(true);
 			}
 
-			if(headBlock == 3){
+			if(headBlock == BlockId.Water){
 				if(!drownEffect.activeSelf)
 					drownEffect.SetActive(true);
 			} else {

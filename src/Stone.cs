@@ -42,6 +42,6 @@ public class Stone : BlockData
     /// </summary>
     public override ItemBase CollectResult()
     {
-        return new BlockItem(4, 1);
+        return new BlockItem(BlockId.Cobble, 1);
     }
 }

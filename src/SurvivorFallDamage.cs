@@ -64,5 +64,5 @@ public class SurvivorFallDamage : MonoBehaviour
 
     private bool InWater() => World.data[Mathf.RoundToInt(transform.position.x) - Origin.worldX,
         Mathf.RoundToInt(transform.position.y - 0.5f) - Origin.worldY,
-        Mathf.RoundToInt(transform.position.z) - Origin.worldZ] == 3;
+        Mathf.RoundToInt(transform.position.z) - Origin.worldZ] == BlockId.Water;
 }

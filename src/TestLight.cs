@@ -23,7 +23,7 @@ public class TestLight : EntityBlockBase
     /// </summary>
     public override ItemBase CollectResult()
     {
-        return new BlockItem(6, 1);
+        return new BlockItem(BlockId.Stone, 1);
     }
 }
 /// <summary>

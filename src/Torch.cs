@@ -37,12 +37,12 @@ public class Torch_Data : ItemData
 
     /// <summary>
     /// Each component of placePos is truncated toward zero, so (3.7, 10.2, -0.5) becomes block (3,
-    /// 10, 0). The value 20 is TorchBlock's Id. After the edit, LowerItem(1) is called on the
+    /// 10, 0). After the edit, LowerItem(1) is called on the
     /// hotbar manager, and the method always returns true.
     /// </summary>
     public override bool InteractOnHit(ItemBase item, Vector3 digPos, Vector3 placePos)
     {
-        World.EditBlock((int)placePos.x, (int)placePos.y, (int)placePos.z, 20);
+        World.EditBlock((int)placePos.x, (int)placePos.y, (int)placePos.z, BlockId.TorchBlock);
         HotbarInventoryManager.instance.LowerItem(1);
         return true;
     }

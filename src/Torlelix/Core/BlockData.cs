@@ -46,7 +46,7 @@ namespace Torlelix.Core
 
         public virtual ItemBase SmeltResult()
         {
-            return new BlockItem(19);
+            return new BlockItem(BlockId.Ash);
         }
     }
 }
