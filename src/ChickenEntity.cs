@@ -99,12 +99,12 @@ public class ChickenEntity : EntityBehaviour {
 					head.LookAt(closestPlayer);
 					Quaternion euler = Quaternion.Euler(0, head.eulerAngles.y, 0);
 
-					// At most 64 lerp steps of 10% toward the head's rotation run within a single
+					// At most 63 lerp steps of 10% toward the head's rotation run within a single
 					// frame, stopping once the body is within 48 degrees of the head's yaw.
-					int i = 64;
+					int limiter = 64;
 					while(Quaternion.Angle(transform.rotation, euler) > 48){
-						i--;
-						if(i <= 0)
+						limiter--;
+						if(limiter <= 0)
 							break;
 
 						transform.rotation = Quaternion.Lerp(transform.rotation, head.rotation, 0.1f);
