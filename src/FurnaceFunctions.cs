@@ -1,6 +1,6 @@
 /*
  * Answers furnace questions for an item by its typeId: 1 looks the Id up in Argosy, 2 in
- * ItemIndex. Any other typeId counts as no fuel with strength 0, and it smelts to BlockItem(19),
+ * ItemIndex. Any other typeId counts as no fuel with strength 0, and it smelts to ash,
  * the same result ItemData.SmeltResult returns by default.
  */
 using UnityEngine;

@@ -120,7 +120,7 @@ public class ItemData
 
     public virtual ItemBase SmeltResult()
     {
-        // Same BlockItem(19) that FurnaceFunctions.GetResult falls back to.
+        // The same ash that FurnaceFunctions.GetResult falls back to.
         return new BlockItem(BlockId.Ash);
     }
 
